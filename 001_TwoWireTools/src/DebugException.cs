@@ -1,0 +1,14 @@
+using System;
+
+namespace TwoWireTools
+{
+
+public class DebugException : Exception
+{
+
+    public DebugException(string sMessage) : base(sMessage)
+    {
+    }
+}
+
+}

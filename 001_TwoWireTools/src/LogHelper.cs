@@ -1,0 +1,81 @@
+using System;
+
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Core;
+using log4net.Layout;
+using log4net.Repository.Hierarchy;
+
+namespace TwoWireTools
+{
+    public class LogHelper
+    {
+        // Used so log4net knows which belongs to this class
+        public static readonly ILog log = LogManager.GetLogger(typeof(LogHelper));
+        public static bool stackTrace { get; set; }
+
+        public static void Init(bool debug = false, bool stackTrace = false)
+        {
+            ColoredConsoleAppender log4NetAppender = new ColoredConsoleAppender
+            {
+                Threshold = Level.All,
+                Layout = new PatternLayout("%level - %message%newline"),
+            };
+            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            {
+                Level = Level.Debug,
+                ForeColor = ColoredConsoleAppender.Colors.Cyan | ColoredConsoleAppender.Colors.HighIntensity
+            });
+            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            {
+                Level = Level.Info,
+                ForeColor = ColoredConsoleAppender.Colors.Green | ColoredConsoleAppender.Colors.HighIntensity
+            });
+            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            {
+                Level = Level.Warn,
+                ForeColor = ColoredConsoleAppender.Colors.Purple | ColoredConsoleAppender.Colors.HighIntensity
+            });
+            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            {
+                Level = Level.Error,
+                ForeColor = ColoredConsoleAppender.Colors.Red | ColoredConsoleAppender.Colors.HighIntensity
+            });
+            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            {
+                Level = Level.Fatal,
+                ForeColor = ColoredConsoleAppender.Colors.White | ColoredConsoleAppender.Colors.HighIntensity,
+                BackColor = ColoredConsoleAppender.Colors.Red
+            });
+
+            log4NetAppender.ActivateOptions();
+            BasicConfigurator.Configure(log4NetAppender);
+            if (debug)
+            {
+                ((Hierarchy)LogManager.GetRepository()).Root.Level = debug ? Level.Debug : Level.Warn;
+                ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
+            }
+        }
+
+        public static void Init(bool boDebug, string sFileName)
+        {
+            FileAppender log4NetAppender = new FileAppender
+            {
+                Threshold = Level.All,
+                Layout = new PatternLayout("%d{HH:mm:ss} %level - %message%newline"),
+                Name = "FileAppender",
+                File = sFileName,
+                AppendToFile = true
+            };
+
+            log4NetAppender.ActivateOptions();
+            BasicConfigurator.Configure(log4NetAppender);
+            if (boDebug)
+            {
+                ((Hierarchy)LogManager.GetRepository()).Root.Level = boDebug ? Level.Debug : Level.Warn;
+                ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
+            }
+        }
+    }
+}

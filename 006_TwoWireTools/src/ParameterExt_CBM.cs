@@ -1,0 +1,505 @@
+using System;
+using JALDETO.Metamodel.Device;
+using JALDETO.Metamodel.Module;
+using JALDETO.Metamodel.Parameter;
+using JALDETO.Metamodel.Enum;
+
+namespace TwoWireTools
+{
+
+    /// <summary>
+    /// Implements all methods for transforming parameter meta data into CBM,
+    /// e.g. convert enumeration into types.
+    /// </summary>
+    public class ParameterExt_CBM
+    {
+        /// <summary>
+        /// Gets the type of the parameter as a string
+        /// </summary>
+        /// <param name="parameter">Parameter to convert.</param>
+        public static string GetType(Parameter parameter)
+        {
+            string typeString = String.Empty;
+
+            switch (parameter.DataType)
+            {
+                case DataType.Char:
+                    typeString = "char";
+                    break;
+                case DataType.UnsignedChar:
+                    typeString = "byte";
+                    break;
+                case DataType.WordSigned:
+                    typeString = "integer";
+                    break;
+                case DataType.WordUnsigned:
+                    typeString = "word";
+                    break;
+                case DataType.DoubleWordSigned:
+                    typeString = "long";
+                    break;
+                case DataType.DoubleWordUnsigned:
+                    typeString = "ulong";
+                    break;
+                case DataType.FloatPrecision:
+                    typeString = "float";
+                    break;
+                case DataType.DoublePrecision:
+                    typeString = "double";
+                    break;
+                case DataType.EnumerationCharSigned:
+                    typeString = "byte";
+                    break;
+                case DataType.EnumerationWordSigned:
+                    typeString = "word";
+                    break;
+                case DataType.EnumerationDoubleWordUnsigned:
+                    typeString = "ulong";
+                    break;
+                case DataType.ArrayChar:
+                    typeString = "char";
+                    break;
+                case DataType.ArrayUnsignedChar:
+                    typeString = "byte";
+                    break;
+                case DataType.ArrayHex:
+                    typeString = "arrayHex";
+                    break;
+                case DataType.ArrayText:
+                    typeString = "arrayText";
+                    break;
+                case DataType.Struct:
+                    //If the type of the meta data is struct ,inspect ParentType for value.
+                    if (parameter.ParentType == "Date_t")
+                    {
+                        typeString = "date";
+                    }
+                    else
+                    {
+                        typeString = "arrayHex";
+                    }
+                    break;
+                default:
+                    throw new Exception("Date type " + parameter.DataType + " is not supported");
+            }
+
+            return typeString;
+        }
+
+        /// <summary>
+        /// Gets the default value of the parameter as a string.
+        /// </summary>
+        /// <param name="parameter">Parameter to convert.</param>
+        public static string GetDefault(Parameter parameter)
+        {
+            string defaultString = String.Empty;
+
+            switch (parameter.DataType)
+            {
+                case DataType.FloatPrecision:
+                case DataType.DoublePrecision:
+                case DataType.EnumerationCharSigned:
+                case DataType.EnumerationWordSigned:
+                case DataType.EnumerationDoubleWordUnsigned:
+                case DataType.ArrayChar:
+                case DataType.ArrayUnsignedChar:
+                case DataType.ArrayHex:
+                case DataType.ArrayText:
+                    defaultString = parameter.DefaultValueNum;
+                    break;
+                case DataType.Char:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToSByte(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.UnsignedChar:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToByte(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.WordSigned:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToInt16(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.WordUnsigned:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToUInt16(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.DoubleWordSigned:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToInt32(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.DoubleWordUnsigned:
+                    if (parameter.DefaultValueNum.StartsWith("0x"))
+                    {
+                        defaultString = Convert.ToUInt32(parameter.DefaultValueNum, 16).ToString();
+                    }
+                    else
+                    {
+                        defaultString = parameter.DefaultValueNum;
+                    }
+                    break;
+                case DataType.Struct:
+                    switch (parameter.ParentType)
+                    {
+                        case "Date_t":
+                            var r = new System.Text.RegularExpressions.Regex(@"^{([0-9]+),([0-9]+),([0-9]+)}$");
+                            var m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString =
+                                  m.Groups[1].Value + "-" +
+                                  m.Groups[2].Value + "-" +
+                                  m.Groups[3].Value;
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "logTempValues_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9]+),([0-9]+),([0-9]+),([0-9]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.UInt32.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "logPressValues_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9]+),([0-9]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.UInt32.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "valCyclicData_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "Ne107Map_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.UInt32.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "valShortStatusMapping_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+),([0-9\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes((Int16)System.Byte.Parse(m.Groups[i].Value)), 0, 1).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "valCalibrationData_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "valNtcQuickData_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        case "valDefaultData_t":
+                            r = new System.Text.RegularExpressions.Regex(@"^{([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+),([0-9\.\s]+)}$");
+                            m = r.Match(parameter.DefaultValueRaw);
+                            if (m.Success)
+                            {
+                                defaultString = "";
+                                for (int i = 1; i < m.Groups.Count; i++)
+                                {
+                                    defaultString = defaultString +
+                                      System.BitConverter.ToString(
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                }
+                                defaultString = defaultString.Trim();
+                            }
+                            else
+                            {
+                                throw new Exception("Struct type " + parameter.ParentType + " has unexpected value " + parameter.DefaultValueRaw);
+                            }
+                            break;
+                        default:
+                            throw new Exception("Struct type " + parameter.ParentType + " is not supported");
+                    }
+                    break;
+                default:
+                    throw new Exception("Date type " + parameter.DataType + " is not supported");
+            }
+
+            return defaultString;
+        }
+
+        /// <summary>
+        /// Gets the minimum value of the parameter.
+        /// </summary>
+        /// <param name="parameter">Parameter to convert.</param>
+        public static string GetMin(Parameter parameter)
+        {
+            string minString = String.Empty;
+
+            switch (parameter.DataType)
+            {
+                case DataType.Char:
+                case DataType.UnsignedChar:
+                case DataType.WordSigned:
+                case DataType.WordUnsigned:
+                case DataType.DoubleWordSigned:
+                case DataType.DoubleWordUnsigned:
+                case DataType.FloatPrecision:
+                case DataType.DoublePrecision:
+                case DataType.EnumerationCharSigned:
+                case DataType.EnumerationWordSigned:
+                case DataType.EnumerationDoubleWordUnsigned:
+                case DataType.ArrayChar:
+                case DataType.ArrayUnsignedChar:
+                    minString = parameter.ParameterScalar.MinValueNum;
+                    break;
+                default:
+                    throw new Exception("Date type " + parameter.DataType + " is not supported");
+            }
+
+            return minString;
+        }
+
+        /// <summary>
+        /// Gets the maximum value of the parameter.
+        /// </summary>
+        /// <param name="parameter">Parameter to convert.</param>
+        public static string GetMax(Parameter parameter)
+        {
+            string maxString = String.Empty;
+
+            switch (parameter.DataType)
+            {
+                case DataType.Char:
+                case DataType.UnsignedChar:
+                case DataType.WordSigned:
+                case DataType.WordUnsigned:
+                case DataType.DoubleWordSigned:
+                case DataType.DoubleWordUnsigned:
+                case DataType.FloatPrecision:
+                case DataType.DoublePrecision:
+                case DataType.EnumerationCharSigned:
+                case DataType.EnumerationWordSigned:
+                case DataType.EnumerationDoubleWordUnsigned:
+                case DataType.ArrayChar:
+                case DataType.ArrayUnsignedChar:
+                    maxString = parameter.ParameterScalar.MaxValueNum;
+                    break;
+                default:
+                    throw new Exception("Date type " + parameter.DataType + " is not supported");
+            }
+
+            return maxString;
+        }
+
+        /// <summary>
+        /// Gets the size of the parameter
+        /// </summary>
+        /// <param name="parameter">Parameter to convert.</param>
+        public static string GetSize(Parameter parameter)
+        {
+            string sizeString = String.Empty;
+
+            switch (parameter.DataType)
+            {
+                case DataType.Char:
+                case DataType.UnsignedChar:
+                    sizeString = "1";
+                    break;
+                case DataType.WordSigned:
+                case DataType.WordUnsigned:
+                    sizeString = "2";
+                    break;
+                case DataType.DoubleWordSigned:
+                case DataType.DoubleWordUnsigned:
+                    sizeString = "4";
+                    break;
+                case DataType.FloatPrecision:
+                    sizeString = "4";
+                    break;
+                case DataType.DoublePrecision:
+                    sizeString = "8";
+                    break;
+                case DataType.EnumerationCharSigned:
+                    sizeString = "1";
+                    break;
+                case DataType.EnumerationWordSigned:
+                    sizeString = "2";
+                    break;
+                case DataType.EnumerationDoubleWordUnsigned:
+                    sizeString = "4";
+                    break;
+                case DataType.ArrayChar:
+                    sizeString = "1";
+                    break;
+                case DataType.ArrayUnsignedChar:
+                    sizeString = "1";
+                    break;
+                case DataType.ArrayHex:
+                    sizeString = parameter.ArrayLength.ToString();
+                    break;
+                case DataType.ArrayText:
+                    sizeString = parameter.ArrayLength.ToString();
+                    break;
+                case DataType.Struct:
+                    switch (parameter.ParentType)
+                    {
+                        case "Date_t":
+                            sizeString = "4";
+                            break;
+                        case "logTempValues_t":
+                            sizeString = "16";
+                            break;
+                        case "logPressValues_t":
+                            sizeString = "8";
+                            break;
+                        case "valCyclicData_t":
+                            sizeString = "32";
+                            break;
+                        case "Ne107Map_t":
+                            sizeString = "32";
+                            break;
+                        case "valShortStatusMapping_t":
+                            sizeString = "9";
+                            break;
+                        case "valCalibrationData_t":
+                            sizeString = "16";
+                            break;
+                        case "valNtcQuickData_t":
+                            sizeString = "32";
+                            break;
+                        case "valDefaultData_t":
+                            sizeString = "24";
+                            break;
+                        default:
+                            throw new Exception("Struct type " + parameter.ParentType + " is not supported");
+                    }
+                    break;
+                default:
+                    throw new Exception("Date type " + parameter.DataType + " is not supported");
+            }
+
+            return sizeString;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using JALDETO.Metamodel.Device;
+using JALDETO.Metamodel.Module;
+using JALDETO.Metamodel.Parameter;
+using JALDETO.Metamodel.Enum;
+
+namespace TwoWireTools
+{
+    public class ParameterInvalidExt : ParameterExt
+    {
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using JALDETO.Metamodel.Parameter;
+
+namespace TwoWireTools
+{
+  public class UnitExt
+  {
+    public static Unit Create(Dictionary<string, string> dParsedUnit)
+    {
+      try
+      {
+        Unit unit = new Unit();
+
+        /* mandatory attributes */
+        unit.GroupName = dParsedUnit["sGroupname"];
+        unit.Symbol = dParsedUnit["sSymbol"];
+        unit.Text = dParsedUnit["sText"];
+        unit.UnitClass = dParsedUnit["sUnitClass"];
+        unit.UnitCode = dParsedUnit["sUnitCode"];
+        unit.Active = dParsedUnit["sActive"];
+
+        /* optional attributes */
+
+        // guard against Gpd unit references or wrong parsing
+        if (!(dParsedUnit["sOffset"].Contains("DmGpdUi")) && !string.IsNullOrEmpty(dParsedUnit["sOffset"]))
+        {
+          Double i;
+          if (Double.TryParse(dParsedUnit["sOffset"], out i))
+          {
+            unit.Offset = i;
+          }
+          else
+          {
+            throw new Exception("Unit " + dParsedUnit["sSymbol"] + ": Failed to parse double " + dParsedUnit["sOffset"]);
+          }
+        }
+
+        // guard against Gpd unit references or wrong parsing
+        if (!(dParsedUnit["sFactor"].Contains("DmGpdUi")) && !String.IsNullOrEmpty(dParsedUnit["sFactor"]))
+        {
+          Double i;
+          if (Double.TryParse(dParsedUnit["sFactor"], out i))
+          {
+            unit.Factor = i;
+          }
+          else
+          {
+            throw new Exception("Unit " + dParsedUnit["sSymbol"] + ": Failed to parse double " + dParsedUnit["sFactor"]);
+          }
+        }
+
+        return unit;
+      }
+      catch (Exception ex)
+      {
+        LogHelper.log.Error(ex.Message, ex);
+        return null;
+      }
+    }
+  }
+}

@@ -1,0 +1,12 @@
+namespace TwoWireTools
+{
+    public enum Limits
+    {
+        MAX_ACYCLIC_RETRIES = 10,
+        MAX_CYCLIC_ADDRESSES = 32,
+        MAX_SIZE_OF_CYCLIC_TELEGRAM = 60,
+        MAX_SIZE_OF_ACYCLIC_DATA = 128,
+        MAX_SIZE_OF_GDC_TELEGRAM = 136,         // MAX_SIZE_OF_ACYCLIC_DATA + CONTROL_BYTE + NODE_NUMBER
+        MAX_SIZE_OF_USB_TELEGRAM = 144          // MAX_SIZE_OF_GDC_TELEGRAM + TIMESTAMP
+    }   
+}
