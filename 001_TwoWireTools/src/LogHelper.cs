@@ -17,36 +17,36 @@ namespace TwoWireTools
 
         public static void Init(bool debug = false, bool stackTrace = false)
         {
-            ColoredConsoleAppender log4NetAppender = new ColoredConsoleAppender
+            ManagedColoredConsoleAppender log4NetAppender = new ManagedColoredConsoleAppender
             {
                 Threshold = Level.All,
                 Layout = new PatternLayout("%level - %message%newline"),
             };
-            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            log4NetAppender.AddMapping(new ManagedColoredConsoleAppender.LevelColors()
             {
                 Level = Level.Debug,
-                ForeColor = ColoredConsoleAppender.Colors.Cyan | ColoredConsoleAppender.Colors.HighIntensity
+                ForeColor = ConsoleColor.Cyan
             });
-            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            log4NetAppender.AddMapping(new ManagedColoredConsoleAppender.LevelColors()
             {
                 Level = Level.Info,
-                ForeColor = ColoredConsoleAppender.Colors.Green | ColoredConsoleAppender.Colors.HighIntensity
+                ForeColor = ConsoleColor.Green
             });
-            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            log4NetAppender.AddMapping(new ManagedColoredConsoleAppender.LevelColors()
             {
                 Level = Level.Warn,
-                ForeColor = ColoredConsoleAppender.Colors.Purple | ColoredConsoleAppender.Colors.HighIntensity
+                ForeColor = ConsoleColor.Magenta
             });
-            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            log4NetAppender.AddMapping(new ManagedColoredConsoleAppender.LevelColors()
             {
                 Level = Level.Error,
-                ForeColor = ColoredConsoleAppender.Colors.Red | ColoredConsoleAppender.Colors.HighIntensity
+                ForeColor = ConsoleColor.Red
             });
-            log4NetAppender.AddMapping(new ColoredConsoleAppender.LevelColors()
+            log4NetAppender.AddMapping(new ManagedColoredConsoleAppender.LevelColors()
             {
                 Level = Level.Fatal,
-                ForeColor = ColoredConsoleAppender.Colors.White | ColoredConsoleAppender.Colors.HighIntensity,
-                BackColor = ColoredConsoleAppender.Colors.Red
+                ForeColor = ConsoleColor.White,
+                BackColor = ConsoleColor.DarkRed
             });
 
             log4NetAppender.ActivateOptions();

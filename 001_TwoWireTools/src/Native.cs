@@ -14,12 +14,12 @@ namespace TwoWireTools
         [DllImport("kernel32.dll")]
         public static extern bool FreeLibrary(IntPtr hModule);
 
-        public static Delegate GetDelegate<T>(IntPtr dllhandle, string functionName)
+        public static T GetDelegate<T>(IntPtr dllhandle, string functionName)
         {
             IntPtr functionHandle = GetProcAddress(dllhandle, functionName);
             if (functionHandle == IntPtr.Zero)
                 throw new Exception("Function handle of " + functionName + " is IntPtr.Zero");
-            return Marshal.GetDelegateForFunctionPointer(functionHandle, typeof(T));
+            return (T)(object)Marshal.GetDelegateForFunctionPointer(functionHandle, typeof(T));
         }
     }
 }
