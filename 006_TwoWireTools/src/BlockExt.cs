@@ -1,5 +1,4 @@
 using Google.Protobuf.Collections;
-using JALDETO.Metamodel.Boilerplate;
 using JALDETO.Metamodel.Component;
 using JALDETO.Metamodel.Enum;
 using JALDETO.Metamodel.System;

@@ -1,6 +1,4 @@
 using Google.Protobuf.Collections;
-using JALDETO.Metamodel.Boilerplate;
-using JALDETO.Metamodel.Comment;
 using JALDETO.Metamodel.Component;
 using JALDETO.Metamodel.Enum;
 using JALDETO.Metamodel.Parameter;

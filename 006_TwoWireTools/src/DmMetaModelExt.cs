@@ -152,7 +152,7 @@ namespace TwoWireTools
                     // valid; the catalogue branch below has no such step.
                     foreach (var bkStruct in ParameterMetaModel.Structs.Values)
                     {
-                        bkStruct.InitStructObject();
+                        StructExt.InitStructObject(bkStruct);
                     }
                     IsValid = true;
                 }
@@ -895,7 +895,7 @@ namespace TwoWireTools
             string tActualValue = string.Empty;
             switch (parameter.DataType)
             {
-                case JALDETO.Metamodel.Enum.DataType.Int8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS8:
                     if (value.Length == 1)
                     {
                         // The cast reinterprets the byte as signed, so FF gives "-1".
@@ -906,7 +906,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 1 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Uint8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                     if (value.Length == 1)
                     {
                         tActualValue += ((byte)value[0]).ToString(CultureInfo.InvariantCulture);
@@ -916,7 +916,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 1 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Int16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
                     if (value.Length == 2)
                     {
                         tActualValue += ((short)BitConverter.ToInt16(value, 0)).ToString(CultureInfo.InvariantCulture);
@@ -926,7 +926,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 2 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Uint16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
                     if (value.Length == 2)
                     {
                         tActualValue += ((ushort)BitConverter.ToUInt16(value, 0)).ToString(CultureInfo.InvariantCulture);
@@ -936,7 +936,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 2 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Int32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
                     if (value.Length == 4)
                     {
                         tActualValue += ((int)BitConverter.ToInt32(value, 0)).ToString(CultureInfo.InvariantCulture);
@@ -946,7 +946,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 4 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Uint32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU32:
                     if (value.Length == 4)
                     {
                         // Reading as Int32 and casting to uint keeps the same 32 bits in an
@@ -958,7 +958,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 4 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Float:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
                     if (value.Length == 4)
                     {
                         tActualValue += ((float)BitConverter.ToSingle(value, 0)).ToString(CultureInfo.InvariantCulture);
@@ -968,7 +968,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 4 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Double:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
                     if (value.Length == 8)
                     {
                         tActualValue += ((double)BitConverter.ToDouble(value, 0)).ToString(CultureInfo.InvariantCulture);
@@ -978,7 +978,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 8 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.EnumUint8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8:
                     if (value.Length == 1)
                     {
                         byte tEnumValue = value[0];
@@ -1008,7 +1008,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 1 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.EnumUint16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16:
                     if (value.Length == 2)
                     {
                         ushort tEnumValue = BitConverter.ToUInt16(value, 0);
@@ -1035,7 +1035,7 @@ namespace TwoWireTools
                     }
                     break;
                 // 32-bit enums are never translated, unlike the 8- and 16-bit cases above.
-                case JALDETO.Metamodel.Enum.DataType.EnumInt32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32:
                     if (value.Length == 4)
                     {
                         int tEnumValue = BitConverter.ToInt32(value, 0);
@@ -1053,7 +1053,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 4 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Boolean:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeBool:
                     if (value.Length == 1)
                     {
                         // Any non-zero byte is true, and the bool is appended as "True" or
@@ -1065,7 +1065,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 1 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Char:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
                     if (value.Length == 1)
                     {
                         // The byte is decoded as ASCII and wrapped in double quotes, so 41 gives A
@@ -1077,7 +1077,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is 1 Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Chars:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar:
                     // The length must equal ArrayLength exactly; bytes above 7F decode as '?'
                     // under ASCII.
                     if (value.Length == parameter.ArrayLength)
@@ -1091,7 +1091,7 @@ namespace TwoWireTools
                     break;
                 // Each byte is written in decimal and separated by ", ", so 01 0A FF gives "1, 10,
                 // 255". The counter drops the separator after the last byte.
-                case JALDETO.Metamodel.Enum.DataType.UintArray:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8:
                     if (value.Length == parameter.ArrayLength)
                     {
                         int tCounter = value.Length;
@@ -1109,7 +1109,7 @@ namespace TwoWireTools
                         tActualValue += "ERROR: Invalid payload size. Expected size is " + parameter.ArrayLength + " Byte.";
                     }
                     break;
-                case JALDETO.Metamodel.Enum.DataType.Struct:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct:
                     // The struct type is found by the parameter's ParentType label, and
                     // StructStringExists must hold before its size and text are used. The payload
                     // length must then equal GetStructSize().
@@ -1172,7 +1172,7 @@ namespace TwoWireTools
         /// </summary>
         public byte[] GetRawValue(Parameter.Parameter parameter, string value, Google.Protobuf.Collections.MapField<uint, Translation> translatedEnumsByIdRev)
         {
-            ParameterExt.ParameterInfo tParameterInfo = parameter.GetParameterInfo();
+            ParameterExt.ParameterInfo tParameterInfo = ParameterExt.GetParameterInfo(parameter);
 
             // An exact match of the parameter info's cMinValue or cMaxValue text is first replaced
             // by cAbsMinValue or cAbsMaxValue, so symbolic limits are parsed as numbers.
@@ -1187,34 +1187,34 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case JALDETO.Metamodel.Enum.DataType.Int8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS8:
                     // The value is widened to short and only the first of its two bytes is kept,
                     // which on little-endian is the low byte. For example, -1 becomes FF FF and
                     // then FF.
                     return BitConverter.GetBytes((short)(sbyte.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture))).Take(1).ToArray();
-                case JALDETO.Metamodel.Enum.DataType.Uint8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                     // Every 'u' character is removed before parsing, so "200u" gives 200 and then
                     // the single byte C8.
                     return BitConverter.GetBytes((short)(byte.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture))).Take(1).ToArray();
-                case JALDETO.Metamodel.Enum.DataType.Int16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
                     return BitConverter.GetBytes(short.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Uint16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
                     return BitConverter.GetBytes(ushort.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Int32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
                     return BitConverter.GetBytes(int.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Uint32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU32:
                     return BitConverter.GetBytes(uint.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Float:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
                     // Every 'f' is removed before parsing with invariant culture, so "1.5f" gives
                     // the four bytes of 1.5.
                     return BitConverter.GetBytes(float.Parse(value.Replace("f", ""), NumberStyles.Float, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Double:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
                     return BitConverter.GetBytes(double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture));
-                case JALDETO.Metamodel.Enum.DataType.Boolean:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeBool:
                     // GetBytes(bool) yields the single byte 01 or 00; bool.Parse accepts "true"
                     // and "false" in any letter case.
                     return BitConverter.GetBytes(bool.Parse(value));
-                case JALDETO.Metamodel.Enum.DataType.Char:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
                     // The first and last characters are dropped as quotes without being checked,
                     // so the text needs at least two characters or Substring throws. For example,
                     // quote, A, quote leaves "A".
@@ -1228,7 +1228,7 @@ namespace TwoWireTools
                     // A char is two UTF-16 bytes; keeping the first gives the low byte on
                     // little-endian, so A becomes 41.
                     return BitConverter.GetBytes(char.Parse(tCharValue)).Take(1).ToArray();
-                case JALDETO.Metamodel.Enum.DataType.Chars:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar:
                     string tCharsValue = value.Substring(1, value.Length - 2);
 
                     if (tCharsValue.Length != parameter.ArrayLength)
@@ -1238,7 +1238,7 @@ namespace TwoWireTools
                     // ASCII encoding turns each non-ASCII character into '?', so the byte count
                     // still equals ArrayLength.
                     return Encoding.ASCII.GetBytes(tCharsValue);
-                case JALDETO.Metamodel.Enum.DataType.EnumUint8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8:
                     string tEnumValue_8 = value;
                     // A reverse translation map can turn displayed text back into the enum symbol;
                     // without a matching entry, the text is used as the symbol directly. The
@@ -1257,7 +1257,7 @@ namespace TwoWireTools
                     {
                         throw new Exception("Enum symbol " + tEnumValue_8 + " is unknown");
                     }
-                case JALDETO.Metamodel.Enum.DataType.EnumUint16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16:
                     string tEnumValue_16 = value;
                     if (translatedEnumsByIdRev?.ContainsKey(parameter.Id) == true && translatedEnumsByIdRev?[parameter.Id].Translation_.ContainsKey(value) == true)
                     {
@@ -1272,7 +1272,7 @@ namespace TwoWireTools
                     {
                         throw new Exception("Enum symbol " + tEnumValue_16 + " is unknown");
                     }
-                case JALDETO.Metamodel.Enum.DataType.UintArray:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8:
                     // Expects exactly ArrayLength comma-separated elements, without braces. If
                     // "0x" appears anywhere in the text, every element is parsed as hex; otherwise
                     // all elements are decimal.
@@ -1316,7 +1316,7 @@ namespace TwoWireTools
         /// </summary>
         public string ConvertDefaultValueFromRaw2Export(Parameter.Parameter parameter, string value)
         {
-            ParameterExt.ParameterInfo tParameterInfo = parameter.GetParameterInfo();
+            ParameterExt.ParameterInfo tParameterInfo = ParameterExt.GetParameterInfo(parameter);
 
             if (value.Equals("-max"))
             {
@@ -1329,77 +1329,77 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case JALDETO.Metamodel.Enum.DataType.Int8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS8:
                     // Hex text drops "0x" and leading zeros and is parsed as a bit pattern, so for
                     // a signed type "0x80" gives "-128".
                     if (value.Contains("0x"))
                     {
-                        return sbyte.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return sbyte.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return (sbyte.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Uint8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                     if (value.Contains("0x"))
                     {
                         // The 'u' suffix is removed in both branches; for example, "0x1Fu" becomes
                         // "1F" and then "31".
-                        return byte.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return byte.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return (byte.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Int16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
                     if (value.Contains("0x"))
                     {
-                        return short.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }).TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return short.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }).TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return short.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Uint16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
                     if (value.Contains("0x"))
                     {
                         // Same handling for 16 bits, so "0x00FFu" becomes "FF" and then "255".
-                        return ushort.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return ushort.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return ushort.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Int32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
                     if (value.Contains("0x"))
                     {
-                        return int.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return int.Parse(value.Replace("0x", "").TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return int.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Uint32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeU32:
                     if (value.Contains("0x"))
                     {
-                        return uint.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                        return uint.Parse(value.Replace("u", "").Replace("0x", "").TrimStart(new char[] { '0' }).PadLeft(1, '0'), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
                         return uint.Parse(value.Replace("u", ""), NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     }
-                case JALDETO.Metamodel.Enum.DataType.Float:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
                     // A decimal comma is turned into a dot before parsing, so "1,5f" gives "1.5".
                     // Double gets the same treatment but without removing 'f'.
                     value = value.Replace(",", ".");
                     return float.Parse(value.Replace("f", ""), NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                case JALDETO.Metamodel.Enum.DataType.Double:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
                     value = value.Replace(",", ".");
                     return double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                case JALDETO.Metamodel.Enum.DataType.Boolean:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeBool:
                     // Re-emitted as "True" or "False" whatever the input letter case.
                     return (bool.Parse(value)).ToString();
-                case JALDETO.Metamodel.Enum.DataType.Char:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
                     // The value must hold one character from the allowed set (letters, digits,
                     // '-', '_', whitespace, '.') between single quotes. It is returned unchanged,
                     // quotes included.
@@ -1420,7 +1420,7 @@ namespace TwoWireTools
                     {
                         throw new Exception(ParameterExt.GetParameterDebugLabel(this, parameter) + ", " + value + ": Quotes are missing");
                     }
-                case JALDETO.Metamodel.Enum.DataType.Chars:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar:
                     // Needs double quotes around exactly ArrayLength allowed characters; the value
                     // is returned unchanged.
                     Regex tCharsRegEx = new Regex("\"([a-zA-Z0-9\\-_\\s\\.]+)\"");
@@ -1440,12 +1440,12 @@ namespace TwoWireTools
                     {
                         throw new Exception(ParameterExt.GetParameterDebugLabel(this, parameter) + ", " + value + ": Quotes are missing");
                     }
-                case JALDETO.Metamodel.Enum.DataType.EnumUint8:
-                case JALDETO.Metamodel.Enum.DataType.EnumUint16:
-                case JALDETO.Metamodel.Enum.DataType.EnumInt32:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32:
                     // Enum symbols are passed through without any check against the enum.
                     return value;
-                case JALDETO.Metamodel.Enum.DataType.UintArray:
+                case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8:
                     string tReturnValue = string.Empty;
 
                     // The array must be written inside braces; the content between them is split
@@ -1549,7 +1549,7 @@ namespace TwoWireTools
                 }
 
                 // The exported type text must equal cSharpType from the parameter info.
-                if (tParameter.GetParameterInfo().cSharpType != tDmParameterExport.sParamType)
+                if (ParameterExt.GetParameterInfo(tParameter).cSharpType != tDmParameterExport.sParamType)
                 {
                     LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": Data type " + tDmParameterExport.sParamType + " is invalid");
                     return false;
@@ -1561,34 +1561,34 @@ namespace TwoWireTools
                 // example, "300" fails for Uint8 by overflow.
                 switch (tParameter.DataType)
                 {
-                    case JALDETO.Metamodel.Enum.DataType.Int8:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeS8:
                         sbyte.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Uint8:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                         byte.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Int16:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
                         short.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Uint16:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
                         ushort.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Int32:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
                         int.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Uint32:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeU32:
                         uint.Parse(tDmParameterExport.sActualValue, NumberStyles.Integer, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Float:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
                         float.Parse(tDmParameterExport.sActualValue, NumberStyles.Float, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Double:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
                         double.Parse(tDmParameterExport.sActualValue, NumberStyles.Float, CultureInfo.InvariantCulture);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Boolean:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeBool:
                         bool.Parse(tDmParameterExport.sActualValue);
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Char:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
                         // Any zero byte in the raw payload rejects the value before the text is
                         // looked at.
                         if (tDmParameterExport.bRawValue.Contains((byte)0x00))
@@ -1610,7 +1610,7 @@ namespace TwoWireTools
                             return false;
                         }
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Chars:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar:
                         if (tDmParameterExport.bRawValue.Contains((byte)0x00))
                         {
                             LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": String contains null characters");
@@ -1636,7 +1636,7 @@ namespace TwoWireTools
                             return false;
                         }
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.EnumUint8:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8:
                         // Enum values are checked on the raw bytes, not on the text: the first
                         // byte, or the first two or four bytes in machine byte order, must be a
                         // known id. A payload that is too short throws and is caught as false.
@@ -1646,23 +1646,23 @@ namespace TwoWireTools
                             return false;
                         }
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.EnumUint16:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16:
                         if (!tParameter.ParameterEnum.EnumEntriesById.ContainsKey(BitConverter.ToUInt16(tDmParameterExport.bRawValue, 0)))
                         {
                             LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": Raw value " + BitConverter.ToString(tDmParameterExport.bRawValue) + " is invalid");
                             return false;
                         }
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.EnumInt32:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32:
                         if (!tParameter.ParameterEnum.EnumEntriesById.ContainsKey(BitConverter.ToInt32(tDmParameterExport.bRawValue, 0)))
                         {
                             LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": Raw value " + BitConverter.ToString(tDmParameterExport.bRawValue) + " is invalid");
                             return false;
                         }
                         break;
-                    case JALDETO.Metamodel.Enum.DataType.Struct:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct:
                     // Struct and array values are accepted without checking their content.
-                    case JALDETO.Metamodel.Enum.DataType.UintArray:
+                    case JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8:
                         break;
                     default:
                         LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": Data type " + tDmParameterExport.sParamType + " is invalid");

@@ -1,8 +1,6 @@
 using log4net;
-using JALDETO.Metamodel.Boilerplate;
 using JALDETO.Metamodel.Component;
 using JALDETO.Metamodel.Enum;
-using JALDETO.Metamodel.Operator;
 using JALDETO.Metamodel.Parameter;
 using JALDETO.Metamodel.System;
 using System;

@@ -1,5 +1,4 @@
 using Google.Protobuf.Collections;
-using JALDETO.Metamodel.Comment;
 using JALDETO.Metamodel.Enum;
 using JALDETO.Metamodel.Parameter;
 using JALDETO.Metamodel.Component;
@@ -39,23 +38,23 @@ namespace TwoWireTools
                 ParameterEnum parameterEnum = new ParameterEnum();
 
                 //Collect checks
-                if (parameter.DataType == DataType.eDataTypeEnum8 ||
-                    parameter.DataType == DataType.eDataTypeEnum16 ||
-                    parameter.DataType == DataType.eDataTypeEnum32)
+                if (parameter.DataType == DataType.DmElemTypeEnum8 ||
+                    parameter.DataType == DataType.DmElemTypeEnum16 ||
+                    parameter.DataType == DataType.DmElemTypeEnum32)
                 {
                     CheckType checkType = parameter.CheckType;
-                    if (checkType == CheckType.Reject)
+                    if (checkType == CheckType.DmChkTypeMinmax)
                         LogHelper.log.Warn(GetParameterDebugLabel(dmMetaModel, parameter, false) + ", " + parameter.CheckType + ": This check type is not supported for enums");
                 }
 
                 if (parameter.ArrayLength > 0)
                 {
                     parameter.DefaultValueC = GetArrayDefaultValue(dmMetaModel, parameter, parsedParameter["sDefaultValue"], false);
-                    if (parameter.SilClass == SilClass.Unused)
+                    if (parameter.SilClass == SilClass.None)
                     { 
                         parameter.DefaultValueSilC = parameter.DefaultValueC;
                     }
-                    else if (parameter.SilClass == SilClass.Silentry || parameter.SilClass == SilClass.Silrange)
+                    else if (parameter.SilClass == SilClass.Relevant || parameter.SilClass == SilClass.Critical)
                     { 
                         parameter.DefaultValueSilC = GetArrayDefaultValue(dmMetaModel, parameter, parsedParameter["sSilDefaultValue"], true);
                     }
@@ -63,11 +62,11 @@ namespace TwoWireTools
                 else
                 {
                     parameter.DefaultValueC = GetDefaultValue(dmMetaModel, parameter, parsedParameter["sDefaultValue"], false);
-                    if (parameter.SilClass == SilClass.Unused)
+                    if (parameter.SilClass == SilClass.None)
                     {
                         parameter.DefaultValueSilC = parameter.DefaultValueC;
                     }
-                    else if (parameter.SilClass == SilClass.Silentry || parameter.SilClass == SilClass.Silrange)
+                    else if (parameter.SilClass == SilClass.Relevant || parameter.SilClass == SilClass.Critical)
                     {
                         parameter.DefaultValueSilC = GetDefaultValue(dmMetaModel, parameter, parsedParameter["sSilDefaultValue"], true);
                     }
@@ -81,15 +80,15 @@ namespace TwoWireTools
                 parameterEnum.EnumEntriesByString.Add(parameterEnum.EnumEntriesById.ToDictionary(x => x.Value, x => x.Key));
 
                 // Get enum entries safety
-                if (parameter.SilClass == SilClass.Unused)
+                if (parameter.SilClass == SilClass.None)
                 {
                     parameterEnum.EnumEntriesByIdSil.Add(parameterEnum.EnumEntriesById);
                 }
-                else if (parameter.SilClass == SilClass.Silentry)
+                else if (parameter.SilClass == SilClass.Relevant)
                 { 
                     parameterEnum.EnumEntriesByIdSil.Add(GetEnumEntries(dmMetaModel, parameter, enums, parameterEnum.EnumType, parsedParameter["sSilRange"], true));
                 }
-                else if (parameter.SilClass == SilClass.Silrange)
+                else if (parameter.SilClass == SilClass.Critical)
                 { 
                     if (enums[parameterEnum.EnumType].ValuesByName.ContainsKey(parameter.DefaultValueSilC))
                     {

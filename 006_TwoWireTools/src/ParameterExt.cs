@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using JaldetoTwoWire;
 using JALDETO.Metamodel;
-using JALDETO.Metamodel.Extension;
 
 using Google.Protobuf.Collections;
 
@@ -50,40 +48,40 @@ namespace TwoWireTools
         }
 
         protected static readonly Dictionary<string, JALDETO.Metamodel.Enum.DataType> _tTypeDc2Dm = new Dictionary<string, JALDETO.Metamodel.Enum.DataType> {
-            { "i8", JALDETO.Metamodel.Enum.DataType.Integer8 },
-            { "u8", JALDETO.Metamodel.Enum.DataType.Unsigned8 },
-            { "i16", JALDETO.Metamodel.Enum.DataType.Integer16 },
-            { "u16", JALDETO.Metamodel.Enum.DataType.Unsigned16 },
-            { "i32", JALDETO.Metamodel.Enum.DataType.Integer32 },
-            { "u32", JALDETO.Metamodel.Enum.DataType.Unsigned32 },
-            { "float", JALDETO.Metamodel.Enum.DataType.Float },
-            { "double", JALDETO.Metamodel.Enum.DataType.Double },
-            { "enum8", JALDETO.Metamodel.Enum.DataType.Enum8 },
-            { "enum16", JALDETO.Metamodel.Enum.DataType.Enum16 },
-            { "enum32", JALDETO.Metamodel.Enum.DataType.Enum32 },
-            { "bool", JALDETO.Metamodel.Enum.DataType.Bool },
-            { "char", JALDETO.Metamodel.Enum.DataType.Char },
-            { "struct", JALDETO.Metamodel.Enum.DataType.Struct},
+            { "i8", JALDETO.Metamodel.Enum.DataType.DmElemTypeS8 },
+            { "u8", JALDETO.Metamodel.Enum.DataType.DmElemTypeU8 },
+            { "i16", JALDETO.Metamodel.Enum.DataType.DmElemTypeS16 },
+            { "u16", JALDETO.Metamodel.Enum.DataType.DmElemTypeU16 },
+            { "i32", JALDETO.Metamodel.Enum.DataType.DmElemTypeS32 },
+            { "u32", JALDETO.Metamodel.Enum.DataType.DmElemTypeU32 },
+            { "float", JALDETO.Metamodel.Enum.DataType.DmElemTypeF32 },
+            { "double", JALDETO.Metamodel.Enum.DataType.DmElemTypeF64 },
+            { "enum8", JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8 },
+            { "enum16", JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16 },
+            { "enum32", JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32 },
+            { "bool", JALDETO.Metamodel.Enum.DataType.DmElemTypeBool },
+            { "char", JALDETO.Metamodel.Enum.DataType.DmElemTypeChar },
+            { "struct", JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct},
         };
 
         protected static readonly Dictionary<JALDETO.Metamodel.Enum.DataType, ParameterInfo> _tTypeDm2Info = new Dictionary<JALDETO.Metamodel.Enum.DataType, ParameterInfo>
         {
-            { JALDETO.Metamodel.Enum.DataType.Integer8,  new ParameterInfo( 1, "int8",   "GDC_INT8",   "!Not supported!", "SByte",   "int8_t",   "INT8_MIN",     "INT8_MAX",     "-128",                  "127") },
-            { JALDETO.Metamodel.Enum.DataType.Unsigned8,  new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "Byte",    "uint8_t",  "UINT8_MIN",    "UINT8_MAX",    "0",                     "255") },
-            { JALDETO.Metamodel.Enum.DataType.Integer16, new ParameterInfo( 2, "int16",  "GDC_INT16",  "!Not supported!", "Int16",   "int16_t",  "INT16_MIN",    "INT16_MAX",    "-32768",                "32767") },
-            { JALDETO.Metamodel.Enum.DataType.Unsigned16, new ParameterInfo( 2, "uint16", "GDC_UINT16", "word",           "UInt16",  "uint16_t", "UINT16_MIN",   "UINT16_MAX",   "0",                     "65535") },
-            { JALDETO.Metamodel.Enum.DataType.Integer32, new ParameterInfo( 4, "int32",  "GDC_INT32",  "long",           "Int32",   "int32_t",  "INT32_MIN",    "INT32_MAX",    "-2147483648",           "2147483647") },
-            { JALDETO.Metamodel.Enum.DataType.Unsigned32, new ParameterInfo( 4, "uint32", "GDC_UINT32", "ulong",          "UInt32",  "uint32_t", "UINT32_MIN",   "UINT32_MAX",   "0",                     "4294967295") },
-            { JALDETO.Metamodel.Enum.DataType.Float,     new ParameterInfo( 4, "real32", "GDC_REAL32", "float",          "float",    "float",    "-FLT_MAX",     "FLT_MAX",      "-3.40282347e38",        "3.40282347e38") },
-            { JALDETO.Metamodel.Enum.DataType.Double,    new ParameterInfo( 8, "real64", "GDC_REAL64", "double",          "double",   "double",   "-DBL_MAX",     "DBL_MAX",      "-1.7976931348623157e308", "1.7976931348623157e308") },
-            { JALDETO.Metamodel.Enum.DataType.Enum8,     new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.Enum16,    new ParameterInfo( 2, "uint16", "GDC_UINT16", "word",           "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.Enum32,    new ParameterInfo( 4, "int32",  "GDC_INT32",  "ulong",          "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.Char,      new ParameterInfo( 1, "string",   "GDC_STRING", "char",           "char",     "char",   "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.Bool,      new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "bool",    "bool",     "false",  "true",    "false",  "true") },
-            { JALDETO.Metamodel.Enum.DataType.Array,     new ParameterInfo(-1, "!Not supported!",  "!Not supported!",  "arrayHex",       "Byte[]",  "uint8_t",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.String,    new ParameterInfo(-1, "string",  "GDC_STRING", "arrayText",      "String",    "char",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
-            { JALDETO.Metamodel.Enum.DataType.Struct,    new ParameterInfo(-1, "!Not supported!",  "!Not supported!",  "arrayHex",       "struct", "struct",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeS8,  new ParameterInfo( 1, "int8",   "GDC_INT8",   "!Not supported!", "SByte",   "int8_t",   "INT8_MIN",     "INT8_MAX",     "-128",                  "127") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeU8,  new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "Byte",    "uint8_t",  "UINT8_MIN",    "UINT8_MAX",    "0",                     "255") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeS16, new ParameterInfo( 2, "int16",  "GDC_INT16",  "!Not supported!", "Int16",   "int16_t",  "INT16_MIN",    "INT16_MAX",    "-32768",                "32767") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeU16, new ParameterInfo( 2, "uint16", "GDC_UINT16", "word",           "UInt16",  "uint16_t", "UINT16_MIN",   "UINT16_MAX",   "0",                     "65535") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeS32, new ParameterInfo( 4, "int32",  "GDC_INT32",  "long",           "Int32",   "int32_t",  "INT32_MIN",    "INT32_MAX",    "-2147483648",           "2147483647") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeU32, new ParameterInfo( 4, "uint32", "GDC_UINT32", "ulong",          "UInt32",  "uint32_t", "UINT32_MIN",   "UINT32_MAX",   "0",                     "4294967295") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeF32,     new ParameterInfo( 4, "real32", "GDC_REAL32", "float",          "float",    "float",    "-FLT_MAX",     "FLT_MAX",      "-3.40282347e38",        "3.40282347e38") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeF64,    new ParameterInfo( 8, "real64", "GDC_REAL64", "double",          "double",   "double",   "-DBL_MAX",     "DBL_MAX",      "-1.7976931348623157e308", "1.7976931348623157e308") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8,     new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16,    new ParameterInfo( 2, "uint16", "GDC_UINT16", "word",           "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32,    new ParameterInfo( 4, "int32",  "GDC_INT32",  "ulong",          "enum",    "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!", "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeChar,      new ParameterInfo( 1, "string",   "GDC_STRING", "char",           "char",     "char",   "!Not supported!",    "!Not supported!",    "!Not supported!",    "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeBool,      new ParameterInfo( 1, "uint8",  "GDC_UINT8",  "byte",           "bool",    "bool",     "false",  "true",    "false",  "true") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8,     new ParameterInfo(-1, "!Not supported!",  "!Not supported!",  "arrayHex",       "Byte[]",  "uint8_t",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar,    new ParameterInfo(-1, "string",  "GDC_STRING", "arrayText",      "String",    "char",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
+            { JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct,    new ParameterInfo(-1, "!Not supported!",  "!Not supported!",  "arrayHex",       "struct", "struct",   "!Not supported!",    "!Not supported!",  "!Not supported!",    "!Not supported!") },
         };
 
         public static JALDETO.Metamodel.Parameter.Parameter NewInstance(Dictionary<string, string> parsedParameter, DmMetaModelExt dmMetaModel, JALDETO.Metamodel.System.SystemNode systemNode, JALDETO.Metamodel.Component.Block block,
@@ -99,28 +97,28 @@ namespace TwoWireTools
                     // Create scalar parameter
                     switch (type)
                     {
-                        case JALDETO.Metamodel.Enum.DataType.Integer8:
-                        case JALDETO.Metamodel.Enum.DataType.Unsigned8:
-                        case JALDETO.Metamodel.Enum.DataType.Integer16:
-                        case JALDETO.Metamodel.Enum.DataType.Unsigned16:
-                        case JALDETO.Metamodel.Enum.DataType.Integer32:
-                        case JALDETO.Metamodel.Enum.DataType.Unsigned32:
-                        case JALDETO.Metamodel.Enum.DataType.Float:
-                        case JALDETO.Metamodel.Enum.DataType.Double:
-                        case JALDETO.Metamodel.Enum.DataType.Char:
-                        case JALDETO.Metamodel.Enum.DataType.Bool:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeS8:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeU32:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeBool:
                             {
                                 return ParameterScalarExt.Create(parsedParameter, dmMetaModel, systemNode, block, gdcObjectCounters);
                             };
 
-                        case JALDETO.Metamodel.Enum.DataType.Enum8:
-                        case JALDETO.Metamodel.Enum.DataType.Enum16:
-                        case JALDETO.Metamodel.Enum.DataType.Enum32:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum8:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum16:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeEnum32:
                             {
                                 return ParameterEnumExt.Create(parsedParameter, dmMetaModel, systemNode, block, enums, gdcObjectCounters);
                             };
 
-                        case JALDETO.Metamodel.Enum.DataType.Struct:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct:
                             {
                                 return ParameterStructExt.Create(parsedParameter, dmMetaModel, systemNode, block, gdcObjectCounters);
                             };
@@ -227,15 +225,15 @@ namespace TwoWireTools
                             //Determine block type and set respective value
                             switch (block.Type)
                             {
-                                case JALDETO.Metamodel.Enum.BlockType.BlockUndefined:
+                                case JALDETO.Metamodel.Enum.BlockType.Gpd:
                                     {
                                         parameter.GdcObjectNumber.Add(gdcObjectCounters[block.Origin.FirstOrDefault()]["gpd"]++);
                                     }
                                     break;
                                     
-                                case JALDETO.Metamodel.Enum.BlockType.BlockSys:
-                                case JALDETO.Metamodel.Enum.BlockType.BlockAlgo:
-                                case JALDETO.Metamodel.Enum.BlockType.BlockProd:
+                                case JALDETO.Metamodel.Enum.BlockType.Lpd:
+                                case JALDETO.Metamodel.Enum.BlockType.Gdd:
+                                case JALDETO.Metamodel.Enum.BlockType.Lfd:
                                     {
                                         parameter.GdcObjectNumber.Add(gdcObjectCounters[block.Origin.FirstOrDefault()]["lpd"]++);
                                     }
@@ -255,7 +253,7 @@ namespace TwoWireTools
                         //Determine block type and check associated gdc object number range
                         switch (block.Type)
                         {
-                            case JALDETO.Metamodel.Enum.BlockType.BlockUndefined:
+                            case JALDETO.Metamodel.Enum.BlockType.Gpd:
                                 {
                                     if (parameter.GdcObjectNumber[0] < systemNode.GdcRangeDmGpd.LowerRange || parameter.GdcObjectNumber[0] > systemNode.GdcRangeDmGpd.UpperRange)
                                     {
@@ -265,9 +263,9 @@ namespace TwoWireTools
                                 }
                                 break;
 
-                            case JALDETO.Metamodel.Enum.BlockType.BlockSys:
-                            case JALDETO.Metamodel.Enum.BlockType.BlockAlgo:
-                            case JALDETO.Metamodel.Enum.BlockType.BlockProd:
+                            case JALDETO.Metamodel.Enum.BlockType.Lpd:
+                            case JALDETO.Metamodel.Enum.BlockType.Gdd:
+                            case JALDETO.Metamodel.Enum.BlockType.Lfd:
                                 {
                                     if (parameter.GdcObjectNumber[0] < systemNode.GdcRangeDmLpd.LowerRange || parameter.GdcObjectNumber[0] > systemNode.GdcRangeDmLpd.UpperRange)
                                     {
@@ -376,14 +374,14 @@ namespace TwoWireTools
                     parameter.ArrayLength = Convert.ToUInt32(dParsedParameter["sLength"]);
                     switch (parameter.DataType)
                     {
-                        case JALDETO.Metamodel.Enum.DataType.Unsigned8:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                             {
-                                parameter.DataType = JALDETO.Metamodel.Enum.DataType.Array;
+                                parameter.DataType = JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayU8;
                             } break;
 
-                        case JALDETO.Metamodel.Enum.DataType.Char:
+                        case JALDETO.Metamodel.Enum.DataType.DmElemTypeChar:
                             {
-                                parameter.DataType = JALDETO.Metamodel.Enum.DataType.String;
+                                parameter.DataType = JALDETO.Metamodel.Enum.DataType.DmElemTypeArrayChar;
                             }
                             break;
 
@@ -396,7 +394,7 @@ namespace TwoWireTools
                 }
 
                 //Do not process access levels for algo blocks
-                if (block.Type != JALDETO.Metamodel.Enum.BlockType.BlockAlgo)
+                if (block.Type != JALDETO.Metamodel.Enum.BlockType.Gdd)
                 {
                     switch (dParsedParameter["sAccessLevel"])
                     {
@@ -423,16 +421,16 @@ namespace TwoWireTools
                 switch (dParsedParameter["sCheckType"])
                 {
                     case "READ_ONLY":
-                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.Readonly;
+                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.DmChkTypeReadOnly;
                         break;
                     case "MINMAX":
-                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.MinMax;
+                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.DmChkTypeMinmax;
                         break;
                     case "PROCEDURE":
-                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.Procedure;
+                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.DmChkTypeProcedure;
                         break;
                     case "NONE":
-                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.None;
+                        parameter.CheckType = JALDETO.Metamodel.Enum.CheckType.DmChkTypeNone;
                         break;
                     default:
                         throw new Exception(GetParameterDebugLabel(dmMetaModel, parameter) + ", " + parameter.DataType + ": Check type is empty or unknown.");
@@ -446,13 +444,13 @@ namespace TwoWireTools
                     case "":
                     case "NA":
                     case "non_SIL":
-                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.NonSil;
+                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.None;
                         break;
                     case "SIL_relevant":
-                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.SilRelevant;
+                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.Relevant;
                         break;
                     case "SIL_critical":
-                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.SilCritical;
+                        parameter.SilClass = JALDETO.Metamodel.Enum.SilClass.Critical;
                         break;
                     default:
                         throw new Exception(GetParameterDebugLabel(dmMetaModel, parameter) + ", " + dParsedParameter["sSilClassification"] + ": SIL classification is empty or unknown.");

@@ -1,6 +1,4 @@
 using System;
-using JALDETO.Metamodel.Device;
-using JALDETO.Metamodel.Module;
 using JALDETO.Metamodel.Parameter;
 using JALDETO.Metamodel.Enum;
 
@@ -23,52 +21,52 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case DataType.Char:
+                case DataType.DmElemTypeS8:
                     typeString = "char";
                     break;
-                case DataType.UnsignedChar:
+                case DataType.DmElemTypeU8:
                     typeString = "byte";
                     break;
-                case DataType.WordSigned:
+                case DataType.DmElemTypeS16:
                     typeString = "integer";
                     break;
-                case DataType.WordUnsigned:
+                case DataType.DmElemTypeU16:
                     typeString = "word";
                     break;
-                case DataType.DoubleWordSigned:
+                case DataType.DmElemTypeS32:
                     typeString = "long";
                     break;
-                case DataType.DoubleWordUnsigned:
+                case DataType.DmElemTypeU32:
                     typeString = "ulong";
                     break;
-                case DataType.FloatPrecision:
+                case DataType.DmElemTypeF32:
                     typeString = "float";
                     break;
-                case DataType.DoublePrecision:
+                case DataType.DmElemTypeF64:
                     typeString = "double";
                     break;
-                case DataType.EnumerationCharSigned:
+                case DataType.DmElemTypeEnum8:
                     typeString = "byte";
                     break;
-                case DataType.EnumerationWordSigned:
+                case DataType.DmElemTypeEnum16:
                     typeString = "word";
                     break;
-                case DataType.EnumerationDoubleWordUnsigned:
+                case DataType.DmElemTypeEnum32:
                     typeString = "ulong";
                     break;
-                case DataType.ArrayChar:
+                case DataType.DmElemTypeChar:
                     typeString = "char";
                     break;
-                case DataType.ArrayUnsignedChar:
+                case DataType.DmElemTypeBool:
                     typeString = "byte";
                     break;
-                case DataType.ArrayHex:
+                case DataType.DmElemTypeArrayU8:
                     typeString = "arrayHex";
                     break;
-                case DataType.ArrayText:
+                case DataType.DmElemTypeArrayChar:
                     typeString = "arrayText";
                     break;
-                case DataType.Struct:
+                case DataType.DmElemTypeStruct:
                     //If the type of the meta data is struct ,inspect ParentType for value.
                     if (parameter.ParentType == "Date_t")
                     {
@@ -96,18 +94,18 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case DataType.FloatPrecision:
-                case DataType.DoublePrecision:
-                case DataType.EnumerationCharSigned:
-                case DataType.EnumerationWordSigned:
-                case DataType.EnumerationDoubleWordUnsigned:
-                case DataType.ArrayChar:
-                case DataType.ArrayUnsignedChar:
-                case DataType.ArrayHex:
-                case DataType.ArrayText:
+                case DataType.DmElemTypeF32:
+                case DataType.DmElemTypeF64:
+                case DataType.DmElemTypeEnum8:
+                case DataType.DmElemTypeEnum16:
+                case DataType.DmElemTypeEnum32:
+                case DataType.DmElemTypeChar:
+                case DataType.DmElemTypeBool:
+                case DataType.DmElemTypeArrayU8:
+                case DataType.DmElemTypeArrayChar:
                     defaultString = parameter.DefaultValueNum;
                     break;
-                case DataType.Char:
+                case DataType.DmElemTypeS8:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToSByte(parameter.DefaultValueNum, 16).ToString();
@@ -117,7 +115,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.UnsignedChar:
+                case DataType.DmElemTypeU8:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToByte(parameter.DefaultValueNum, 16).ToString();
@@ -127,7 +125,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.WordSigned:
+                case DataType.DmElemTypeS16:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToInt16(parameter.DefaultValueNum, 16).ToString();
@@ -137,7 +135,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.WordUnsigned:
+                case DataType.DmElemTypeU16:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToUInt16(parameter.DefaultValueNum, 16).ToString();
@@ -147,7 +145,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.DoubleWordSigned:
+                case DataType.DmElemTypeS32:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToInt32(parameter.DefaultValueNum, 16).ToString();
@@ -157,7 +155,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.DoubleWordUnsigned:
+                case DataType.DmElemTypeU32:
                     if (parameter.DefaultValueNum.StartsWith("0x"))
                     {
                         defaultString = Convert.ToUInt32(parameter.DefaultValueNum, 16).ToString();
@@ -167,7 +165,7 @@ namespace TwoWireTools
                         defaultString = parameter.DefaultValueNum;
                     }
                     break;
-                case DataType.Struct:
+                case DataType.DmElemTypeStruct:
                     switch (parameter.ParentType)
                     {
                         case "Date_t":
@@ -358,19 +356,19 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case DataType.Char:
-                case DataType.UnsignedChar:
-                case DataType.WordSigned:
-                case DataType.WordUnsigned:
-                case DataType.DoubleWordSigned:
-                case DataType.DoubleWordUnsigned:
-                case DataType.FloatPrecision:
-                case DataType.DoublePrecision:
-                case DataType.EnumerationCharSigned:
-                case DataType.EnumerationWordSigned:
-                case DataType.EnumerationDoubleWordUnsigned:
-                case DataType.ArrayChar:
-                case DataType.ArrayUnsignedChar:
+                case DataType.DmElemTypeS8:
+                case DataType.DmElemTypeU8:
+                case DataType.DmElemTypeS16:
+                case DataType.DmElemTypeU16:
+                case DataType.DmElemTypeS32:
+                case DataType.DmElemTypeU32:
+                case DataType.DmElemTypeF32:
+                case DataType.DmElemTypeF64:
+                case DataType.DmElemTypeEnum8:
+                case DataType.DmElemTypeEnum16:
+                case DataType.DmElemTypeEnum32:
+                case DataType.DmElemTypeChar:
+                case DataType.DmElemTypeBool:
                     minString = parameter.ParameterScalar.MinValueNum;
                     break;
                 default:
@@ -390,19 +388,19 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case DataType.Char:
-                case DataType.UnsignedChar:
-                case DataType.WordSigned:
-                case DataType.WordUnsigned:
-                case DataType.DoubleWordSigned:
-                case DataType.DoubleWordUnsigned:
-                case DataType.FloatPrecision:
-                case DataType.DoublePrecision:
-                case DataType.EnumerationCharSigned:
-                case DataType.EnumerationWordSigned:
-                case DataType.EnumerationDoubleWordUnsigned:
-                case DataType.ArrayChar:
-                case DataType.ArrayUnsignedChar:
+                case DataType.DmElemTypeS8:
+                case DataType.DmElemTypeU8:
+                case DataType.DmElemTypeS16:
+                case DataType.DmElemTypeU16:
+                case DataType.DmElemTypeS32:
+                case DataType.DmElemTypeU32:
+                case DataType.DmElemTypeF32:
+                case DataType.DmElemTypeF64:
+                case DataType.DmElemTypeEnum8:
+                case DataType.DmElemTypeEnum16:
+                case DataType.DmElemTypeEnum32:
+                case DataType.DmElemTypeChar:
+                case DataType.DmElemTypeBool:
                     maxString = parameter.ParameterScalar.MaxValueNum;
                     break;
                 default:
@@ -422,46 +420,46 @@ namespace TwoWireTools
 
             switch (parameter.DataType)
             {
-                case DataType.Char:
-                case DataType.UnsignedChar:
+                case DataType.DmElemTypeS8:
+                case DataType.DmElemTypeU8:
                     sizeString = "1";
                     break;
-                case DataType.WordSigned:
-                case DataType.WordUnsigned:
+                case DataType.DmElemTypeS16:
+                case DataType.DmElemTypeU16:
                     sizeString = "2";
                     break;
-                case DataType.DoubleWordSigned:
-                case DataType.DoubleWordUnsigned:
+                case DataType.DmElemTypeS32:
+                case DataType.DmElemTypeU32:
                     sizeString = "4";
                     break;
-                case DataType.FloatPrecision:
+                case DataType.DmElemTypeF32:
                     sizeString = "4";
                     break;
-                case DataType.DoublePrecision:
+                case DataType.DmElemTypeF64:
                     sizeString = "8";
                     break;
-                case DataType.EnumerationCharSigned:
+                case DataType.DmElemTypeEnum8:
                     sizeString = "1";
                     break;
-                case DataType.EnumerationWordSigned:
+                case DataType.DmElemTypeEnum16:
                     sizeString = "2";
                     break;
-                case DataType.EnumerationDoubleWordUnsigned:
+                case DataType.DmElemTypeEnum32:
                     sizeString = "4";
                     break;
-                case DataType.ArrayChar:
+                case DataType.DmElemTypeChar:
                     sizeString = "1";
                     break;
-                case DataType.ArrayUnsignedChar:
+                case DataType.DmElemTypeBool:
                     sizeString = "1";
                     break;
-                case DataType.ArrayHex:
+                case DataType.DmElemTypeArrayU8:
                     sizeString = parameter.ArrayLength.ToString();
                     break;
-                case DataType.ArrayText:
+                case DataType.DmElemTypeArrayChar:
                     sizeString = parameter.ArrayLength.ToString();
                     break;
-                case DataType.Struct:
+                case DataType.DmElemTypeStruct:
                     switch (parameter.ParentType)
                     {
                         case "Date_t":

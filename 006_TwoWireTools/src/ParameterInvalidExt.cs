@@ -1,5 +1,3 @@
-using JALDETO.Metamodel.Device;
-using JALDETO.Metamodel.Module;
 using JALDETO.Metamodel.Parameter;
 using JALDETO.Metamodel.Enum;
 

@@ -37,13 +37,13 @@ namespace TwoWireTools
 					parameter.DefaultValueNum = GetArrayDefaultValueNum(dmMetaModel, parameter, dParsedParameter["sElementName"],
 						dParsedParameter["sDefaultValue"], false);
 
-					if (parameter.SilClass == SilClass.SIL_CLASS_NONE)
+					if (parameter.SilClass == SilClass.None)
 					{
 						parameter.DefaultValueSilC = parameter.DefaultValueC;
 						parameter.DefaultValueSilNum = parameter.DefaultValueNum;
 					}
-					else if (parameter.SilClass == SilClass.SIL_CLASS_AVAILABLE ||
-						parameter.SilClass == SilClass.SIL_CLASS_ALWAYS_ACTIVE)
+					else if (parameter.SilClass == SilClass.Relevant ||
+						parameter.SilClass == SilClass.Critical)
 					{
 						parameter.DefaultValueSilC = GetArrayDefaultValueC(dmMetaModel, parameter, dParsedParameter["sElementName"],
 						dParsedParameter["sSilDefaultValue"], true);
@@ -57,20 +57,20 @@ namespace TwoWireTools
 					parameter.DefaultValueC = GetDefaultValueC(dmMetaModel, parameter, dParsedParameter["sDefaultValue"], false);
 					parameter.DefaultValueNum = GetDefaultValueNum(dmMetaModel, parameter, dParsedParameter["sDefaultValue"], false);
 
-					if (parameter.SilClass == SilClass.SIL_CLASS_NONE)
+					if (parameter.SilClass == SilClass.None)
 					{
 						parameter.DefaultValueSilC = parameter.DefaultValueC;
 						parameter.DefaultValueSilNum = parameter.DefaultValueNum;
 					}
-					else if (parameter.SilClass == SilClass.SIL_CLASS_AVAILABLE ||
-						parameter.SilClass == SilClass.SIL_CLASS_ALWAYS_ACTIVE)
+					else if (parameter.SilClass == SilClass.Relevant ||
+						parameter.SilClass == SilClass.Critical)
 					{
 
 						parameter.DefaultValueSilC = GetDefaultValueC(dmMetaModel, parameter, dParsedParameter["sSilDefaultValue"], true);
 						parameter.DefaultValueSilNum = GetDefaultValueNum(dmMetaModel, parameter, dParsedParameter["sSilDefaultValue"], true);
 					}
 
-					if (block.Type != BlockType.Array)
+					if (parameter.DataType != DataType.DmElemTypeArrayU8)
 					{
 						parameterScalar.MinValueC = GetMinValueC(
 							dmMetaModel, parameter, dParsedParameter["sElementName"], dParsedParameter["sRange"], false);
@@ -82,14 +82,14 @@ namespace TwoWireTools
 						parameterScalar.MaxValueNum = GetMaxValueNum(
 							dmMetaModel, parameter, dParsedParameter["sElementName"], dParsedParameter["sRange"], false);
 
-						if (parameter.SilClass == SilClass.SIL_CLASS_NONE)
+						if (parameter.SilClass == SilClass.None)
 						{
 							parameterScalar.MinValueCSil = parameterScalar.MinValueC;
 							parameterScalar.MinValueNumSil = parameterScalar.MinValueNum;
 							parameterScalar.MaxValueCSil = parameterScalar.MaxValueC;
 							parameterScalar.MaxValueNumSil = parameterScalar.MaxValueNum;
 						}
-						else if(parameter.SilClass == SilClass.SIL_CLASS_AVAILABLE )
+						else if(parameter.SilClass == SilClass.Relevant )
 						{
 
 							parameterScalar.MinValueCSil = GetMinValueC(
@@ -102,7 +102,7 @@ namespace TwoWireTools
 							parameterScalar.MaxValueNumSil = GetMaxValueNum(
 								dmMetaModel, parameter, dParsedParameter["sElementName"], dParsedParameter["sSilRange"], true);
 						}
-						else if (parameter.SilClass == SilClass.SIL_CLASS_ALWAYS_ACTIVE)
+						else if (parameter.SilClass == SilClass.Critical)
 						{
 							parameterScalar.MinValueCSil = parameter.DefaultValueSilC;
 							parameterScalar.MinValueNumSil = parameter.DefaultValueSilNum;
@@ -132,9 +132,9 @@ namespace TwoWireTools
 
 			switch (parameter.DataType)
 			{
-				case DataType.Dm_prm_u8:
-				case DataType.Dm_prm_u32:
-				case DataType.Dm_prm_mh:
+				case DataType.DmElemTypeU8:
+				case DataType.DmElemTypeU32:
+				case DataType.DmElemTypeU16:
 				{
 					if (!sValue.Contains("u"))
 					{
@@ -143,7 +143,7 @@ namespace TwoWireTools
 				}
 				break;
 
-				case DataType.Dm_prm_f:
+				case DataType.DmElemTypeF32:
 				{
 					if (!sValue.Contains("0x") && !sValue.Contains("f"))
 					{
@@ -239,13 +239,13 @@ namespace TwoWireTools
 						if (e.Contains("0x"))
 						{
 							arrayValue += String.Format("{0:X2} ",
-								byte.Parse(e.Trim().Replace("0x", ""),
+								byte.Parse(e.Trim().Replace("u", "").Replace("0x", ""),
 								NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture));
 						}
 						else
 						{
 							arrayValue += String.Format("{0:X2} ",
-								byte.Parse(e.Trim(), CultureInfo.InvariantCulture));
+								byte.Parse(e.Trim().Replace("u", ""), CultureInfo.InvariantCulture));
 						}
 					}
 
@@ -338,7 +338,7 @@ namespace TwoWireTools
 					minValue = ParameterExt.GetParameterInfo(parameter).cMinValue;
 				}
 			}
-			else if (parameter.DataType != DataType.Dm_prm_rb)
+			else if (parameter.DataType != DataType.DmElemTypeChar)
 			{
 				throw new Exception(ParameterExt.GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " + _sRange + ": Scalar has wrong range definition");
 			}
@@ -363,7 +363,7 @@ namespace TwoWireTools
 					minValueNum = ParameterExt.GetParameterInfo(parameter).cAbsMinValue;
 				}
 			}
-			else if (parameter.DataType != DataType.Dm_prm_rb)
+			else if (parameter.DataType != DataType.DmElemTypeChar)
 			{
 				throw new Exception(ParameterExt.GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " + _sRange + ": Scalar has wrong range definition");
 			}
@@ -388,7 +388,7 @@ namespace TwoWireTools
 					valueC = ParameterExt.GetParameterInfo(parameter).cMaxValue;
 				}
 			}
-			else if (parameter.DataType != DataType.Dm_prm_rb)
+			else if (parameter.DataType != DataType.DmElemTypeChar)
 			{
 				throw new Exception(ParameterExt.GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " + _sRange + ": Scalar has wrong range definition");
 			}
@@ -413,7 +413,7 @@ namespace TwoWireTools
 					valueNum = ParameterExt.GetParameterInfo(parameter).cAbsMaxValue;
 				}
 			}
-			else if (parameter.DataType != DataType.Dm_prm_rb)
+			else if (parameter.DataType != DataType.DmElemTypeChar)
 			{
 				throw new Exception(ParameterExt.GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " + _sRange + ": Scalar has wrong range definition");
 			}

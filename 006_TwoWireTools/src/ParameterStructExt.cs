@@ -42,12 +42,12 @@ namespace TwoWireTools
         }
 
         parameter.DefaultValueC = dParsedParameter["sDefaultValue"];
-        if (parameter.SilClass == SilClass.SIL_CLASS_NONE)
+        if (parameter.SilClass == SilClass.None)
         {
           parameter.DefaultValueSilC = parameter.DefaultValueC;
         }
-        else if (parameter.SilClass == SilClass.SIL_CLASS_AVAILABLE ||
-          parameter.SilClass == SilClass.SIL_CLASS_ALWAYS_ACTIVE)
+        else if (parameter.SilClass == SilClass.Relevant ||
+          parameter.SilClass == SilClass.Critical)
         {
           parameter.DefaultValueSilC = parameter.DefaultValueC;
         }

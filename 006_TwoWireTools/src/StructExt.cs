@@ -162,7 +162,7 @@ namespace TwoWireTools
       structString += "}" + Environment.NewLine;
 
       var structObject = CommonHelper.CreateCSharpObjectFromString(structString, false, "TwoWireTools." + struct_.Label, 
-        new string[] { "system.dll", typeof(CommonHelper).Assembly.Location});
+        new string[] { "System.dll", typeof(CommonHelper).Assembly.Location});
 
       DmStructExtensions.InitStructStringDelegate(struct_, structObject);
       DmStructExtensions.InitStructSizeDelegate(struct_, structObject);
