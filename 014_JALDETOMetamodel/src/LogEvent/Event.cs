@@ -109,15 +109,15 @@ namespace JALDETO.Metamodel.LogEvent {
         /// GetHashCode treat as "not set". Changing one of these initial values means changing
         /// those tests as well.
         /// </summary>
-        private global::JALDETO.Metamodel.Enum.Configuration configuration_ = global::JALDETO.Metamodel.Enum.Configuration.ConfigInactive;
+        private global::JALDETO.Metamodel.Enum.Configuration configuration_ = global::JALDETO.Metamodel.Enum.Configuration.Release;
 
         /// <summary>Field number for the "updateMode" field.</summary>
         public const int UpdateModeFieldNumber = 16;
         /// <summary>
-        /// Operational is both the starting value and what a parsed entry holds when field 16 was
+        /// Differential is both the starting value and what a parsed entry holds when field 16 was
         /// absent from the input.
         /// </summary>
-        private global::JALDETO.Metamodel.Enum.RLogMode updateMode_ = global::JALDETO.Metamodel.Enum.RLogMode.Operational;
+        private global::JALDETO.Metamodel.Enum.RLogMode updateMode_ = global::JALDETO.Metamodel.Enum.RLogMode.Differential;
 
         /// <summary>Field number for the "persistentStorage" field.</summary>
         public const int PersistentStorageFieldNumber = 17;
@@ -129,10 +129,10 @@ namespace JALDETO.Metamodel.LogEvent {
         /// <summary>Field number for the "namurRelevance" field.</summary>
         public const int NamurRelevanceFieldNumber = 18;
         /// <summary>
-        /// NamurRoutineError is what a received entry reads as when its relevance was never sent,
+        /// Enable is what a received entry reads as when its relevance was never sent,
         /// because parsing starts from this initial value.
         /// </summary>
-        private global::JALDETO.Metamodel.Enum.NamurRelevance namurRelevance_ = global::JALDETO.Metamodel.Enum.NamurRelevance.NamurRoutineError;
+        private global::JALDETO.Metamodel.Enum.NamurRelevance namurRelevance_ = global::JALDETO.Metamodel.Enum.NamurRelevance.Enable;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public Event() {
@@ -398,10 +398,10 @@ namespace JALDETO.Metamodel.LogEvent {
           if (EventNo != 0) hash ^= EventNo.GetHashCode();
           // Enum fields count only when they differ from their initial member, matching the tests
           // in WriteTo and MergeFrom.
-          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.ConfigInactive) hash ^= Configuration.GetHashCode();
-          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Operational) hash ^= UpdateMode.GetHashCode();
+          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.Release) hash ^= Configuration.GetHashCode();
+          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Differential) hash ^= UpdateMode.GetHashCode();
           if (PersistentStorage != false) hash ^= PersistentStorage.GetHashCode();
-          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.NamurRoutineError) hash ^= NamurRelevance.GetHashCode();
+          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.Enable) hash ^= NamurRelevance.GetHashCode();
           // Unknown fields take part so that the hash stays consistent with Equals, which also
           // compares them.
           if (_unknownFields != null) {
@@ -478,11 +478,11 @@ namespace JALDETO.Metamodel.LogEvent {
             output.WriteRawTag(112);
             output.WriteUInt32(EventNo);
           }
-          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.ConfigInactive) {
+          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.Release) {
             output.WriteRawTag(120);
             output.WriteEnum((int) Configuration);
           }
-          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Operational) {
+          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Differential) {
             // Field 16 gives 16 << 3 = 128, which no longer fits in seven bits, so its varint tag
             // takes two bytes, 128 then 1. MergeFrom sees the decoded value 128.
             output.WriteRawTag(128, 1);
@@ -493,7 +493,7 @@ namespace JALDETO.Metamodel.LogEvent {
             output.WriteRawTag(136, 1);
             output.WriteBool(PersistentStorage);
           }
-          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.NamurRoutineError) {
+          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.Enable) {
             // 18 << 3 = 144, the third two-byte tag.
             output.WriteRawTag(144, 1);
             output.WriteEnum((int) NamurRelevance);
@@ -554,10 +554,10 @@ namespace JALDETO.Metamodel.LogEvent {
           if (EventNo != 0) {
             size += 1 + pb::CodedOutputStream.ComputeUInt32Size(EventNo);
           }
-          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.ConfigInactive) {
+          if (Configuration != global::JALDETO.Metamodel.Enum.Configuration.Release) {
             size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Configuration);
           }
-          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Operational) {
+          if (UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Differential) {
             // Fields 16 to 18 add 2 for their two-byte tags instead of 1.
             size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) UpdateMode);
           }
@@ -566,7 +566,7 @@ namespace JALDETO.Metamodel.LogEvent {
             // varint.
             size += 2 + 1;
           }
-          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.NamurRoutineError) {
+          if (NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.Enable) {
             size += 2 + pb::CodedOutputStream.ComputeEnumSize((int) NamurRelevance);
           }
           if (_unknownFields != null) {
@@ -623,16 +623,16 @@ namespace JALDETO.Metamodel.LogEvent {
           if (other.EventNo != 0) {
             EventNo = other.EventNo;
           }
-          if (other.Configuration != global::JALDETO.Metamodel.Enum.Configuration.ConfigInactive) {
+          if (other.Configuration != global::JALDETO.Metamodel.Enum.Configuration.Release) {
             Configuration = other.Configuration;
           }
-          if (other.UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Operational) {
+          if (other.UpdateMode != global::JALDETO.Metamodel.Enum.RLogMode.Differential) {
             UpdateMode = other.UpdateMode;
           }
           if (other.PersistentStorage != false) {
             PersistentStorage = other.PersistentStorage;
           }
-          if (other.NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.NamurRoutineError) {
+          if (other.NamurRelevance != global::JALDETO.Metamodel.Enum.NamurRelevance.Enable) {
             NamurRelevance = other.NamurRelevance;
           }
           // UnknownFieldSet.MergeFrom combines both sets; when neither has any fields,

@@ -79,7 +79,7 @@ namespace JALDETO.Metamodel.LogEvent {
       // reflection access. MetaModel's single null nested-type slot stands for the map entry
       // behind GroupsByLabel, which has no CLR class of its own.
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::JALDETO.Metamodel.LogEvent.FieldOptionReflection.Descriptor, global::JALDETO.Metamodel.Enum.EnumReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::JALDETO.Metamodel.FieldOptionReflection.Descriptor, global::JALDETO.Metamodel.Enum.EnumReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::JALDETO.Metamodel.LogEvent.Event), global::JALDETO.Metamodel.LogEvent.Event.Parser, new[]{ "Id", "Label", "Description", "DisplayMessage", "SymbolGlobalInternal", "SymbolGlobalSingle", "SymbolLocal", "ProducerMcu", "ProducerComponent", "SingleEventMapping", "NamurGroupsFixedLevel", "NamurGroupsConfigurableLevel", "GroupNo", "EventNo", "Configuration", "UpdateMode", "PersistentStorage", "NamurRelevance" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::JALDETO.Metamodel.LogEvent.Group), global::JALDETO.Metamodel.LogEvent.Group.Parser, new[]{ "Label", "NamurGroupsFixedLevel", "NamurGroupsConfigurableLevel", "GroupNo", "EventNo", "Configuration", "NamurRelevance" }, null, null, null),

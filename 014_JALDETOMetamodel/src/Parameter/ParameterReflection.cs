@@ -112,7 +112,7 @@ namespace JALDETO.Metamodel.Parameter
                 "ASABKAkSLwoFdmFsdWUYAiABKAsyIC5LUk9ITkUuTWV0YW1vZGVsLlBhcmFt",
                 "ZXRlci5Vbml0OgI4AWIGcHJvdG8z"));
           descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-              new pbr::FileDescriptor[] { global::JALDETO.Metamodel.Parameter.FieldOptionReflection.Descriptor, global::JALDETO.Metamodel.Enum.EnumReflection.Descriptor, },
+              new pbr::FileDescriptor[] { global::JALDETO.Metamodel.FieldOptionReflection.Descriptor, global::JALDETO.Metamodel.Enum.EnumReflection.Descriptor, },
               new pbr::GeneratedClrTypeInfo(null, new pbr::GeneratedClrTypeInfo[] {
                 /* Message types: TupleString Cluster Struct Unit Parameter ParameterScalar ParameterEnum ParameterStruct MetaModel */
                 new pbr::GeneratedClrTypeInfo(typeof(global::JALDETO.Metamodel.Parameter.TupleString), global::JALDETO.Metamodel.Parameter.TupleString.Parser, new[]{ "Item1", "Item2" }, null, null, null),

@@ -104,7 +104,7 @@ namespace JALDETO.Metamodel.RemoteFunction {
     private string includeHeader_ = "";
     /// <summary>Field number for the "accessLevel" field.</summary>
     public const int AccessLevelFieldNumber = 11;
-    private global::JALDETO.Metamodel.Enum.AccessLevel accessLevel_ = global::JALDETO.Metamodel.Enum.AccessLevel.Public;
+    private global::JALDETO.Metamodel.Enum.AccessLevel accessLevel_ = global::JALDETO.Metamodel.Enum.AccessLevel.User;
     /// <summary>Field number for the "isDeprecated" field.</summary>
     public const int IsDeprecatedFieldNumber = 12;
     private bool isDeprecated_;
@@ -269,7 +269,7 @@ namespace JALDETO.Metamodel.RemoteFunction {
       if (SystemNode.Length != 0) hash ^= SystemNode.GetHashCode();
       if (Component.Length != 0) hash ^= Component.GetHashCode();
       if (IncludeHeader.Length != 0) hash ^= IncludeHeader.GetHashCode();
-      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.Public) hash ^= AccessLevel.GetHashCode();
+      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.User) hash ^= AccessLevel.GetHashCode();
       if (IsDeprecated != false) hash ^= IsDeprecated.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -321,7 +321,7 @@ namespace JALDETO.Metamodel.RemoteFunction {
         output.WriteRawTag(82);
         output.WriteString(IncludeHeader);
       }
-      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.Public) {
+      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.User) {
         output.WriteRawTag(88);
         output.WriteEnum((int) AccessLevel);
       }
@@ -365,7 +365,7 @@ namespace JALDETO.Metamodel.RemoteFunction {
       if (IncludeHeader.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(IncludeHeader);
       }
-      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.Public) {
+      if (AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.User) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) AccessLevel);
       }
       if (IsDeprecated != false) {
@@ -410,7 +410,7 @@ namespace JALDETO.Metamodel.RemoteFunction {
       if (other.IncludeHeader.Length != 0) {
         IncludeHeader = other.IncludeHeader;
       }
-      if (other.AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.Public) {
+      if (other.AccessLevel != global::JALDETO.Metamodel.Enum.AccessLevel.User) {
         AccessLevel = other.AccessLevel;
       }
       if (other.IsDeprecated != false) {

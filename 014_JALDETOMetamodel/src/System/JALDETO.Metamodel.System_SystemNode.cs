@@ -26,19 +26,19 @@ namespace JALDETO.Metamodel.System {
         public const int FlashVerionFieldNumber = 9;
         private uint flashVerion_;
         public const int GdcRangeDmGpdFieldNumber = 12;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeDmGpd_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeDmGpd_;
         public const int GdcRangeDmLpdFieldNumber = 13;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeDmLpd_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeDmLpd_;
         public const int GdcRangeDdmFieldNumber = 14;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeDdm_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeDdm_;
         public const int GdcRangeLogFieldNumber = 15;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeLog_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeLog_;
         public const int GdcRangeVoterFieldNumber = 16;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeVoter_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeVoter_;
         public const int GdcRangeGlueFieldNumber = 17;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeGlue_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeGlue_;
         public const int GdcRangeBlFieldNumber = 18;
-        private global::JALDETO.Metamodel.Common.Range gdcRangeBl_;
+        private global::JALDETO.Metamodel.System.Range gdcRangeBl_;
         public const int GdcDmProtocolFieldNumber = 19;
         private uint gdcDmProtocol_;
         public const int GdcDmSilProtocolFieldNumber = 20;
@@ -184,7 +184,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeDmGpd {
+        public global::JALDETO.Metamodel.System.Range GdcRangeDmGpd {
             get { return gdcRangeDmGpd_; }
             set {
                 gdcRangeDmGpd_ = value;
@@ -192,7 +192,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeDmLpd {
+        public global::JALDETO.Metamodel.System.Range GdcRangeDmLpd {
             get { return gdcRangeDmLpd_; }
             set {
                 gdcRangeDmLpd_ = value;
@@ -200,7 +200,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeDdm {
+        public global::JALDETO.Metamodel.System.Range GdcRangeDdm {
             get { return gdcRangeDdm_; }
             set {
                 gdcRangeDdm_ = value;
@@ -208,7 +208,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeLog {
+        public global::JALDETO.Metamodel.System.Range GdcRangeLog {
             get { return gdcRangeLog_; }
             set {
                 gdcRangeLog_ = value;
@@ -216,7 +216,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeVoter {
+        public global::JALDETO.Metamodel.System.Range GdcRangeVoter {
             get { return gdcRangeVoter_; }
             set {
                 gdcRangeVoter_ = value;
@@ -224,7 +224,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeGlue {
+        public global::JALDETO.Metamodel.System.Range GdcRangeGlue {
             get { return gdcRangeGlue_; }
             set {
                 gdcRangeGlue_ = value;
@@ -232,7 +232,7 @@ namespace JALDETO.Metamodel.System {
         }
     
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::JALDETO.Metamodel.Common.Range GdcRangeBl {
+        public global::JALDETO.Metamodel.System.Range GdcRangeBl {
             get { return gdcRangeBl_; }
             set {
                 gdcRangeBl_ = value;
@@ -524,43 +524,43 @@ namespace JALDETO.Metamodel.System {
             }
             if (other.gdcRangeDmGpd_ != null) {
                 if (gdcRangeDmGpd_ == null) {
-                    gdcRangeDmGpd_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeDmGpd_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeDmGpd.MergeFrom(other.GdcRangeDmGpd);
             }
             if (other.gdcRangeDmLpd_ != null) {
                 if (gdcRangeDmLpd_ == null) {
-                    gdcRangeDmLpd_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeDmLpd_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeDmLpd.MergeFrom(other.GdcRangeDmLpd);
             }
             if (other.gdcRangeDdm_ != null) {
                 if (gdcRangeDdm_ == null) {
-                    gdcRangeDdm_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeDdm_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeDdm.MergeFrom(other.GdcRangeDdm);
             }
             if (other.gdcRangeLog_ != null) {
                 if (gdcRangeLog_ == null) {
-                    gdcRangeLog_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeLog_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeLog.MergeFrom(other.GdcRangeLog);
             }
             if (other.gdcRangeVoter_ != null) {
                 if (gdcRangeVoter_ == null) {
-                    gdcRangeVoter_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeVoter_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeVoter.MergeFrom(other.GdcRangeVoter);
             }
             if (other.gdcRangeGlue_ != null) {
                 if (gdcRangeGlue_ == null) {
-                    gdcRangeGlue_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeGlue_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeGlue.MergeFrom(other.GdcRangeGlue);
             }
             if (other.gdcRangeBl_ != null) {
                 if (gdcRangeBl_ == null) {
-                    gdcRangeBl_ = new global::JALDETO.Metamodel.Common.Range();
+                    gdcRangeBl_ = new global::JALDETO.Metamodel.System.Range();
                 }
                 GdcRangeBl.MergeFrom(other.GdcRangeBl);
             }
@@ -630,49 +630,49 @@ namespace JALDETO.Metamodel.System {
                     }
                     case 98: {
                         if (gdcRangeDmGpd_ == null) {
-                            gdcRangeDmGpd_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeDmGpd_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeDmGpd_);
                         break;
                     }
                     case 106: {
                         if (gdcRangeDmLpd_ == null) {
-                            gdcRangeDmLpd_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeDmLpd_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeDmLpd_);
                         break;
                     }
                     case 114: {
                         if (gdcRangeDdm_ == null) {
-                            gdcRangeDdm_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeDdm_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeDdm_);
                         break;
                     }
                     case 122: {
                         if (gdcRangeLog_ == null) {
-                            gdcRangeLog_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeLog_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeLog_);
                         break;
                     }
                     case 130: {
                         if (gdcRangeVoter_ == null) {
-                            gdcRangeVoter_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeVoter_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeVoter_);
                         break;
                     }
                     case 138: {
                         if (gdcRangeGlue_ == null) {
-                            gdcRangeGlue_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeGlue_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeGlue_);
                         break;
                     }
                     case 146: {
                         if (gdcRangeBl_ == null) {
-                            gdcRangeBl_ = new global::JALDETO.Metamodel.Common.Range();
+                            gdcRangeBl_ = new global::JALDETO.Metamodel.System.Range();
                         }
                         input.ReadMessage(gdcRangeBl_);
                         break;
