@@ -21,7 +21,7 @@ namespace JALDETO.KDN {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
             "CgtLZG5JRC5wcm90bxIKS1JPSE5FLktETiIoCgVLZG5JRBINCgVidXNJRBgB",
-            "IAXmCFUJSpfnRAQnQ8XFCTyKJTRbIEMUzDMzhG5p"));
+            "IAEoCRIQCghkZXZpY2VJRBgCIAEoCWIGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(null, new pbr::GeneratedClrTypeInfo[] {
