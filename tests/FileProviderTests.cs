@@ -70,8 +70,7 @@ namespace TwoWireTools.Tests
             string repository = "file://" + Path.Combine(dir, "repo");
             ConfigHelper config = Config(dir);
             config["UseSvn"] = "true";
-            Directory.CreateDirectory(config["PathSvn"]);
-            Run("ln", "-s /usr/bin/svn \"" + Path.Combine(config["PathSvn"], "svn.exe") + "\"");
+            config["PathSvn"] = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/svn"));
             Run("svnadmin", "create \"" + Path.Combine(dir, "repo") + "\"");
             Run("svn", "import -q -m add \"" + DmMetaModelTests.Data("DataCatalogue.xlsx") + "\" " + repository + "/trunk/DataCatalogue.xlsx");
 
@@ -80,6 +79,7 @@ namespace TwoWireTools.Tests
             SystemMetaModelExt system = LoadSystem(file);
             Assert.True(system.IsValid);
             Assert.Equal("DataCatalogue.xlsx SVN revision 1", system.GetReferenceString());
+            Assert.True(new FileProvider("File", config, repository + "/trunk/DataCatalogue.xlsx", true).Init());
 
             var folder = new FileProvider("Folder", config, repository + "/trunk", false);
             Assert.True(folder.Init());
