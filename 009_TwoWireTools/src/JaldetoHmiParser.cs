@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using Excel;
 using Google.Protobuf.Collections;
-using TwoWireProtobuf;
 using JALDETO.Metamodel.Translation;
-using TwoWireCommon;
 namespace TwoWireTools
 {
     public class HmiMenustructureParser
@@ -184,7 +182,7 @@ namespace TwoWireTools
         {
             LogHelper.log.Info($"Creating translation dictionary");
             translationDictionary = new Dictionary<string, Dictionary<string, HmiTranslation>>();
-            var dtTranslations = HmiMenustructure.Tables["Translations"];
+            var dtTranslations = HmiMenustructure.Tables["Translations"].Copy();
             Dictionary<string, int> TranslationsMapping = new Dictionary<string, int>();
             var supportedLaguages = new HashSet<string>();
             var tRows = dtTranslations.Rows;
@@ -246,7 +244,7 @@ namespace TwoWireTools
         {
             LogHelper.log.Info($"Creating translation dictionary");
             translationDictionaryById = new Dictionary<uint, Dictionary<string, HmiTranslation>>();
-            var dtTranslations = HmiMenustructure.Tables["Translations"];
+            var dtTranslations = HmiMenustructure.Tables["Translations"].Copy();
             Dictionary<string, int> TranslationsMapping = new Dictionary<string, int>();
             var supportedLaguages = new HashSet<string>();
             uint wellKnowParameterId = 0;

@@ -14,6 +14,7 @@ using Google.Protobuf;
 using JALDETO.Metamodel.Enum;
 using JALDETO.Metamodel.LogEvent;
 using Group = JALDETO.Metamodel.LogEvent.Group;
+using MetaModel = JALDETO.Metamodel.LogEvent.MetaModel;
 
 namespace TwoWireTools
 {
@@ -189,7 +190,7 @@ namespace TwoWireTools
                         _loggerGroup.Configuration = Configuration.Debug;
                         break;
                     case "OFF":
-                        _loggerGroup.Configuration = Configuration.Ignored;
+                        _loggerGroup.Configuration = Configuration.Off;
                         throw new DebugException("Internal event " + _loggerGroup.Label + " is ignored because configuration is set to off");
                     default:
                         throw new ErrorException(_loggerGroup.Label + ", Configuration: Value " + parsedEventGroup.sConfiguration + " is unknown");
@@ -287,7 +288,7 @@ namespace TwoWireTools
                             _loggerEvent.Configuration = Configuration.Debug;
                             break;
                         case "OFF":
-                            _loggerEvent.Configuration = Configuration.Ignored;
+                            _loggerEvent.Configuration = Configuration.Off;
                             throw new DebugException("Internal event " + _loggerEvent.Label + " is ignored because configuration is set to off");
                         default:
                             throw new ErrorException(_loggerEvent.Label + ", Configuration: Value " + parsedInternalEvent.sConfiguration + " is unknown");
