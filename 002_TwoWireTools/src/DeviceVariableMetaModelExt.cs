@@ -62,12 +62,12 @@ namespace TwoWireTools
             {
                 var deviceVariable = DeviceVariableExt.GetDdmDeviceVariable(ddmDeviceVariable);
                 if (deviceVariable == null)
-                    throw new Exception("Device variable " + ddmDeviceVariable["sDvIndex"] + " is invalid");
+                    throw new Exception("Device variable " + ddmDeviceVariable["sSymbol"] + " is invalid");
 
                 DeviceVariableMetaModel.DeviceVariables.Add(deviceVariable);
             }
 
-            if (DeviceVariableMetaModel.DeviceVariables.Max(x => x.SymbolValue) >= 0)
+            if (DeviceVariableMetaModel.DeviceVariables.Count > 0 && DeviceVariableMetaModel.DeviceVariables.Max(x => x.SymbolValue) >= 0)
             {
                 foreach (var deviceVariable in DeviceVariableMetaModel.DeviceVariables)
                 {

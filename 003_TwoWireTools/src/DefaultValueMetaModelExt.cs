@@ -73,7 +73,7 @@ namespace TwoWireTools
                                     throw new Exception($"Parameter ID not found");
                                 }
 
-                                if (parameter.DataType != JALDETO.Metamodel.Enum.DataType.TransducerSet)//They have no DefaultValue
+                                if (parameter.DataType != JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct)//They have no DefaultValue
                                 {
                                     DmParameterExport parameterEx = ParameterExt.GetExport(dmMetaModel, parameter);
                                     DefaultValue defaultValueSub = new DefaultValue();
@@ -90,7 +90,7 @@ namespace TwoWireTools
                                 Parameter parameter = parameterPair.Value;
                                 Block parameterBlock = ComponentMetaModel.BlocksById[parameter.BlockId];
 
-                                if (parameter.DataType != JALDETO.Metamodel.Enum.DataType.TransducerSet)//They have no DefaultValue
+                                if (parameter.DataType != JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct)//They have no DefaultValue
                                 {
                                     if (defaultValueSubsById.ContainsKey(parameter.Id))
                                     {
@@ -98,7 +98,7 @@ namespace TwoWireTools
                                     }
                                     else
                                     {
-                                        if (parameterBlock.Type == JALDETO.Metamodel.Enum.BlockType.NonDerivedParameter)
+                                        if (parameterBlock.Type == JALDETO.Metamodel.Enum.BlockType.Gpd)
                                         {
                                             DmParameterExport parameterEx = ParameterExt.GetExport(dmMetaModel, parameter);
                                             DefaultValue defaultValueSub = new DefaultValue();
