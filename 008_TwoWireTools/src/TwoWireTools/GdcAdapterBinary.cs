@@ -77,7 +77,7 @@ namespace TwoWireTools
                 txTel.payload = new byte[128];
                 Buffer.BlockCopy(atByte, 0, txTel.payload, 0, atByte.Length);
             }
-            virtualDevice.GdcRequest(txTel, ref rxTel);
+            virtualDevice.GdcRequest(txTel, out rxTel);
 
             AcyclicResponse retResponse = new AcyclicResponse();
             retResponse.error = GdcEventCode.GDC_OK;

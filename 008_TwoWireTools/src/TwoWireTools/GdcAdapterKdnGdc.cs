@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using TwoWirePasswordProvider;
 
 using JALDETO.KDN;
 using JALDETO.Protocol;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using TwoWireTools.PasswordProviderNew;
 
 namespace TwoWireTools
 {
@@ -68,14 +67,14 @@ namespace TwoWireTools
             {
                 AdapterInfo[] adapterInfo = new AdapterInfo[adapterCount];
                 GdcEventCode result = NativeMethods.BGDC_ScanAdapter(adapterCount, adapterInfo);
-                if (result != GdcEventCode.GDC_SUCCESS)
+                if (result != GdcEventCode.GDC_OK)
                 {
                     throw new Exception("BGDC_ScanAdapter: " + result);
                 }
                 LogHelper.log.Debug("BGDC_ScanAdapter: " + result);
 
                 result = NativeMethods.BGDC_DriverLoad(adapterCount, false, Gdc.config["PathAdapterFirmware"], callbackGdcEvent, IntPtr.Zero);
-                if (result != GdcEventCode.GDC_SUCCESS)
+                if (result != GdcEventCode.GDC_OK)
                 {
                     throw new Exception("BGDC_DriverLoad: " + result);
                 }
@@ -89,7 +88,7 @@ namespace TwoWireTools
                 {
                     result = NativeMethods.BGDC_SelectAdapter(gdcIndex, adapterInfo[0].type, adapterInfo[0].usbNo, false);
                 }
-                if (result != GdcEventCode.GDC_SUCCESS)
+                if (result != GdcEventCode.GDC_OK)
                 {
                     throw new Exception("BGDC_SelectAdapter: " + result);
                 }
@@ -107,7 +106,7 @@ namespace TwoWireTools
                 }
 
                 result = NativeMethods.BGDC_SetToken(gdcIndex, 0x02, 0x03);
-                if (result != GdcEventCode.GDC_SUCCESS)
+                if (result != GdcEventCode.GDC_OK)
                 {
                     throw new Exception("BGDC_SetToken: " + result);
                 }
@@ -151,7 +150,7 @@ namespace TwoWireTools
         {
             writeMonitedTelegramsToConsole = boWriteToConsole;
             GdcEventCode result = NativeMethods.BGDC_StartMonitoring(gdcIndex, ref ptrGtsFileName, boWriteToGtsFile, callbackMonitor, IntPtr.Zero);
-            if (result != GdcEventCode.GDC_SUCCESS)
+            if (result != GdcEventCode.GDC_OK)
             {
                 throw new Exception("BGDC_StartMonitoring: " + result);
             }
@@ -162,7 +161,7 @@ namespace TwoWireTools
         public override bool StopMonitoring()
         {
             GdcEventCode result = NativeMethods.BGDC_StopMonitoring(gdcIndex);
-            if (result != GdcEventCode.GDC_SUCCESS)
+            if (result != GdcEventCode.GDC_OK)
             {
                 throw new Exception("boStopMonitoring: " + result);
             }
@@ -195,7 +194,7 @@ namespace TwoWireTools
             ManualResetEvent commandFinished = new ManualResetEvent(false);
             GdcEventCode result = NativeMethods.BGDC_SendAcyclicRequest(gdcIndex, ref acyclicRequest, callbackAcyclic, commandFinished);
            
-            if (result == GdcEventCode.GDC_SUCCESS )
+            if (result == GdcEventCode.GDC_OK )
             {
                 LogHelper.log.Debug("BGDC_SendAcyclicRequest: " + result + " (" + acyclicRequest.objectNo + "." + acyclicRequest.subNo + ")");
                 if (acyclicRequestType == AcyclicRequestType.BROADCAST)
@@ -244,7 +243,7 @@ namespace TwoWireTools
             GdcEventCode result = NativeMethods.BGDC_SetDownloadConfigFile(Gdc.config["PathSoftwareDownload"]);
             LogHelper.log.Debug("BGDC_SetDownloadConfigFile: " + result);
 
-            if (result != GdcEventCode.GDC_SUCCESS)
+            if (result != GdcEventCode.GDC_OK)
             {
                 return false;
             }
@@ -252,7 +251,7 @@ namespace TwoWireTools
             result = NativeMethods.BGDC_InitialiseDownload(gdcIndex, downloadTarget, fileName, overwrite, callbackSoftwareDownloadStatus, commandFinished);
 
             LogHelper.log.Debug("BGDC_InitialiseDownload: " + result);
-            if (result == GdcEventCode.GDC_SUCCESS)
+            if (result == GdcEventCode.GDC_OK)
             {
                 if (await Task.Run(() => commandFinished.WaitOne(900000)) == false)
                 {
@@ -383,8 +382,8 @@ namespace TwoWireTools
             {
                 foreach (GdcTelegram gdcTelegram in telegramArray)
                 {
-                    if ((gdcTelegram.type == GdcTelegramType.ACYCLIC_REQUEST) ||
-                        (gdcTelegram.type == GdcTelegramType.ACYCLIC_RESPONSE) ||
+                    if ((gdcTelegram.type == GdcTelegramType.TELEGRAM_ACYCLIC_REQUEST) ||
+                        (gdcTelegram.type == GdcTelegramType.TELEGRAM_ACYCLIC_RESPONSE) ||
                         (gdcTelegram.type == GdcTelegramType.ACYCLIC_RESPONSE_BULK))
                     {
                         this.monitoredTelegrams.Add(gdcTelegram);

@@ -13,6 +13,7 @@ namespace TwoWireTools
         TELEGRAM_CONTROL = 4,
         TELEGRAM_ACYCLIC_REQUEST = 5,       // is any acyclic request
         TELEGRAM_ACYCLIC_RESPONSE = 6,      // is any acyclic response
-        TELEGRAM_BROADCAST = 7              // is any broadcast telegram
+        TELEGRAM_BROADCAST = 7,             // is any broadcast telegram
+        ACYCLIC_RESPONSE_BULK = 8
     }
 }

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace TwoWireTools.Tests
+{
+    // The adapters share the one native driver and Gdc.Instance: tests that use them run one at a time.
+    [Collection("Gdc")]
+    public class GdcAdapterTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        readonly List<Process> standIns = new List<Process>();
+
+        public GdcAdapterTests()
+        {
+            Directory.CreateDirectory(dir);
+            Assert.True(Gdc.config.Init());
+        }
+
+        public void Dispose()
+        {
+            foreach (var process in standIns)
+            {
+                if (!process.HasExited) process.Kill();
+                process.WaitForExit();
+            }
+            Directory.Delete(dir, true);
+        }
+
+        Process start(string fileName, string arguments)
+        {
+            var process = Process.Start(new ProcessStartInfo(fileName, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+            standIns.Add(process);
+            return process;
+        }
+
+        static void waitFor(Func<bool> ready)
+        {
+            for (int i = 0; i < 100 && !ready(); i++) Thread.Sleep(50);
+            Assert.True(ready());
+        }
+
+        static async Task writeAndReadBack(GdcAdapter adapter, int objectNo, params byte[] data)
+        {
+            await adapter.Request(AcyclicRequestType.STANDARD_REQUEST, objectNo, 0, 0xC1, data);
+            var read = await adapter.Request(AcyclicRequestType.STANDARD_REQUEST, objectNo, 0, 0xC0, null);
+            Assert.Equal(0x41, read.controlByte);
+            Assert.Equal(data, read.data.Take(read.dataCount));
+        }
+
+        [Fact]
+        public async Task UsbAdapterIsTheDefaultAndCarriesRequestsToTheDevice()
+        {
+            var usb = Gdc.Instance;
+            Assert.IsType<GdcAdapterUsb>(usb);
+            Assert.True(await usb.InitAdapter());
+            Assert.True(usb.IsAdapterLoggedIn());
+            usb.StartMonitoring(false, false);
+
+            await writeAndReadBack(usb, 1234, 1, 2, 3);
+            Assert.Equal(0, (await usb.Request(AcyclicRequestType.BROADCAST, 1234, 0, 0xC1, new byte[] { 9 })).dataCount);
+            usb.RequestCustom(new byte[] { 0xa2, 5, 0, 0xd3, 0x04, 0xC1, 7 });
+            usb.RequestCustom(new byte[] { 0xa2, 5, 0, 0xd3, 0x04, 0xC1, 8, 0 });   // the CRC is over all it is given: the device does not take it
+            var read = await usb.Request(AcyclicRequestType.STANDARD_REQUEST, 1235, 0, 0xC0, null);
+            Assert.Equal(new byte[] { 7 }, read.data.Take(read.dataCount));
+
+            usb.StopMonitoring();
+            Assert.Equal(new[] { "5:1234", "6:1234", "5:1234", "6:1234", "5:1235", "6:1235", "5:1235", "5:1235", "6:1235" },
+                usb.GetMonitoredTelegrams().Select(t => (int)t.type + ":" + t.objectNo));
+            usb.ReleaseAdapter();
+            Assert.False(usb.IsAdapterLoggedIn());
+        }
+
+        [Fact]
+        public async Task UsbDownloadFirmwareGivesTheResultOfTheStatusCallback()
+        {
+            var usb = new GdcAdapterUsb();
+            await usb.InitAdapter();
+            string image = Path.Combine(dir, "device.hex");
+            File.WriteAllBytes(image, new byte[10000]);
+            Gdc.config["PathSoftwareDownload"] = Path.Combine(dir, "missing.ini");
+            Assert.False(await usb.DownloadFirmware("device", image));
+
+            Gdc.config["PathSoftwareDownload"] = image;
+            Assert.True(await usb.DownloadFirmware("device", image));
+            Assert.False(await usb.DownloadFirmware("device", Path.Combine(dir, "missing.hex")));
+            usb.ReleaseAdapter();
+        }
+
+        [Fact]
+        public async Task UsbAdapterIsSelectedByHexAddress()
+        {
+            var usb = new GdcAdapterUsb();
+            usb.SetHexAddress(1);
+            Assert.True(await usb.InitAdapter());
+            usb.SetHexAddress(5);
+            var ex = await Assert.ThrowsAsync<Exception>(() => usb.InitAdapter());
+            Assert.Equal("BGDC_SelectAdapter: GDC_ERROR_UNKNOWN_HEX_ADDRESS", ex.Message);
+            usb.ReleaseAdapter();
+        }
+
+        [Fact]
+        public async Task HartAdapterTunnelsRequestsThroughCommands136And137()
+        {
+            string modem = Path.Combine(dir, "modem"), device = Path.Combine(dir, "device");
+            start("socat", "pty,raw,echo=0,link=" + modem + " pty,raw,echo=0,link=" + device);
+            waitFor(() => File.Exists(modem) && File.Exists(device));
+            start("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe") + " --hart " + device).StandardOutput.ReadLine();
+
+            Gdc.config["HartComPort"] = modem;
+            var hart = new GdcAdapterHart();
+            Assert.True(await hart.InitAdapter());
+            await writeAndReadBack(hart, 300, 4, 5);
+            hart.ReleaseAdapter();
+            Assert.False(hart.IsAdapterLoggedIn());
+        }
+
+        [Fact]
+        public async Task BinaryAdapterLoadsTheLibraryNamedAfterTheDatabase()
+        {
+            var binary = new GdcAdapterBinary();
+            Assert.True(await binary.InitAdapter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "database", "CG20001200_ER1.0.6_.db")));
+            await writeAndReadBack(binary, 42, 6, 7, 8);
+            binary.ReleaseAdapter();
+        }
+
+        [Fact]
+        public void VirtualDeviceCallsReturnWhatWasSet()
+        {
+            var device = new VirtualDevice(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "database", "CG20001200_ER1.0.6_.dll"));
+            device.Init();
+            device.SetRequesterId(7);
+            Assert.Equal(7, device.GetRequesterId());
+            device.SetDvEnum(2, 5f);
+            device.SetDvEnum(2, -1f);
+            Assert.True(device.GetDvMinMax(2, out float min, out float max));
+            Assert.Equal(new[] { -1f, 5f }, new[] { min, max });
+            Assert.False(device.GetDvMinMax(3, out min, out max));
+            device.SetDvCyclic(4, 1f);
+            device.SetDvCyclic(1, 2f);
+            device.GetHmiDvSelection(out int a, out int b, out int c, out int d, out int e, out int f);
+            Assert.Equal(new[] { 4, 1, -1, -1, -1, -1 }, new[] { a, b, c, d, e, f });
+            device.PressKey(3);
+            device.Tick();
+            var frameBuffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(4096);
+            device.GetDisplayFramebuffer(frameBuffer, out int size);
+            Assert.Equal(1024, size);
+            Assert.Equal(3, System.Runtime.InteropServices.Marshal.ReadByte(frameBuffer));
+            Assert.Equal(1, System.Runtime.InteropServices.Marshal.ReadInt32(frameBuffer, 4));
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(frameBuffer);
+        }
+
+        [Fact]
+        public void AnAdapterSaysWhatItDoesNotSupport()
+        {
+            var ex = Assert.Throws<Exception>(() => new GdcAdapterBinary().StartMonitoring(true, false));
+            Assert.Equal("Function StartMonitoring not supported", ex.Message);
+        }
+    }
+}
