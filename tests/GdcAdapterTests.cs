@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -37,6 +39,26 @@ namespace TwoWireTools.Tests
             var process = Process.Start(new ProcessStartInfo(fileName, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
             standIns.Add(process);
             return process;
+        }
+
+        string startDeviceStandIn(string arguments)
+        {
+            var process = start("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe") + " " + arguments);
+            Assert.Equal("DeviceStandIn ready", process.StandardOutput.ReadLine());
+            return arguments;
+        }
+
+        // mosquitto on a free loopback port; MqttHost points at it
+        void startBroker()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            File.WriteAllText(Path.Combine(dir, "mosquitto.conf"), "listener " + port + " 127.0.0.1\nallow_anonymous true\n");
+            start("mosquitto", "-c " + Path.Combine(dir, "mosquitto.conf"));
+            waitFor(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } });
+            Gdc.config["MqttHost"] = "127.0.0.1:" + port;
         }
 
         static void waitFor(Func<bool> ready)
@@ -110,7 +132,7 @@ namespace TwoWireTools.Tests
             string modem = Path.Combine(dir, "modem"), device = Path.Combine(dir, "device");
             start("socat", "pty,raw,echo=0,link=" + modem + " pty,raw,echo=0,link=" + device);
             waitFor(() => File.Exists(modem) && File.Exists(device));
-            start("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe") + " --hart " + device).StandardOutput.ReadLine();
+            startDeviceStandIn("--hart " + device);
 
             Gdc.config["HartComPort"] = modem;
             var hart = new GdcAdapterHart();
@@ -118,6 +140,45 @@ namespace TwoWireTools.Tests
             await writeAndReadBack(hart, 300, 4, 5);
             hart.ReleaseAdapter();
             Assert.False(hart.IsAdapterLoggedIn());
+        }
+
+        [Fact]
+        public async Task MqttAdapterRequestsOverTheRawInterface()
+        {
+            startBroker();
+            startDeviceStandIn("--mqtt " + Gdc.config["MqttHost"]);
+            var mqtt = new GdcAdapterMqtt();
+            Assert.True(await mqtt.InitAdapter());
+            Assert.True(mqtt.IsAdapterLoggedIn());
+            await writeAndReadBack(mqtt, 1000, 9, 8, 7, 6);
+            mqtt.ReleaseAdapter();
+            Assert.False(mqtt.IsAdapterLoggedIn());
+        }
+
+        [Fact]
+        public async Task KdnGdcAdapterListsTheDevicesAndRequestsTheOneSet()
+        {
+            startBroker();
+            startDeviceStandIn("--mqtt " + Gdc.config["MqttHost"] + " Device17");
+            var kdn = new GdcAdapterKdnGdc();
+            Assert.True(await kdn.InitAdapter());
+            var ident = Assert.Single(await kdn.GetKdnIdentList());
+            Assert.Equal("Device17", ident["DeviceID"]);
+            kdn.SetDeviceId(ident["DeviceID"]);
+            await writeAndReadBack(kdn, 77, 1);
+            Assert.Null((await kdn.Request(AcyclicRequestType.BROADCAST, 77, 0, 0xC1, new byte[] { 2 })).data);
+            kdn.ReleaseAdapter();
+        }
+
+        [Fact]
+        public async Task ARequestNobodyAnswersEndsInTheTimeout()
+        {
+            startBroker();
+            var mqtt = new GdcAdapterMqtt();
+            await mqtt.InitAdapter();
+            var ex = await Assert.ThrowsAsync<Exception>(() => mqtt.Request(AcyclicRequestType.STANDARD_REQUEST, 5, 1, 0xC0, null));
+            Assert.Equal("Timeout (5000 ms) on BGDC_SendAcyclicRequest (5.1)", ex.Message);
+            mqtt.ReleaseAdapter();
         }
 
         [Fact]

@@ -1,6 +1,8 @@
-// Stands in for the field device behind the HART modem and the MQTT gateway (see Device.cs, Hart.cs).
-// DeviceStandIn --hart <pty>        answers HART frames on the device end of a socat pty pair
+// Stands in for the field device behind the HART modem and the MQTT gateway (see Device.cs, Hart.cs, Gateway.cs).
+// DeviceStandIn --hart <pty>                        answers HART frames on the device end of a socat pty pair
+// DeviceStandIn --mqtt <host[:port]> [<device id>]  answers the raw-interface and KDN topics on the broker
 using System;
+using System.Threading;
 
 namespace DeviceStandIn
 {
@@ -15,7 +17,14 @@ namespace DeviceStandIn
                 hart.Run();
                 return 0;
             }
-            Console.Error.WriteLine("usage: DeviceStandIn --hart <pty>");
+            if ((args.Length == 2 || args.Length == 3) && args[0] == "--mqtt")
+            {
+                new Gateway(args[1], args.Length == 3 ? args[2] : "StandInDevice");
+                Console.WriteLine("DeviceStandIn ready");
+                Thread.Sleep(Timeout.Infinite);
+                return 0;
+            }
+            Console.Error.WriteLine("usage: DeviceStandIn --hart <pty> | --mqtt <host[:port]> [<device id>]");
             return 1;
         }
     }

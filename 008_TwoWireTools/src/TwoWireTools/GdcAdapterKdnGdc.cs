@@ -7,7 +7,6 @@ using JALDETO.Protocol;
 using JALDETO.Protocol.GdcAdapter;
 using uPLibrary.Networking.M2Mqtt;
 using uPLibrary.Networking.M2Mqtt.Messages;
-using uPLibrary.Networking.M2Mqtt.Utility;
 using Google.Protobuf;
 using System.Threading;
 

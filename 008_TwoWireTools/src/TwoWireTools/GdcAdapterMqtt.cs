@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using uPLibrary.Networking.M2Mqtt;
 using uPLibrary.Networking.M2Mqtt.Messages;
-using uPLibrary.Networking.M2Mqtt.Utility;
 using Google.Protobuf;
 using JALDETO.KDN.RawInterface;
 using System.Threading;
