@@ -115,11 +115,15 @@ namespace TwoWireTools.Tests
         }
 
         [Fact]
-        public async Task UsbAdapterIsSelectedByHexAddress()
+        public async Task UsbAdapterIsSelectedByHexAddressOrUsesTheThreadIndexSetUpByItsHost()
         {
             var usb = new GdcAdapterUsb();
             usb.SetHexAddress(1);
             Assert.True(await usb.InitAdapter());
+            var thread = new GdcAdapterUsb();
+            thread.SetThreadIndex(0);
+            Assert.True(await thread.InitAdapter());
+            await writeAndReadBack(thread, 10, 1);
             usb.SetHexAddress(5);
             var ex = await Assert.ThrowsAsync<Exception>(() => usb.InitAdapter());
             Assert.Equal("BGDC_SelectAdapter: GDC_ERROR_UNKNOWN_HEX_ADDRESS", ex.Message);
