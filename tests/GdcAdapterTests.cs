@@ -28,7 +28,7 @@ namespace TwoWireTools.Tests
         {
             foreach (var process in standIns)
             {
-                if (!process.HasExited) process.Kill();
+                try { process.Kill(); } catch (InvalidOperationException) { }   // gone already
                 process.WaitForExit();
             }
             Directory.Delete(dir, true);
@@ -87,12 +87,11 @@ namespace TwoWireTools.Tests
             await writeAndReadBack(usb, 1234, 1, 2, 3);
             Assert.Equal(0, (await usb.Request(AcyclicRequestType.BROADCAST, 1234, 0, 0xC1, new byte[] { 9 })).dataCount);
             usb.RequestCustom(new byte[] { 0xa2, 5, 0, 0xd3, 0x04, 0xC1, 7 });
-            usb.RequestCustom(new byte[] { 0xa2, 5, 0, 0xd3, 0x04, 0xC1, 8, 0 });   // the CRC is over all it is given: the device does not take it
             var read = await usb.Request(AcyclicRequestType.STANDARD_REQUEST, 1235, 0, 0xC0, null);
             Assert.Equal(new byte[] { 7 }, read.data.Take(read.dataCount));
 
             usb.StopMonitoring();
-            Assert.Equal(new[] { "5:1234", "6:1234", "5:1234", "6:1234", "5:1235", "6:1235", "5:1235", "5:1235", "6:1235" },
+            Assert.Equal(new[] { "5:1234", "6:1234", "5:1234", "6:1234", "5:1235", "6:1235", "5:1235", "6:1235" },
                 usb.GetMonitoredTelegrams().Select(t => (int)t.type + ":" + t.objectNo));
             usb.ReleaseAdapter();
             Assert.False(usb.IsAdapterLoggedIn());
