@@ -41,11 +41,10 @@ namespace TwoWireTools.Tests
             return process;
         }
 
-        string startDeviceStandIn(string arguments)
+        void startDeviceStandIn(string arguments)
         {
             var process = start("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe") + " " + arguments);
             Assert.Equal("DeviceStandIn ready", process.StandardOutput.ReadLine());
-            return arguments;
         }
 
         // mosquitto on a free loopback port; MqttHost points at it
