@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using TwoWirePasswordProvider;
 
 using JALDETO.KDN;
 using JALDETO.Protocol;
 using JALDETO.Protocol.GdcAdapter;
 using uPLibrary.Networking.M2Mqtt;
 using uPLibrary.Networking.M2Mqtt.Messages;
-using uPLibrary.Networking.M2Mqtt.Utility;
 using Google.Protobuf;
 using System.Threading;
 
