@@ -1,5 +1,4 @@
 namespace TwoWireTools {
-    using JALDETO.Metamodel.MetaModel.DataModel;
     using JALDETO.Metamodel.Parameter;
     using System;
     using System.Collections.Generic;
@@ -173,7 +172,7 @@ namespace TwoWireTools {
 
         public static async Task<bool> boOpenEditSession() {
             AcyclicResponse editModusOpenResponse = await GdcWrapper.boGdcRequest(
-                AcyclicRequestType.GDC_WRITE_REQUEST,
+                AcyclicRequestType.STANDARD_REQUEST,
                 4354, // GS_COM_NVRAM (Processor/Functional Unit), GS_MT_ENTER_EDIT_MODE (39 JALDETO Device Manager protocol specification)
                 0,
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
@@ -187,7 +186,7 @@ namespace TwoWireTools {
 
         public static async Task<bool> boCloseEditSession() {
             AcyclicResponse editModusCloseResponse = await GdcWrapper.boGdcRequest(
-                AcyclicRequestType.GDC_WRITE_REQUEST,
+                AcyclicRequestType.STANDARD_REQUEST,
                 4355, // GS_COM_NVRAM (Processor/Functional Unit), GS_MT_EXIT_EDIT_MODE (39 JALDETO Device Manager protocol specification)
                 0,
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
@@ -202,7 +201,7 @@ namespace TwoWireTools {
         public static async Task<bool> boZapNvramMain() {
             LogHelper.log.Info("Zapping main NVRAM");
             AcyclicResponse zapResponse = await GdcWrapper.boGdcRequest(
-                AcyclicRequestType.GDC_WRITE_REQUEST,
+                AcyclicRequestType.STANDARD_REQUEST,
                 2306, //GS_COM_NVRAM (Processor/Functional Unit), GS_CM_ZAP_NVRAM (39 JALDETO Device Manager protocol specification)
                 0,
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
@@ -218,7 +217,7 @@ namespace TwoWireTools {
         public static async Task<bool> boZapNvramSupport() {
             LogHelper.log.Info("Zapping support NVRAM");
             AcyclicResponse zapResponse = await GdcWrapper.boGdcRequest(
-                AcyclicRequestType.GDC_WRITE_REQUEST,
+                AcyclicRequestType.STANDARD_REQUEST,
                 4377,//0x1119
                 0,
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)

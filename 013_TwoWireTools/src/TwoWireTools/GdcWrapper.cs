@@ -24,8 +24,8 @@ namespace TwoWireTools {
                 if (boIsMonitoring) {
                     GdcTelegram tGdcTelegram = (GdcTelegram)Marshal.PtrToStructure(ptrGdcTelegram, typeof(GdcTelegram));
                     switch (tGdcTelegram.type) {
-                        case GdcTelegramType.GDCTlgType_RequestNoResponse:
-                        case GdcTelegramType.GDCTlgType_RequestResponse:
+                        case GdcTelegramType.TELEGRAM_BROADCAST:
+                        case GdcTelegramType.TELEGRAM_ACYCLIC_REQUEST:
                             tMonitoredTelegrams.Add(tGdcTelegram);
                             break;
                         default:
@@ -56,7 +56,7 @@ namespace TwoWireTools {
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
-                case GdcEventCode.GDCEVT_NoError:
+                case GdcEventCode.GDC_OK:
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
@@ -74,7 +74,7 @@ namespace TwoWireTools {
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[parameters.Count];
             for (int index = 0; index < parameters.Count; index++) {
-                atAcyclicRequest[index].type = AcyclicRequestType.GDCReqType_Read;
+                atAcyclicRequest[index].type = AcyclicRequestType.STANDARD_REQUEST;
                 atAcyclicRequest[index].objectNo = (Int32)parameters[index].GdcObjectNumber.FirstOrDefault();
                 atAcyclicRequest[index].subNo = 0;
                 atAcyclicRequest[index].controlByte = 192;
@@ -82,7 +82,7 @@ namespace TwoWireTools {
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
-                case GdcEventCode.GDCEVT_NoError:
+                case GdcEventCode.GDC_OK:
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
@@ -100,7 +100,7 @@ namespace TwoWireTools {
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[tDmParametersExport.Count];
             for (int index = 0; index < tDmParametersExport.Count; index++) {
-                atAcyclicRequest[index].type = AcyclicRequestType.GDCReqType_Read;
+                atAcyclicRequest[index].type = AcyclicRequestType.STANDARD_REQUEST;
                 atAcyclicRequest[index].objectNo = tDmParametersExport[index].u16GdcObject;
                 atAcyclicRequest[index].subNo = 0;
                 atAcyclicRequest[index].data = new byte[128];
@@ -111,7 +111,7 @@ namespace TwoWireTools {
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
-                case GdcEventCode.GDCEVT_NoError:
+                case GdcEventCode.GDC_OK:
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
@@ -129,7 +129,7 @@ namespace TwoWireTools {
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
-                case GdcEventCode.GDCEVT_NoError:
+                case GdcEventCode.GDC_OK:
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }

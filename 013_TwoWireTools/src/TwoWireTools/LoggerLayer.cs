@@ -141,7 +141,7 @@ namespace TwoWireTools {
             }
             AcyclicRequest[] atAcyclicRequests = new AcyclicRequest[i32NumberOfRequests];
             for (Int32 index = 0; index < i32NumberOfRequests; index++) {
-                atAcyclicRequests[index].type = AcyclicRequestType.GDCReqType_Read;
+                atAcyclicRequests[index].type = AcyclicRequestType.STANDARD_REQUEST;
                 atAcyclicRequests[index].objectNo = 4491;
                 atAcyclicRequests[index].subNo = index;
                 atAcyclicRequests[index].controlByte = 192;
@@ -172,7 +172,7 @@ namespace TwoWireTools {
         /// Get count of LogHistoryEntries in the log
         /// </summary>
         public static async Task<UInt16> u16GetLogHistoryCount() {
-            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.GDCReqType_Read, 4493, 0, 192);
+            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 192);
             if (tAcyclicResponse.dataCount == 2) {
                 UInt16 u16HistoryCount = BitConverter.ToUInt16(tAcyclicResponse.data, 0);
                 return u16HistoryCount;
@@ -186,7 +186,7 @@ namespace TwoWireTools {
         /// </summary>
         public static async Task<List<JALDETO.Metamodel.LogEvent.Event>> abGetActiveLogEvents() {
             List<JALDETO.Metamodel.LogEvent.Event> tActiveLogEvents = new List<JALDETO.Metamodel.LogEvent.Event>();
-            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.GDCReqType_Read, 4488, 0, 192);
+            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4488, 0, 192);
             for (Int32 byteIndex = 0; byteIndex < tAcyclicResponse.dataCount; byteIndex++) {
                 Byte dataByte = tAcyclicResponse.data[byteIndex];
                 for (Byte bitIndex = 0; bitIndex < 8; bitIndex++) {
@@ -208,7 +208,7 @@ namespace TwoWireTools {
         /// </summary>
         public static async Task<bool> boResetLogHistory() {
             LogHelper.log.Info("Resetting log history");
-            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.GDCReqType_Read, 4492, 0, 193);
+            AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4492, 0, 193);
             if (tAcyclicResponse.controlByte == 65)
                 return true;
             else

@@ -9,11 +9,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Windows.Documents;
 using System.Xml.Serialization;
 using static TwoWireTools.LoggerDef;
-using static JALDETO.Metamodel.Component.Group_HMI;
-using static TwoWireTools.shared;
 
 
 namespace TwoWireTools
@@ -196,11 +193,11 @@ namespace TwoWireTools
 
         public static void vInit(string pathDatabase)
         {
-            Shared.MemoryStreamStruct tMmsSystemMetaModel = Database.GetSystemMetaModelStreams(pathDatabase);
-            Shared.MemoryStreamStruct tMmsDmMetaModel = Database.GetDmMetaModelStreams(pathDatabase);
-            Shared.MemoryStreamStruct tMmsFunctionMetaModel = Database.GetFunctionMetaModelStreams(pathDatabase);
-            Shared.MemoryStreamStruct tMmsLoggerMetaModel = Database.GetLoggerMetaModelStreams(pathDatabase);
-            Shared.MemoryStreamStruct tMmsHmiMetaModel = Database.GetHmiMetaModelStreams(pathDatabase);
+            MemoryStreamStruct tMmsSystemMetaModel = Database.GetSystemMetaModelStreams(pathDatabase);
+            MemoryStreamStruct tMmsDmMetaModel = Database.GetDmMetaModelStreams(pathDatabase);
+            MemoryStreamStruct tMmsFunctionMetaModel = Database.GetFunctionMetaModelStreams(pathDatabase);
+            MemoryStreamStruct tMmsLoggerMetaModel = Database.GetLoggerMetaModelStreams(pathDatabase);
+            MemoryStreamStruct tMmsHmiMetaModel = Database.GetHmiMetaModelStreams(pathDatabase);
 
             systemMetaModel = new SystemMetaModelExt(tMmsSystemMetaModel);
 
@@ -259,7 +256,7 @@ namespace TwoWireTools
                     GdcTelegram tGdcTelegram = (GdcTelegram)Marshal.PtrToStructure(ptrGdcTelegram, typeof(GdcTelegram));
 
                     //broadcast telegram, device to master
-                    if (tGdcTelegram.type == GdcTelegramType.BROADCAST)
+                    if (tGdcTelegram.type == GdcTelegramType.TELEGRAM_BROADCAST)
                     {
                         //Analyse call of read / write acces.
                         if (DmLayer.dmMetaModel.ParameterMetaModel.MappingGdcToId.ContainsKey((UInt32)tGdcTelegram.objectNo))
@@ -403,7 +400,7 @@ namespace TwoWireTools
                         }
                     }
                     //replies, master to device
-                    else if (tGdcTelegram.type == GdcTelegramType.REPLY)
+                    else if (tGdcTelegram.type == GdcTelegramType.TELEGRAM_ACYCLIC_RESPONSE)
                     {
                         switch (tGdcTelegram.controlByte)
                         {
