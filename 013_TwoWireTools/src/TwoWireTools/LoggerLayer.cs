@@ -107,7 +107,7 @@ namespace TwoWireTools {
                         sPlus = "";
                         for (Int32 i = 0; i < entryCount; i++) {
                             LogHistoryEntry tLogHistoryEntry = CommonHelper.ByteArrayToStruct<LogHistoryEntry>(
-                                tGdcTelegram.rawData.Skip(tGdcTelegram.dataOffset + bOwnOffset).Take(Marshal.SizeOf(typeof(LogHistoryEntry))).ToArray());
+                                tGdcTelegram.rawData.Skip(tGdcTelegram.dataOffset + bOwnOffset + offset).Take(Marshal.SizeOf(typeof(LogHistoryEntry))).ToArray());
 
                             sPlus += "LOG Entry " + (baseId + i) + ":" + Environment.NewLine;
                             sPlus += tLogHistoryEntry.ToString();

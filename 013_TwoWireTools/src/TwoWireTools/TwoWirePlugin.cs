@@ -179,8 +179,6 @@ namespace TwoWireTools
                 if (boResult == true && tOpenFileDialog.FileName != "")
                 {
                     sPathDatabaseTmp = tOpenFileDialog.FileName;
-
-                    sDatabaseFileNameWithoutExtension = Path.GetFileNameWithoutExtension(sPathDatabaseTmp);
                 }
                 else
                 {
@@ -193,6 +191,8 @@ namespace TwoWireTools
 
         public static void vInit(string pathDatabase)
         {
+            sDatabaseFileNameWithoutExtension = Path.GetFileNameWithoutExtension(pathDatabase);
+
             MemoryStreamStruct tMmsSystemMetaModel = Database.GetSystemMetaModelStreams(pathDatabase);
             MemoryStreamStruct tMmsDmMetaModel = Database.GetDmMetaModelStreams(pathDatabase);
             MemoryStreamStruct tMmsFunctionMetaModel = Database.GetFunctionMetaModelStreams(pathDatabase);
