@@ -33,13 +33,9 @@ namespace PluginHost
             GdcWrapper.vStartMonitoring();
             foreach (string line in File.ReadAllLines(args[1]).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")))
             {
-                string[] fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                bool tooltip = fields.Last() == "tooltip";
-                string payload = fields.Length > 4 && fields[4] != "tooltip" ? fields[4] : "";
-                IntPtr telegram = Telegram((GdcTelegramType)Enum.Parse(typeof(GdcTelegramType), fields[0]), int.Parse(fields[1]), int.Parse(fields[2]),
-                    Convert.ToInt32(fields[3], 16), Enumerable.Range(0, payload.Length / 2).Select(i => Convert.ToByte(payload.Substring(2 * i, 2), 16)).ToArray());
+                IntPtr telegram = Telegram(line);
                 Console.WriteLine(line + Environment.NewLine + "  " + Analyse(telegram, false));
-                if (tooltip)
+                if (line.EndsWith("tooltip"))
                     Console.WriteLine("  " + Analyse(telegram, true).Replace(Environment.NewLine, Environment.NewLine + "  "));
                 GdcWrapper.vUpdate(ref telegram);
                 Marshal.FreeHGlobal(telegram);
@@ -61,11 +57,15 @@ namespace PluginHost
             return colour < 0 ? text : text + " [" + (TwoWireTools.TwoWirePlugin.GdcColorEnum)colour + "]";
         }
 
-        /// <summary>The telegram as the monitor hands it on: marshalled, the payload at dataOffset 6 of the raw telegram.</summary>
-        public static IntPtr Telegram(GdcTelegramType type, int objectNo, int subNo, int controlByte, byte[] payload)
+        /// <summary>The telegram of a line of the telegram file as the monitor hands it on: marshalled, the payload at dataOffset 6 of the raw telegram.</summary>
+        public static IntPtr Telegram(string line)
         {
-            GdcTelegram tGdcTelegram = new GdcTelegram { type = type, objectNo = objectNo, subNo = subNo, controlByte = controlByte, rawData = new byte[136], dataOffset = 6, dataCount = payload.Length };
-            payload.CopyTo(tGdcTelegram.rawData, tGdcTelegram.dataOffset);
+            string[] fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            string payload = fields.Length > 4 && fields[4] != "tooltip" ? fields[4] : "";
+            GdcTelegram tGdcTelegram = new GdcTelegram { type = (GdcTelegramType)Enum.Parse(typeof(GdcTelegramType), fields[0]), objectNo = int.Parse(fields[1]), subNo = int.Parse(fields[2]),
+                controlByte = Convert.ToInt32(fields[3], 16), rawData = new byte[136], dataOffset = 6, dataCount = payload.Length / 2 };
+            for (int i = 0; i < tGdcTelegram.dataCount; i++)
+                tGdcTelegram.rawData[tGdcTelegram.dataOffset + i] = Convert.ToByte(payload.Substring(2 * i, 2), 16);
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GdcTelegram)));
             Marshal.StructureToPtr(tGdcTelegram, ptr, false);
             return ptr;
