@@ -8,12 +8,6 @@ using CommandLine.Text;
 using System.Threading.Tasks;
 using System.Threading;
 
-using TwoWireCommon;
-using TwoWireDmMetaModel;
-using TwoWireFuncMetaModel;
-using TwoWireSystemMetaModel;
-using TwoWireDdmMetaModel;
-
 namespace TwoWireTools
 {
     public static class Scripter
@@ -218,7 +212,7 @@ namespace TwoWireTools
                             }
 
                             var sriptObject = CommonHelper.CreateCSharpObjectFromString(code, options.boDebugMode, "Script",
-                                assemblyPaths: new[] {
+                                referencedAssemblies: new[] {
                                     "System.dll",
                                     "System.Core.dll",
                                     "System.Xml.dll",
@@ -235,16 +229,13 @@ namespace TwoWireTools
                                     typeof(SystemMetaModelExt).Assembly.Location,
                                     typeof(DefaultValueMetaModelExt).Assembly.Location,
                                     typeof(log4net.ILog).Assembly.Location,
-                                    typeof(TwoWireCommon.LogHelper).Assembly.Location,
+                                    typeof(TwoWireTools.LogHelper).Assembly.Location,
                                     typeof(FragLayer).Assembly.Location,
                                     typeof(AcyclicResponse).Assembly.Location,
-                                    typeof(Microsoft.Win32.OpenFileDialog).Assembly.Location,
                                     typeof(JALDETO.Metamodel.Parameter.MetaModel).Assembly.Location,
                                     typeof(Google.Protobuf.IMessage).Assembly.Location,
                                     typeof(System.IO.Compression.ZipArchive).Assembly.Location,
-                                    typeof(TwoWirePasswordProviderNew.PasswordProvider).Assembly.Location,
-                                    typeof(System.Windows.MessageBox).Assembly.Location,
-                                    typeof(System.Windows.UIElement).Assembly.Location,
+                                    typeof(TwoWireTools.PasswordStruct).Assembly.Location,
                                     typeof(System.Windows.DependencyObject).Assembly.Location,
                                     typeof(System.Windows.Markup.IQueryAmbient).Assembly.Location,
                                     typeof(Ivi.Visa.IMessageBasedSession).Assembly.Location
