@@ -132,16 +132,19 @@ namespace TwoWireTools.Tests
         }
 
         [Fact]
-        public void TheExampleScriptPrintsAParameterOfTheDatabaseGiven()
+        public void TheExampleScriptLoadsTheDatabaseGivenPrintsAParameterAndExportsIt()
         {
             string zip = Path.Combine(dir, "catalogue.zip");
             using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
             {
                 archive.CreateEntryFromFile(DmMetaModelTests.Data("DataCatalogue.xlsx"), "DataCatalogue.xlsx");
             }
+            string exported = Path.Combine(bin, "output", "Parameter.json");
+            File.Delete(exported);
             var result = run("-s", Path.Combine(bin, "../../../../examples/scripts/PrintParameter.cs"), "-d", zip);
             Assert.Equal(0, result.exitCode);
             Assert.Contains("\"label\": \"Mode\"", result.output);
+            Assert.True(File.Exists(exported));
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using TwoWireTools;
 
-// Loads the device database given with -d (a .db, or a .zip of catalogues) and prints its first parameter.
+// Loads the device database given with -d (a .db, or a .zip of catalogues), prints its first parameter and
+// exports the System and DM models (.bin and .json) to the folder PathOutput of TwoWireScripter.config.
 #pragma warning disable 414 // Gdc, which TwoWireScripter puts in every script, is not used here
 public class Script
 {
@@ -18,6 +20,10 @@ public class Script
         {
             return Task.FromResult(false);
         }
+
+        string exportPath = Path.Combine(Scripter.config["PathOutput"], Path.GetFileName(path));
+        system.ExportMetaModel(CommonHelper.GetSystemMetaModelProtoFilePaths(exportPath));
+        dm.ExportMetaModel(CommonHelper.GetDmMetaModelProtoFilePaths(exportPath));
 
         foreach (var parameter in dm.ParameterMetaModel.ParametersById.Values)
         {
