@@ -51,6 +51,7 @@ namespace TwoWireTools.Tests
             string x = Path.Combine(dir, "bin", "x");
             c.SystemModel.ExportMetaModel(CommonHelper.GetSystemMetaModelProtoFilePaths(x));
             c.Dm.ExportMetaModel(CommonHelper.GetDmMetaModelProtoFilePaths(x));
+            new FunctionMetaModelExt(Database.GetFunctionMetaModelStreams(c.Location), c.SystemModel).ExportMetaModel(CommonHelper.GetRemoteFunctionMetaModelProtoFilePaths(x));
             c.Logger.ExportMetaModel(CommonHelper.GetLoggerMetaModelProtoFilePaths(x));
             c.Hmi.ExportMetaModel(CommonHelper.GetHmiMetaModelProtoFilePaths(x));
             c.DeviceVariable.ExportMetaModel(CommonHelper.GetDdmMetaModelProtoFilePaths(x));

@@ -31,7 +31,7 @@ namespace TwoWireTools.Tests
             }
         }
 
-        private static readonly Lazy<Models> excel = new Lazy<Models>(() => new Models(ExcelZip("DataCatalogue.xlsx")));
+        private static readonly Lazy<Models> excel = new Lazy<Models>(() => new Models(Catalogues.Zip("DataCatalogue.xlsx")));
 
         public static string NewDir()
         {
@@ -43,16 +43,6 @@ namespace TwoWireTools.Tests
         public static string Data(string name)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
-        }
-
-        private static string ExcelZip(string workbook)
-        {
-            string zip = Path.Combine(NewDir(), "catalogue.zip");
-            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
-            {
-                archive.CreateEntryFromFile(Data(workbook), "DataCatalogue.xlsx");
-            }
-            return zip;
         }
 
         private static List<string> Export(Models models, string dir)
@@ -237,7 +227,7 @@ namespace TwoWireTools.Tests
             log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(LogHelper).Assembly), log);
 
             // Block order lpd, gpd, gdd, lfd and a remote function name given twice.
-            var models = new Models(ExcelZip("DataCatalogueBadOrder.xlsx"));
+            var models = new Models(Catalogues.Zip("DataCatalogueBad.xlsx"));
             Assert.True(models.System.IsValid);
             Assert.False(models.Dm.IsValid);
             Assert.False(models.Function.IsValid);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
@@ -16,24 +15,9 @@ namespace TwoWireTools.Tests
         const string LogEvent = "TELEGRAM_ACYCLIC_RESPONSE 100 10 21 010401001400A00FA00F00010100002A00000002000000";
         const string LogHistory = "TELEGRAM_ACYCLIC_RESPONSE 100 10 22 0104010022008B118B1100020000000801E80300002A0000000200000002002000D0";
 
-        // The test catalogues' .db with the remote function model added
-        static readonly Lazy<string> database = new Lazy<string>(() =>
-        {
-            string dir = DmMetaModelTests.NewDir(), db = Path.Combine(dir, "device.db");
-            Catalogues c = Catalogues.Excel.Value;
-            new FunctionMetaModelExt(Database.GetFunctionMetaModelStreams(c.Location), c.SystemModel).ExportMetaModel(CommonHelper.GetRemoteFunctionMetaModelProtoFilePaths(Path.Combine(dir, "x")));
-            File.Copy(Catalogues.Db.Value.Location, db);
-            using (var archive = ZipFile.Open(db, ZipArchiveMode.Update))
-            {
-                foreach (string bin in Directory.GetFiles(dir, "*.bin"))
-                    archive.CreateEntryFromFile(bin, Path.GetFileName(bin));
-            }
-            return db;
-        });
-
         public TwoWirePluginTests()
         {
-            TwoWirePlugin.vInit(database.Value);
+            TwoWirePlugin.vInit(Catalogues.Db.Value.Location);
         }
 
         static string Analyse(string line, bool tooltip = false)

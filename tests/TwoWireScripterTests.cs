@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -134,11 +133,7 @@ namespace TwoWireTools.Tests
         [Fact]
         public void TheExampleScriptLoadsTheDatabaseGivenPrintsAParameterAndExportsIt()
         {
-            string zip = Path.Combine(dir, "catalogue.zip");
-            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
-            {
-                archive.CreateEntryFromFile(DmMetaModelTests.Data("DataCatalogue.xlsx"), "DataCatalogue.xlsx");
-            }
+            string zip = Catalogues.Zip("DataCatalogue.xlsx");
             string exported = Path.Combine(bin, "output", "Parameter.json");
             File.Delete(exported);
             var result = run("-s", Path.Combine(bin, "../../../../examples/scripts/PrintParameter.cs"), "-d", zip);
