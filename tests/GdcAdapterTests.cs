@@ -190,6 +190,11 @@ namespace TwoWireTools.Tests
             Assert.True(await binary.InitAdapter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "database", "CG20001200_ER1.0.6_.db")));
             await writeAndReadBack(binary, 42, 6, 7, 8);
             binary.ReleaseAdapter();
+            // a missing library: the clear error, and the finalizer of the device without a handle frees nothing
+            var ex = await Assert.ThrowsAsync<Exception>(() => binary.InitAdapter(Path.Combine(dir, "Missing.db")));
+            Assert.Equal("Cannot access " + Path.Combine(dir, "Missing.dll"), ex.Message);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
 
         [Fact]

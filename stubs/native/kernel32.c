@@ -1,6 +1,7 @@
 /* Stands in for the three kernel32 calls of TwoWireTools.Native (LoadLibrary, GetProcAddress, FreeLibrary)
  * over dlopen/dlsym/dlclose; mapped by the dllmap in TwoWireTools.dll.config. Backslashes in the path become
- * slashes, and a bare file name is looked up in the current directory as LoadLibrary does. */
+ * slashes, and a bare file name is looked up in the current directory as LoadLibrary does; a null handle is
+ * not freed (FALSE), as FreeLibrary answers it. */
 #include <dlfcn.h>
 #include <stdio.h>
 #include <string.h>
@@ -21,5 +22,5 @@ void *GetProcAddress(void *hModule, const char *procedureName)
 
 int FreeLibrary(void *hModule)
 {
-    return dlclose(hModule) == 0;
+    return hModule && dlclose(hModule) == 0;
 }
