@@ -13,7 +13,7 @@ namespace TwoWireTools.Tests
     public class TwoWirePluginTests
     {
         const string LogEvent = "TELEGRAM_ACYCLIC_RESPONSE 100 10 21 010401001400A00FA00F00010100002A00000002000000";
-        const string LogHistory = "TELEGRAM_ACYCLIC_RESPONSE 100 10 22 0104010022008B118B1100020000000801E80300002A0000000200000002002000D0";
+        const string LogHistory = "TELEGRAM_ACYCLIC_RESPONSE 100 10 22 010401002D008B118B1100020000000801E80300002A0000000200000002002000D00700000000000001000000";
 
         public TwoWirePluginTests()
         {
@@ -70,6 +70,9 @@ namespace TwoWireTools.Tests
             string tooltip = Analyse(LogHistory, true);
             Assert.Contains("LOG Entry 101:" + Environment.NewLine + "    tEventNumber: CLOG_EV_SENSOR_BROKEN", tooltip);
             Assert.Contains("LOG Entry 102:" + Environment.NewLine + "    tEventNumber: CLOG_EV_TEMP_HIGH", tooltip);
+            Assert.Contains("    u32TimeStamp: 2000" + Environment.NewLine + "    u32SpecificNumber: 0" + Environment.NewLine + "    tProducerMcu: NodeID_Main", tooltip);
+            // the telegram size is FRAG and OBJ header, u16, whole entries: one byte short is refused
+            Assert.EndsWith("#LOG#: : History size is invalid", Analyse(LogHistory.Substring(0, LogHistory.Length - 2)));
         }
 
         [Fact]
@@ -101,11 +104,14 @@ namespace TwoWireTools.Tests
                 Assert.True(await DmLayer.tWriteDmParameters(new List<DmParameterExport> { export }));
                 Assert.Equal("7.5", (await DmLayer.tReadDmParameters(new List<JALDETO.Metamodel.Parameter.Parameter> { gain })).Single().sActualValue);
 
-                // The stand-in device answers a read with what it was sent: one history entry of event 2, event 0 active.
-                await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 193, new byte[] { 1, 0 });
-                await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4491, 0, 193, new byte[] { 2, 0, 0x20, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 });
+                // The stand-in device answers a read with what was written to the same object and sub: a history of
+                // 7 entries (events 0-6) in pages of five as sub 0 and 1 of 4491, event 0 active.
+                await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 193, new byte[] { 7, 0 });
+                for (int page = 0; page < 2; page++)
+                    await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4491, page, 193,
+                        Enumerable.Range(page * 5, page == 0 ? 5 : 2).SelectMany(i => new byte[] { (byte)i, 0, 0x20, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 }).ToArray());
                 await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4488, 0, 193, new byte[] { 0x80 });
-                Assert.Equal(new ushort[] { 2 }, (await LoggerLayer.tGetLogHistoryEntries()).Select(e => e.tEventNumber));
+                Assert.Equal(new ushort[] { 0, 1, 2, 3, 4, 5, 6 }, (await LoggerLayer.tGetLogHistoryEntries()).Select(e => e.tEventNumber));
                 Assert.Equal(new[] { "Sensor broken" }, (await LoggerLayer.abGetActiveLogEvents()).Select(e => e.Label));
                 Assert.True(await LoggerLayer.boResetLogHistory());
             }

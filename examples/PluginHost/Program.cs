@@ -109,7 +109,8 @@ namespace PluginHost
             foreach (DmParameterExport read in await DmLayer.tReadDmParameters(new List<JALDETO.Metamodel.Parameter.Parameter> { gain }))
                 Console.WriteLine("Read " + read.sBlockType + read.sBlockName + "." + read.sParamName + ": " + read.sActualValue);
 
-            // The stand-in device answers a read with what it was sent: give it a log of two entries, event 2 active.
+            // The stand-in device answers a read with what was written to the same object and sub: give it a log of two
+            // entries (one page, sub 0 of 4491), event 2 active.
             await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 193, new byte[] { 2, 0 });
             await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4491, 0, 193, new byte[] {
                 0, 0, 0x08, 1, 0xE8, 3, 0, 0, 42, 0, 0, 0, 2, 0, 0, 0,

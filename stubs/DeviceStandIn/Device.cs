@@ -1,6 +1,6 @@
 // Stands in for the field device behind the HART modem and the gateway behind GdcAdapterMqtt / GdcAdapterKdnGdc:
-// the plain device of every stand-in. A write (control byte & 3 == 1) stores the payload under its object number,
-// any other request reads what was stored; both are answered FINAL_DONE (0x41).
+// the plain device of every stand-in. A write (control byte & 3 == 1) stores the payload under its object and sub
+// number, any other request reads what was stored; both are answered FINAL_DONE (0x41).
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,7 @@ namespace DeviceStandIn
     static class Device
     {
         const byte FINAL_DONE = 0x41;
-        static readonly Dictionary<int, byte[]> objects = new Dictionary<int, byte[]>();
+        static readonly Dictionary<int, byte[]> objects = new Dictionary<int, byte[]>();   // by object << 8 | sub
 
         // A GDC telegram: head (0xa2 request, 0xe2 broadcast), length (4 + payload), sub, object low/high,
         // control byte, payload, CRC. Returns the answer telegram, or null where the device gives none.
@@ -18,6 +18,7 @@ namespace DeviceStandIn
             if (request.Length - offset < 6) return null;
             int dataCount = Math.Max(0, Math.Min(request[offset + 1] - 4, request.Length - offset - 6));
             int objectNo = request[offset + 3] | (request[offset + 4] << 8);
+            int key = objectNo << 8 | request[offset + 2];
             byte[] answer = new byte[0];
             lock (objects)
             {
@@ -25,11 +26,11 @@ namespace DeviceStandIn
                 {
                     byte[] data = new byte[dataCount];
                     Array.Copy(request, offset + 6, data, 0, dataCount);
-                    objects[objectNo] = data;
+                    objects[key] = data;
                 }
-                else if (objects.ContainsKey(objectNo))
+                else if (objects.ContainsKey(key))
                 {
-                    answer = objects[objectNo];
+                    answer = objects[key];
                 }
             }
             if (request[offset] == 0xe2) return null;

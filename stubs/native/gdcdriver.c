@@ -179,7 +179,7 @@ static void carryTelegram(Job *job)
     monitorTelegram(&telegrams[count++], raw, broadcast ? TELEGRAM_BROADCAST : TELEGRAM_ACYCLIC_REQUEST, valid);
     if (valid)
     {
-        answerCount = device_request(objectNo, raw[5], raw + 6, dataCount, answer, &answerControl);
+        answerCount = device_request(objectNo, raw[2], raw[5], raw + 6, dataCount, answer, &answerControl);
         if (!broadcast)
         {
             buildTelegram(answerRaw, 0xa2, objectNo, raw[2], answerControl, answer, answerCount);

@@ -41,7 +41,7 @@ void GdcRequest(BinaryGdcTelegram request, BinaryGdcTelegram *response)
     memset(response, 0, sizeof(*response));
     response->objId = request.objId;
     response->sub = request.sub;
-    response->payloadLength = device_request(request.objId, request.ctrl, request.payload, request.payloadLength, response->payload, &response->ctrl);
+    response->payloadLength = device_request(request.objId, request.sub, request.ctrl, request.payload, request.payloadLength, response->payload, &response->ctrl);
 }
 
 void GetDisplayFramebuffer(unsigned char *displayFramebuffer, int *displayFrameBufferSize)

@@ -99,8 +99,8 @@ namespace TwoWireTools {
                     i32ColorEnum = 3;
                 }
             } else if (tObjHeader.u16ObjectIdDest == 4491) {
-                if ((tGdcTelegram.dataCount - 2) % Marshal.SizeOf(typeof(LogHistoryEntry)) == 0) {
-                    Byte entryCount = (Byte)((tGdcTelegram.dataCount - 2) / Marshal.SizeOf(typeof(LogHistoryEntry)));
+                if ((tGdcTelegram.dataCount - bOwnOffset - 2) % Marshal.SizeOf(typeof(LogHistoryEntry)) == 0) {
+                    Byte entryCount = (Byte)((tGdcTelegram.dataCount - bOwnOffset - 2) / Marshal.SizeOf(typeof(LogHistoryEntry)));
                     Byte baseId = (Byte)((tGdcTelegram.subNo * 10) + 1);
                     if (TwoWirePlugin.IsToolTip()) {
                         Byte offset = sizeof(UInt16);
