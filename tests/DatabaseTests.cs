@@ -3,6 +3,10 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using log4net;
+using log4net.Appender;
+using log4net.Core;
+using log4net.Repository.Hierarchy;
 using TwoWireTools;
 using Xunit;
 
@@ -42,6 +46,33 @@ namespace TwoWireTools.Tests
             byte[] dec = Encryption.Decrypt(enc, "key", iv).ToArray();
             Assert.Equal(text, dec.Take(text.Length));
             Assert.All(dec.Skip(text.Length), b => Assert.Equal(0, b));
+        }
+
+        [Fact]
+        public void LogHelperWithoutDebugLogsWarningsAndAbove()
+        {
+            var root = ((Hierarchy)LogManager.GetRepository(typeof(LogHelper).Assembly)).Root;
+            Level level = root.Level;
+            var appenders = root.Appenders.ToArray();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log");
+            try
+            {
+                LogHelper.Init(false);
+                Assert.Equal(Level.Warn, root.Level);
+                root.Level = Level.Debug;
+                LogHelper.Init(false, file);
+                LogHelper.log.Info("info line");
+                LogHelper.log.Warn("warn line");
+            }
+            finally
+            {
+                foreach (IAppender appender in root.Appenders.ToArray().Except(appenders))
+                    root.RemoveAppender(appender).Close();
+                root.Level = level;
+            }
+            string log = File.ReadAllText(file);
+            Assert.Contains("warn line", log);
+            Assert.DoesNotContain("info line", log);
         }
     }
 }

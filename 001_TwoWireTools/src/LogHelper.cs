@@ -17,6 +17,7 @@ namespace TwoWireTools
 
         public static void Init(bool debug = false, bool stackTrace = false)
         {
+            LogHelper.stackTrace = stackTrace;
             ManagedColoredConsoleAppender log4NetAppender = new ManagedColoredConsoleAppender
             {
                 Threshold = Level.All,
@@ -51,11 +52,8 @@ namespace TwoWireTools
 
             log4NetAppender.ActivateOptions();
             BasicConfigurator.Configure(log4NetAppender);
-            if (debug)
-            {
-                ((Hierarchy)LogManager.GetRepository()).Root.Level = debug ? Level.Debug : Level.Warn;
-                ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
-            }
+            ((Hierarchy)LogManager.GetRepository()).Root.Level = debug ? Level.Debug : Level.Warn;
+            ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
         }
 
         public static void Init(bool boDebug, string sFileName)
@@ -71,11 +69,8 @@ namespace TwoWireTools
 
             log4NetAppender.ActivateOptions();
             BasicConfigurator.Configure(log4NetAppender);
-            if (boDebug)
-            {
-                ((Hierarchy)LogManager.GetRepository()).Root.Level = boDebug ? Level.Debug : Level.Warn;
-                ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
-            }
+            ((Hierarchy)LogManager.GetRepository()).Root.Level = boDebug ? Level.Debug : Level.Warn;
+            ((Hierarchy)LogManager.GetRepository()).RaiseConfigurationChanged(EventArgs.Empty);
         }
     }
 }
