@@ -84,12 +84,12 @@ namespace TwoWireTools
             {
                 if (field.FieldType.IsPrimitive || field.FieldType.IsEnum || field.FieldType.Name.Equals("String"))
                 {
-                    sOutput += field.Name + ": " + field.GetValue(tStruct).ToString();
-                    if (--remaining > 0)
-                        sOutput += ", ";
+                    sOutput += field.Name + ": " + field.GetValue(tStruct)?.ToString();
                 }
                 else
-                    sOutput += field.GetValue(tStruct).ToString();
+                    sOutput += field.GetValue(tStruct)?.ToString();
+                if (--remaining > 0)
+                    sOutput += ", ";
 
             }
             return sOutput;

@@ -53,7 +53,7 @@ namespace TwoWireTools
             MemoryStreamStruct tMemoryStreamStruct = new MemoryStreamStruct();
             if (sPathExtension == ".zip")
             {
-                using (var fs = new FileStream(pathDatabase, FileMode.Open))
+                using (var fs = new FileStream(pathDatabase, FileMode.Open, FileAccess.Read))
                 using (var zipArchive = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
                     foreach (var entry in zipArchive.Entries)
@@ -63,7 +63,7 @@ namespace TwoWireTools
                             entry.FullName.Equals(fileNameExcel + ".xlsx"))
                         {
                             MemoryStream tMemoryStream = new MemoryStream();
-                            entry.Open().CopyTo(tMemoryStream);
+                            using (Stream tEntryStream = entry.Open()) tEntryStream.CopyTo(tMemoryStream);
                             tMemoryStreamStruct.memoryStreams.Add(tMemoryStream);
                             tMemoryStreamStruct.fileNames.Add(entry.FullName);
                             return tMemoryStreamStruct;
@@ -74,7 +74,7 @@ namespace TwoWireTools
             //if file is bin or Zip with binaries in it.
             else
             {
-                using (var fs = new FileStream(pathDatabase, FileMode.Open))
+                using (var fs = new FileStream(pathDatabase, FileMode.Open, FileAccess.Read))
                 using (var zipArchive = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
                     foreach (var filePath in filePaths)
@@ -84,7 +84,7 @@ namespace TwoWireTools
                             if (entry.FullName.Equals(filePath))
                             {
 								MemoryStream tMemoryStream = new MemoryStream();
-                                entry.Open().CopyTo(tMemoryStream);
+                                using (Stream tEntryStream = entry.Open()) tEntryStream.CopyTo(tMemoryStream);
                                 tMemoryStreamStruct.memoryStreams.Add(tMemoryStream);
                                 tMemoryStreamStruct.fileNames.Add(entry.FullName);
                                 tMemoryStreamStruct.isProtoFile = true;
@@ -109,7 +109,7 @@ namespace TwoWireTools
             //if file is excel or Zip with Excel in it
             if (sPathExtension == ".zip")
             {
-                using (var fs = new FileStream(pathDatabase, FileMode.Open))
+                using (var fs = new FileStream(pathDatabase, FileMode.Open, FileAccess.Read))
                 using (var zipArchive = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
                     foreach (var entry in zipArchive.Entries)
@@ -126,7 +126,7 @@ namespace TwoWireTools
             //if file is bin or Zip with binaries in it.
             else
             {
-                using (var fs = new FileStream(pathDatabase, FileMode.Open))
+                using (var fs = new FileStream(pathDatabase, FileMode.Open, FileAccess.Read))
                 using (var zipArchive = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
                     foreach (var filePath in filePaths)

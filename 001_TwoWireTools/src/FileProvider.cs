@@ -204,7 +204,7 @@ namespace TwoWireTools
           }
         }
 
-        var proc = new Process
+        using var proc = new Process
         {
           StartInfo =
           {
@@ -250,7 +250,7 @@ namespace TwoWireTools
 
       String cmd = "info \"" + pathFile_ + "\"";
 
-      var proc = new Process
+      using var proc = new Process
       {
         StartInfo =
         {

@@ -33,9 +33,14 @@ namespace TwoWireTools
                 }
 
                 tExcelReader.IsFirstRowAsColumnNames = true; // First row is column names
-                tDefaultValues = tExcelReader.AsDataSet ();
-
-                tExcelReader.Close();
+                try
+                {
+                    tDefaultValues = tExcelReader.AsDataSet ();
+                }
+                finally
+                {
+                    tExcelReader.Close();
+                }
 
                 IsValid = true;
             }

@@ -51,8 +51,14 @@ namespace TwoWireTools
 
                 // Treat first row as Header
                 tExcelReader.IsFirstRowAsColumnNames = true;
-                tDeviceVariableLayout = tExcelReader.AsDataSet();
-                tExcelReader.Close();
+                try
+                {
+                    tDeviceVariableLayout = tExcelReader.AsDataSet();
+                }
+                finally
+                {
+                    tExcelReader.Close();
+                }
 
                 IsValid = true;
             }

@@ -153,8 +153,14 @@ namespace TwoWireTools
 
                 // Treat first row as Header
                 tExcelReader.IsFirstRowAsColumnNames = true;
-                tDataCatalogue = tExcelReader.AsDataSet();
-                tExcelReader.Close();
+                try
+                {
+                    tDataCatalogue = tExcelReader.AsDataSet();
+                }
+                finally
+                {
+                    tExcelReader.Close();
+                }
 
                 IsValid = true;
             }
