@@ -81,9 +81,11 @@ namespace TwoWireTools.Tests
             Assert.Equal(new[] { "Dev", "Meas" }, m.Dm.ComponentMetaModel.ComponentById.Values.Select(x => x.LabelShort));
             Assert.Equal(new[] { "Mode_t", "Units_t" }, m.Dm.EnumMetaModel.Enums.Keys);
             // The planned parameter is left out; "auto" takes the first GPD number of the master.
-            Assert.Equal(10, m.Dm.ParameterMetaModel.ParametersById.Count);
+            Assert.Equal(11, m.Dm.ParameterMetaModel.ParametersById.Count);
             Assert.Equal(3u, m.Dm.ParameterMetaModel.MappingGdcToId[1000]);
             Assert.Equal("01 02 03 04", Param(1004).DefaultValueNum);
+            // A byte array default may be written as quoted characters.
+            Assert.Equal("61 62", Param(1007).DefaultValueNum);
             Assert.Equal(new[] { Tuple.Create(2u, 3u), Tuple.Create(2u, 4u) }, m.Dm.GetDmDepEdges());
             Assert.Equal("CG42", m.Dm.GetLayoutId());
             Assert.Equal("TestDevice", m.Dm.GetDeviceName());

@@ -656,7 +656,7 @@ namespace TwoWireTools
                                 }
                                 else
                                 {
-                                    LogHelper.log.Error(ParameterExt.GetParameterDebugLabel(this, tParameter) + ", " + tParameter.GdcObjectNumber.First() + ": GDC number has been assigned twice.");
+                                    LogHelper.log.Error(ParameterExt.GetParameterDebugLabel(this, tParameter) + ", " + tParameter.GdcObjectNumber[1] + ": GDC number has been assigned twice.");
                                     return false;
                                 }
                             }
@@ -1451,7 +1451,8 @@ namespace TwoWireTools
                     // The array must be written inside braces; the content between them is split
                     // on commas and each element reparsed. Hex is chosen for all elements when
                     // "0x" occurs anywhere in the value. For example, "{0x01u, 0x1F}" gives "1,
-                    // 31" and "{1u, 2u}" gives "1, 2".
+                    // 31" and "{1u, 2u}" gives "1, 2"; a quoted character gives its code, so
+                    // "{'a', 'b'}" gives "97, 98".
                     Regex tUintArrayRegEx = new Regex("{([a-zA-Z0-9_,\\s']+)}");
                     Match tUintArrayMatch = tUintArrayRegEx.Match(value);
                     if (tUintArrayMatch.Success)
@@ -1475,6 +1476,10 @@ namespace TwoWireTools
                                     throw new Exception(ParameterExt.GetParameterDebugLabel(this, parameter) + ", failed to parse byte value " + tNextByteAsString);
                                 }
 
+                            }
+                            else if (tNextByteAsString.Trim().StartsWith("'"))
+                            {
+                                tReturnValue += ((byte)tNextByteAsString.Trim()[1]).ToString(CultureInfo.InvariantCulture);
                             }
                             else
                             {

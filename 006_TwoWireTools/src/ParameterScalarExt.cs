@@ -242,6 +242,10 @@ namespace TwoWireTools
 								byte.Parse(e.Trim().Replace("u", "").Replace("0x", ""),
 								NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture));
 						}
+						else if (e.Trim().StartsWith("'"))
+						{
+							arrayValue += String.Format("{0:X2} ", (byte)e.Trim()[1]);
+						}
 						else
 						{
 							arrayValue += String.Format("{0:X2} ",
