@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Google.Protobuf.Collections;
 using JALDETO.Metamodel.Translation;
 using TwoWireTools;
@@ -206,6 +208,39 @@ namespace TwoWireTools.Tests
             var origin = dm.ParameterMetaModel.ParametersById[6];
             Assert.True(dm.ParameterMetaModel.Structs["Point_t"].StructStringExists());
             Assert.Equal("x: 1, y: -2", dm.GetActualValue(origin, payload));
+        }
+
+        [Fact]
+        public void CatalogueRowsInTheirUsualFormsParseWhateverTheLocale()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // A trailing comma with spaces after the last enum entry adds no entry.
+                var mode = EnumExt.Create(new Dictionary<string, string> { { "sEnumLabel", "Mode_t" }, { "sHeader", "dm_dev_devCfg.h" }, { "sEnumEntries", "Off, On = 2, Auto, " } });
+                Assert.Equal(new[] { "Off", "On", "Auto" }, mode.ValuesByName.Keys);
+
+                var unit = UnitExt.Create(new Dictionary<string, string> { { "sGroupname", "Temperature" }, { "sSymbol", "degF" }, { "sText", "F" },
+                    { "sUnitClass", "1" }, { "sUnitCode", "3" }, { "sActive", "x" }, { "sOffset", "-17.5" }, { "sFactor", "1.8" } });
+                Assert.Equal(new[] { -17.5, 1.8 }, new[] { unit.Offset, unit.Factor });
+
+                // Six floats of a cyclic data struct are 24 bytes.
+                var cyclic = new JALDETO.Metamodel.Parameter.Parameter { DataType = JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct,
+                    ParentType = "valCyclicData_t", DefaultValueRaw = "{1.5,0,0,0,0,2}" };
+                Assert.Equal("24", ParameterExt_CBM.GetSize(cyclic));
+                Assert.Equal("00 00 C0 3F 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 40", ParameterExt_CBM.GetDefault(cyclic));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            // A function without access level is left out (and logged), not the whole function model.
+            var function = new Dictionary<string, string> { { "sName", "Self Test" }, { "sStatus", "DM implemented" }, { "sGdcObjectNumber", "3005" },
+                { "sGdcObjectSubNumber", "" }, { "sDataType", "void" }, { "sElementName", "void vSelfTest( uint8_t )" }, { "sDescription", "Tests" },
+                { "sSender", "Dev" }, { "sNode", "Main" }, { "sAccessLevel", "" }, { "sInclude", "dev.h" } };
+            Assert.Null(FunctionExt.GetRemoteFunction(function));
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace TwoWireTools
                     entries = regex.Replace(entries, "");
 
                     // Then convert to array
-                    string[] entriesSplittedTemp = entries.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] entriesSplittedTemp = entries.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(x => x.Trim().Length > 0).ToArray();
 
                     // Check if array is bigger than 0
                     if (entriesSplittedTemp.Length > 0)

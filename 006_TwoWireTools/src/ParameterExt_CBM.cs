@@ -231,7 +231,7 @@ namespace TwoWireTools
                                 {
                                     defaultString = defaultString +
                                       System.BitConverter.ToString(
-                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture))).Replace("-", " ") + " ";
                                 }
                                 defaultString = defaultString.Trim();
                             }
@@ -288,7 +288,7 @@ namespace TwoWireTools
                                 {
                                     defaultString = defaultString +
                                       System.BitConverter.ToString(
-                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture))).Replace("-", " ") + " ";
                                 }
                                 defaultString = defaultString.Trim();
                             }
@@ -307,7 +307,7 @@ namespace TwoWireTools
                                 {
                                     defaultString = defaultString +
                                       System.BitConverter.ToString(
-                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture))).Replace("-", " ") + " ";
                                 }
                                 defaultString = defaultString.Trim();
                             }
@@ -326,7 +326,7 @@ namespace TwoWireTools
                                 {
                                     defaultString = defaultString +
                                       System.BitConverter.ToString(
-                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value))).Replace("-", " ") + " ";
+                                      System.BitConverter.GetBytes(System.Single.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture))).Replace("-", " ") + " ";
                                 }
                                 defaultString = defaultString.Trim();
                             }
@@ -472,7 +472,7 @@ namespace TwoWireTools
                             sizeString = "8";
                             break;
                         case "valCyclicData_t":
-                            sizeString = "32";
+                            sizeString = "24";
                             break;
                         case "Ne107Map_t":
                             sizeString = "32";

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using JALDETO.Metamodel.Parameter;
 
 namespace TwoWireTools
@@ -26,7 +27,7 @@ namespace TwoWireTools
         if (!(dParsedUnit["sOffset"].Contains("DmGpdUi")) && !string.IsNullOrEmpty(dParsedUnit["sOffset"]))
         {
           Double i;
-          if (Double.TryParse(dParsedUnit["sOffset"], out i))
+          if (Double.TryParse(dParsedUnit["sOffset"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out i))
           {
             unit.Offset = i;
           }
@@ -40,7 +41,7 @@ namespace TwoWireTools
         if (!(dParsedUnit["sFactor"].Contains("DmGpdUi")) && !String.IsNullOrEmpty(dParsedUnit["sFactor"]))
         {
           Double i;
-          if (Double.TryParse(dParsedUnit["sFactor"], out i))
+          if (Double.TryParse(dParsedUnit["sFactor"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out i))
           {
             unit.Factor = i;
           }

@@ -36,7 +36,7 @@ namespace TwoWireTools
 
                 // set function name
                 if (parsedFunction["sName"].Length > 0)
-                    remoteFunction.Label = parsedFunction["sName"].Replace(" & ", "and");
+                    remoteFunction.Label = parsedFunction["sName"].Replace(" & ", " and ");
                 else
                     throw new ErrorException("Function name is missing or contains non-permitted characters");
 
@@ -88,7 +88,7 @@ namespace TwoWireTools
 
                 // set description
                 if (parsedFunction["sDescription"].Length > 0)
-                    remoteFunction.Description = parsedFunction["sDescription"].Replace(" & ", "and").Replace("\"", "");
+                    remoteFunction.Description = parsedFunction["sDescription"].Replace(" & ", " and ").Replace("\"", "");
                 else
                     throw new ErrorException("Function " + remoteFunction.Label + " has no description");
 
@@ -115,7 +115,7 @@ namespace TwoWireTools
                     case "EXPERT": { remoteFunction.AccessLevel = AccessLevel.Expert; break; }
                     case "SERVICE": { remoteFunction.AccessLevel = AccessLevel.Service; break; }
                     case "FACTORY": { remoteFunction.AccessLevel = AccessLevel.Factory; break; }
-                    default: throw new Exception("Remote function " + remoteFunction.FunctionName + ": Access level is empty or unknown.");
+                    default: throw new ErrorException("Remote function " + remoteFunction.FunctionName + ": Access level is empty or unknown.");
                 }
 
                 // check header
