@@ -41,7 +41,7 @@ namespace TwoWireTools
                 if (rgxNumberOnly.IsMatch(entries))
                 {
                     // Then convert to string array
-                    string[] entriesSplitted = entries.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] entriesSplitted = entries.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
                     if (entriesSplitted.Length > 0)
                     {

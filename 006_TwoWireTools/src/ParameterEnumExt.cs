@@ -133,7 +133,7 @@ namespace TwoWireTools
             else
             {
                 throw new Exception(GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " 
-                    + parameter.DefaultValueC + ": Enum default value is missing or contains non-permitted characters");
+                    + _sDefaultValue + ": Enum default value is missing or contains non-permitted characters");
             }
         }
 
@@ -153,7 +153,7 @@ namespace TwoWireTools
             else
             {
                 throw new Exception(GetParameterDebugLabel(dmMetaModel, parameter, isSilAttribute) + ", " 
-                    + parameter.DefaultValueC + ": Enum default value is missing or contains non-permitted characters");
+                    + _sDefaultValue + ": Enum default value is missing or contains non-permitted characters");
             }
         }
 
