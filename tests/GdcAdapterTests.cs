@@ -7,7 +7,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Google.Protobuf;
+using JALDETO.KDN;
+using JALDETO.Protocol;
+using JALDETO.Protocol.GdcAdapter;
+using uPLibrary.Networking.M2Mqtt;
 using Xunit;
+using RawInterface = JALDETO.KDN.RawInterface;
 
 namespace TwoWireTools.Tests
 {
@@ -59,6 +65,21 @@ namespace TwoWireTools.Tests
             waitFor(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } });
             Gdc.config["MqttHost"] = "127.0.0.1:" + port;
         }
+
+        // The gateway's part played by the test on the broker: answer gets each request's number and client id.
+        MqttClient gatewayPart(string requestTopic, Action<MqttClient, int, string> answer)
+        {
+            var client = new MqttClient(Gdc.config["MqttHost"]);
+            client.Connect(Guid.NewGuid().ToString(), null, null, false, 0, false, null, null, true, 60);
+            int n = 0;
+            client.MqttMsgPublishReceived += (s, e) => answer(client, n++, e.Topic.Substring(e.Topic.LastIndexOf('/') + 1));
+            client.Subscribe(new[] { requestTopic }, new byte[] { 0 });
+            Thread.Sleep(100);
+            return client;
+        }
+
+        // the device's FINAL_DONE answer to a read of objectNo, with one data byte
+        static ByteString reply(int objectNo, byte value) => ByteString.CopyFrom(0xa2, 5, 0, (byte)objectNo, 0, 0x41, value, 0, 0);
 
         static void waitFor(Func<bool> ready)
         {
@@ -169,7 +190,32 @@ namespace TwoWireTools.Tests
             kdn.SetDeviceId(ident["DeviceID"]);
             await writeAndReadBack(kdn, 77, 1);
             Assert.Null((await kdn.Request(AcyclicRequestType.BROADCAST, 77, 0, 0xC1, new byte[] { 2 })).data);
+
+            // A status message during a request, and the late reply of a request that timed out, answer no request.
+            var ids = new List<string>();
+            var gateway = gatewayPart("REQRESP//Late/20/Request/+", (client, n, id) =>
+            {
+                ids.Add(id);
+                if (n == 0) client.Publish("ConnectionStatus/Other", new ConnectionStatus { KdnID = new KdnID { DeviceID = "Other" }, State = ConnectionState.Online }.ToByteArray(), 0, false);
+                if (n == 1) return;
+                if (n == 2) client.Publish("REQRESP//Late/20/Response/" + ids[1], kdnReply(79, 6), 0, false);
+                Thread.Sleep(300);
+                client.Publish("REQRESP//Late/20/Response/" + id, kdnReply(n == 0 ? 78 : 80, (byte)(n == 0 ? 5 : 7)), 0, false);
+            });
+            kdn.SetDeviceId("Late");
+            var read = await kdn.Request(AcyclicRequestType.STANDARD_REQUEST, 78, 0, 0xC0, null);
+            Assert.Equal(new byte[] { 5 }, read.data.Take(read.dataCount));
+            await Assert.ThrowsAsync<Exception>(() => kdn.Request(AcyclicRequestType.STANDARD_REQUEST, 79, 0, 0xC0, null));
+            read = await kdn.Request(AcyclicRequestType.STANDARD_REQUEST, 80, 0, 0xC0, null);
+            Assert.Equal(new byte[] { 7 }, read.data.Take(read.dataCount));
+            gateway.Disconnect();
             kdn.ReleaseAdapter();
+        }
+
+        static byte[] kdnReply(int objectNo, byte value)
+        {
+            var received = new ReceivedFromGdc { Telegrams = { new Telegram { Buffer = reply(objectNo, value) } } };
+            return new ReqRespData { ProtocolID = ProtocolID.GdcAdapter, Buffer = new TransferredReqRespData { ReceivedFromGdc = received }.ToByteString() }.ToByteArray();
         }
 
         [Fact]

@@ -185,6 +185,7 @@ namespace TwoWireTools
                 {
                     ConnectionStatus connStatus = JALDETO.KDN.ConnectionStatus.Parser.ParseFrom(e.Message);
                     this.kdnConnStateDict.Add(connStatus.KdnID.DeviceID, connStatus.State);
+                    return;
                 }
                 else if (e.Topic.StartsWith("Identification"))
                 {
@@ -199,9 +200,11 @@ namespace TwoWireTools
                         kdnIdentDict.Add("DeviceID", identification.KdnID.DeviceID);
                         kdnIdentList.Add(kdnIdentDict);
                     }
+                    return;
                 }
                 else if (e.Topic.StartsWith("REQRESP/"))    // + deviceId + "/20/Response/" + clientId
                 {
+                    if (e.Topic != "REQRESP//" + deviceId + @"/20/Response/" + this.clientId) { return; }
                     ReqRespData response = JALDETO.KDN.ReqRespData.Parser.ParseFrom(e.Message);
                     if (response.ExpectedTimeout > 0) { return; }
 
