@@ -222,10 +222,23 @@ namespace TwoWireTools.Tests
         public async Task ARequestNobodyAnswersEndsInTheTimeout()
         {
             startBroker();
+            // no answer to the first request; its late reply comes while the second one waits, then the second's own
+            var ids = new List<string>();
+            var gateway = gatewayPart("Client/RawInterface/Request/+", (client, n, id) =>
+            {
+                ids.Add(id);
+                if (n == 0) return;
+                client.Publish("Server/RawInterface/Response/" + ids[0], new RawInterface.Response { RawTelegrams = { new RawInterface.Telegram { RawData = reply(5, 6) } } }.ToByteArray(), 0, false);
+                Thread.Sleep(300);
+                client.Publish("Server/RawInterface/Response/" + id, new RawInterface.Response { RawTelegrams = { new RawInterface.Telegram { RawData = reply(6, 7) } } }.ToByteArray(), 0, false);
+            });
             var mqtt = new GdcAdapterMqtt();
             await mqtt.InitAdapter();
             var ex = await Assert.ThrowsAsync<Exception>(() => mqtt.Request(AcyclicRequestType.STANDARD_REQUEST, 5, 1, 0xC0, null));
             Assert.Equal("Timeout (5000 ms) on BGDC_SendAcyclicRequest (5.1)", ex.Message);
+            var read = await mqtt.Request(AcyclicRequestType.STANDARD_REQUEST, 6, 0, 0xC0, null);
+            Assert.Equal(new byte[] { 7 }, read.data.Take(read.dataCount));
+            gateway.Disconnect();
             mqtt.ReleaseAdapter();
         }
 

@@ -128,6 +128,8 @@ namespace TwoWireTools
         {
             if (e.Topic.Contains("Response"))
             {
+                if (e.Topic != "Server/RawInterface/Response/" + this.clientId)
+                    return;
                 mqttClient_.Unsubscribe(new String[] { "Server/RawInterface/Response/" + this.clientId });
                 gdcResponseBuffer = Response.Parser.ParseFrom(e.Message);
             }
