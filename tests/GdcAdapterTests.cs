@@ -163,6 +163,9 @@ namespace TwoWireTools.Tests
             await writeAndReadBack(hart, 300, 4, 5);
             hart.ReleaseAdapter();
             Assert.False(hart.IsAdapterLoggedIn());
+            // a frame counts when its last byte is the XOR of the bytes from the delimiter on
+            Assert.Equal(HartFrameParser.FrameStatus.OK, new HartFrameParser().PutData(new byte[] { 0xff, 0xff, 0x06, 0x00, 0x00, 0x02, 0x00, 0x00, 0x04 }));
+            Assert.Equal(HartFrameParser.FrameStatus.CrcError, new HartFrameParser().PutData(new byte[] { 0xff, 0xff, 0x06, 0x00, 0x00, 0x02, 0x00, 0x00, 0x05 }));
         }
 
         [Fact]

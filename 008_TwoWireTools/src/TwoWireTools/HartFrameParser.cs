@@ -173,10 +173,14 @@ namespace TwoWireTools
                     }
                     break;
                 case ParseState.Crc:
+                    for (int i = numberOfPreambles; i < frameSize; i++)
+                    {
+                        crc ^= frame[i];
+                    }
                     frame[frameSize] = (byte)data;
                     frameSize++;
 
-                    frameStatus = FrameStatus.OK;
+                    frameStatus = (crc == data) ? FrameStatus.OK : FrameStatus.CrcError;
                     break;
                 default:
                     frameStatus = FrameStatus.Error;
