@@ -20,10 +20,13 @@ namespace TwoWireTools.Tests
                 hmi.TranslationMetaModel.HmiRefsById);
 
             var byReference = hmi.GetTranslationDictionary();
-            Assert.Equal(new[] { "TXT_SETUP", "TXT_SETUP2", "Mode" }, byReference.Keys);
+            // A reference given again, in a later row or twice in one list, keeps its first translation.
+            Assert.Equal(new[] { "TXT_SETUP", "TXT_SETUP2", "Mode", "TXT_GAIN" }, byReference.Keys);
             Assert.Equal("Betriebsmodus", byReference["Mode"]["LANGUAGE_GERMAN"].fullText);
+            Assert.Equal("Setup", byReference["TXT_SETUP2"]["LANGUAGE_ENGLISH"].shortText);
+            Assert.Equal("Gain of the signal", byReference["TXT_GAIN"]["LANGUAGE_ENGLISH"].fullText);
             var byId = hmi.GetTranslationDictionaryById();
-            Assert.Equal(new uint[] { 0, 1 }, byId.Keys);
+            Assert.Equal(new uint[] { 0, 1, 2 }, byId.Keys);
             Assert.Equal(byReference["Mode"], byId[1]);
         }
 

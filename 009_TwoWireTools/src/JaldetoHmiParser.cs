@@ -228,7 +228,10 @@ namespace TwoWireTools
                 var entries = reference.Split(',');
                 foreach (var entry in entries)
                 {
-                    translationDictionary.Add(entry.Trim(), languageDictionary);
+                    if (!translationDictionary.ContainsKey(entry.Trim()))
+                    {
+                        translationDictionary.Add(entry.Trim(), languageDictionary);
+                    }
                 }
             }
         }
