@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using JALDETO.Metamodel.Enum;
 using Xunit;
@@ -27,6 +29,12 @@ namespace TwoWireTools.Tests
 
             Assert.Equal(new[] { "1 C_Press Pressure", "2 C_Temp Temperature" }, model.ConfigNamurGroups.Select(g => g.Id + " " + g.Label + " " + g.DisplayMessage));
             Assert.Equal(new[] { "0 F_Sensor F_Sensor" }, model.FixedNamurGroups.Select(g => g.Id + " " + g.Label + " " + g.DisplayMessage));
+
+            // The same workbook under a file name with an upper-case extension.
+            using (var stream = File.OpenRead(DmMetaModelTests.Data("LoggerCatalogue.xlsx")))
+            {
+                Assert.Equal(model, new LoggerMetaModelExt(new List<Stream> { stream }, false, new List<string> { "LoggerCatalogue.XLSX" }, 0).LoggerMetaModel);
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace TwoWireTools
 				IExcelDataReader excelReader = null;
 
 				// Get the file's extension
-				string extension = Path.GetExtension(sFilePath);
+				string extension = Path.GetExtension(sFilePath).ToLowerInvariant();
 
 				// Get the reader for .xls files
 				if (extension == ".xls")
