@@ -39,8 +39,14 @@ namespace TwoWireTools
 				}
 				
 				excelReader.IsFirstRowAsColumnNames = true;
-				this.tLoggerCatalogue = excelReader.AsDataSet();
-				excelReader.Close();
+				try
+				{
+					this.tLoggerCatalogue = excelReader.AsDataSet();
+				}
+				finally
+				{
+					excelReader.Close();
+				}
 
 				this.IsValid = true;
 			}
