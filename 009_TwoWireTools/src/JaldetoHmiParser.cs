@@ -22,7 +22,7 @@ namespace TwoWireTools
             {
                 LogHelper.log.Info($"Initializing TwoWireHmiMenustructureParser");
                 IExcelDataReader excelReader = null;
-                var extension = Path.GetExtension(sFilePath);
+                var extension = Path.GetExtension(sFilePath).ToLowerInvariant();
                 if (extension == ".xls")
                 {
                     excelReader = ExcelReaderFactory.CreateBinaryReader(tStream);
@@ -32,8 +32,14 @@ namespace TwoWireTools
                     excelReader = ExcelReaderFactory.CreateOpenXmlReader(tStream);
                 }
                 excelReader.IsFirstRowAsColumnNames = true;
-                HmiMenustructure = excelReader.AsDataSet();
-                excelReader.Close();
+                try
+                {
+                    HmiMenustructure = excelReader.AsDataSet();
+                }
+                finally
+                {
+                    excelReader.Close();
+                }
                 var dtMenuStructure = HmiMenustructure.Tables["MenuStructure"];
                 _tColumnMappingMenuStructure = new Dictionary<string, int>();
                 var tRowsMenustructure = dtMenuStructure.Rows;
