@@ -540,7 +540,7 @@ namespace TwoWireTools
                 throw new Exception("Failed to export system meta model");
             }
             
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             // Write protobuf file
             using (var output = File.Create(protoFilePaths[0]))
