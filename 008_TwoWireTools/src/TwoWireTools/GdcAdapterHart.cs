@@ -50,6 +50,7 @@ namespace TwoWireTools
             serialPortStream.DataBits = 8;
             serialPortStream.StopBits = StopBits.One;
             serialPortStream.Handshake = Handshake.None;
+            serialPortStream.DataReceived -= new EventHandler<SerialDataReceivedEventArgs>(serialPort_DataReceived);
             serialPortStream.DataReceived += new EventHandler<SerialDataReceivedEventArgs>(serialPort_DataReceived);
             serialPortStream.Open();
 
