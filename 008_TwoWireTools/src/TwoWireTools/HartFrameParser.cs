@@ -71,6 +71,10 @@ namespace TwoWireTools
             foreach (var data in dataArray)
             {
                 frameStatus = Parse(data);
+                if (frameStatus == FrameStatus.OK || frameStatus == FrameStatus.CrcError)
+                {
+                    break;
+                }
             }
             return frameStatus;
         }
