@@ -113,7 +113,10 @@ namespace TwoWireTools
 
             bool signaled = await Task.Run(() => { return tCommandFinished.WaitOne(5000); });
             if (!signaled)
+            {
+                mqttClient_.Unsubscribe(new String[] { "REQRESP//" + deviceId + @"/20/Response/" + this.clientId });
                 throw new Exception("Timeout (5000 ms) on BGDC_SendAcyclicRequest (" + objectNo + "." + subNo + ")");
+            }
 
             if (gdcResponseBuffer.DataTypeCase != TransferredReqRespData.DataTypeOneofCase.ReceivedFromGdc)
                 throw new Exception("KDN AcyclicRequest: GDC_ERROR (" + objectNo + "." + subNo + ")");

@@ -83,7 +83,10 @@ namespace TwoWireTools
 
             bool signaled = await Task.Run(() => { return tCommandFinished.WaitOne(5000); });
             if (!signaled)
+            {
+                mqttClient_.Unsubscribe(new String[] { "Server/RawInterface/Response/" + this.clientId });
                 throw new Exception("Timeout (5000 ms) on BGDC_SendAcyclicRequest (" + objectNo + "." + subNo + ")");
+            }
 
             if (gdcResponseBuffer.RawTelegrams.Count != 1)
                 throw new Exception("MQTT AcyclicRequest: GDC_ERROR (" + objectNo + "." + subNo + ")");
