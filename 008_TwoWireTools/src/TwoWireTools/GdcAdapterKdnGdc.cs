@@ -163,8 +163,11 @@ namespace TwoWireTools
 
         public override async Task<List<Dictionary<string, string>>> GetKdnIdentList()
         {
-            kdnConnStateDict.Clear();
-            kdnIdentList.Clear();
+            lock (kdnIdentList)
+            {
+                kdnConnStateDict.Clear();
+                kdnIdentList.Clear();
+            }
 
             mqttClient_.Unsubscribe(new String[] { "ConnectionStatus/#" });
             mqttClient_.Subscribe(new String[] { "ConnectionStatus/#" }, new byte[] { QOS });
@@ -174,7 +177,10 @@ namespace TwoWireTools
             mqttClient_.Subscribe(new String[] { "Identification/#" }, new byte[] { QOS });
             await Task.Delay(1000);
 
-            return kdnIdentList;
+            lock (kdnIdentList)
+            {
+                return new List<Dictionary<string, string>>(kdnIdentList);
+            }
         }
 
         public override void SetDeviceId(string deviceId) { this.deviceId = deviceId; }
@@ -187,7 +193,7 @@ namespace TwoWireTools
                 if (e.Topic.StartsWith("ConnectionStatus"))
                 {
                     ConnectionStatus connStatus = JALDETO.KDN.ConnectionStatus.Parser.ParseFrom(e.Message);
-                    this.kdnConnStateDict.Add(connStatus.KdnID.DeviceID, connStatus.State);
+                    lock (kdnIdentList) { this.kdnConnStateDict[connStatus.KdnID.DeviceID] = connStatus.State; }
                     return;
                 }
                 else if (e.Topic.StartsWith("Identification"))
@@ -195,13 +201,16 @@ namespace TwoWireTools
                     Identification identification = JALDETO.KDN.Identification.Parser.ParseFrom(e.Message);
                     Dictionary<string, string> kdnIdentDict = new Dictionary<String, String>();   // internal kdnIdentDict
 
-                    if(!this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) || (this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) && this.kdnConnStateDict[identification.KdnID.DeviceID] == ConnectionState.Online))
+                    lock (kdnIdentList)
                     {
-                        kdnIdentDict.Add("SourceName", identification.SourceName);
-                        kdnIdentDict.Add("SourceSerialNumber", identification.SourceSerialNumber);
-                        kdnIdentDict.Add("SourceVersion", identification.SourceVersion);
-                        kdnIdentDict.Add("DeviceID", identification.KdnID.DeviceID);
-                        kdnIdentList.Add(kdnIdentDict);
+                        if(!this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) || (this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) && this.kdnConnStateDict[identification.KdnID.DeviceID] == ConnectionState.Online))
+                        {
+                            kdnIdentDict.Add("SourceName", identification.SourceName);
+                            kdnIdentDict.Add("SourceSerialNumber", identification.SourceSerialNumber);
+                            kdnIdentDict.Add("SourceVersion", identification.SourceVersion);
+                            kdnIdentDict.Add("DeviceID", identification.KdnID.DeviceID);
+                            kdnIdentList.Add(kdnIdentDict);
+                        }
                     }
                     return;
                 }
