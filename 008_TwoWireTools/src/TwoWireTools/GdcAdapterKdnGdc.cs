@@ -230,7 +230,7 @@ namespace TwoWireTools
 
                 if (tCommandFinished != null) { tCommandFinished.Set(); }
             }
-            catch (Exception) {}
+            catch (Exception ex) { LogHelper.log.Error(ex.Message, ex); }
         }
     }
 }
