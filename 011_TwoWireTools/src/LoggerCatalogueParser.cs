@@ -25,7 +25,7 @@ namespace TwoWireTools
 				IExcelDataReader excelReader = null;
 
 				// Get the file's extension
-				string extension = Path.GetExtension(sFilePath);
+				string extension = Path.GetExtension(sFilePath).ToLowerInvariant();
 
 				// Get the reader for .xls files
 				if (extension == ".xls")
@@ -39,8 +39,14 @@ namespace TwoWireTools
 				}
 				
 				excelReader.IsFirstRowAsColumnNames = true;
-				this.tLoggerCatalogue = excelReader.AsDataSet();
-				excelReader.Close();
+				try
+				{
+					this.tLoggerCatalogue = excelReader.AsDataSet();
+				}
+				finally
+				{
+					excelReader.Close();
+				}
 
 				this.IsValid = true;
 			}

@@ -113,7 +113,10 @@ namespace TwoWireTools
 
             bool signaled = await Task.Run(() => { return tCommandFinished.WaitOne(5000); });
             if (!signaled)
+            {
+                mqttClient_.Unsubscribe(new String[] { "REQRESP//" + deviceId + @"/20/Response/" + this.clientId });
                 throw new Exception("Timeout (5000 ms) on BGDC_SendAcyclicRequest (" + objectNo + "." + subNo + ")");
+            }
 
             if (gdcResponseBuffer.DataTypeCase != TransferredReqRespData.DataTypeOneofCase.ReceivedFromGdc)
                 throw new Exception("KDN AcyclicRequest: GDC_ERROR (" + objectNo + "." + subNo + ")");
@@ -160,8 +163,11 @@ namespace TwoWireTools
 
         public override async Task<List<Dictionary<string, string>>> GetKdnIdentList()
         {
-            kdnConnStateDict.Clear();
-            kdnIdentList.Clear();
+            lock (kdnIdentList)
+            {
+                kdnConnStateDict.Clear();
+                kdnIdentList.Clear();
+            }
 
             mqttClient_.Unsubscribe(new String[] { "ConnectionStatus/#" });
             mqttClient_.Subscribe(new String[] { "ConnectionStatus/#" }, new byte[] { QOS });
@@ -171,7 +177,10 @@ namespace TwoWireTools
             mqttClient_.Subscribe(new String[] { "Identification/#" }, new byte[] { QOS });
             await Task.Delay(1000);
 
-            return kdnIdentList;
+            lock (kdnIdentList)
+            {
+                return new List<Dictionary<string, string>>(kdnIdentList);
+            }
         }
 
         public override void SetDeviceId(string deviceId) { this.deviceId = deviceId; }
@@ -184,24 +193,30 @@ namespace TwoWireTools
                 if (e.Topic.StartsWith("ConnectionStatus"))
                 {
                     ConnectionStatus connStatus = JALDETO.KDN.ConnectionStatus.Parser.ParseFrom(e.Message);
-                    this.kdnConnStateDict.Add(connStatus.KdnID.DeviceID, connStatus.State);
+                    lock (kdnIdentList) { this.kdnConnStateDict[connStatus.KdnID.DeviceID] = connStatus.State; }
+                    return;
                 }
                 else if (e.Topic.StartsWith("Identification"))
                 {
                     Identification identification = JALDETO.KDN.Identification.Parser.ParseFrom(e.Message);
                     Dictionary<string, string> kdnIdentDict = new Dictionary<String, String>();   // internal kdnIdentDict
 
-                    if(!this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) || (this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) && this.kdnConnStateDict[identification.KdnID.DeviceID] == ConnectionState.Online))
+                    lock (kdnIdentList)
                     {
-                        kdnIdentDict.Add("SourceName", identification.SourceName);
-                        kdnIdentDict.Add("SourceSerialNumber", identification.SourceSerialNumber);
-                        kdnIdentDict.Add("SourceVersion", identification.SourceVersion);
-                        kdnIdentDict.Add("DeviceID", identification.KdnID.DeviceID);
-                        kdnIdentList.Add(kdnIdentDict);
+                        if(!this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) || (this.kdnConnStateDict.ContainsKey(identification.KdnID.DeviceID) && this.kdnConnStateDict[identification.KdnID.DeviceID] == ConnectionState.Online))
+                        {
+                            kdnIdentDict.Add("SourceName", identification.SourceName);
+                            kdnIdentDict.Add("SourceSerialNumber", identification.SourceSerialNumber);
+                            kdnIdentDict.Add("SourceVersion", identification.SourceVersion);
+                            kdnIdentDict.Add("DeviceID", identification.KdnID.DeviceID);
+                            kdnIdentList.Add(kdnIdentDict);
+                        }
                     }
+                    return;
                 }
                 else if (e.Topic.StartsWith("REQRESP/"))    // + deviceId + "/20/Response/" + clientId
                 {
+                    if (e.Topic != "REQRESP//" + deviceId + @"/20/Response/" + this.clientId) { return; }
                     ReqRespData response = JALDETO.KDN.ReqRespData.Parser.ParseFrom(e.Message);
                     if (response.ExpectedTimeout > 0) { return; }
 
@@ -215,7 +230,7 @@ namespace TwoWireTools
 
                 if (tCommandFinished != null) { tCommandFinished.Set(); }
             }
-            catch (Exception) {}
+            catch (Exception ex) { LogHelper.log.Error(ex.Message, ex); }
         }
     }
 }

@@ -71,6 +71,10 @@ namespace TwoWireTools
             foreach (var data in dataArray)
             {
                 frameStatus = Parse(data);
+                if (frameStatus == FrameStatus.OK || frameStatus == FrameStatus.CrcError)
+                {
+                    break;
+                }
             }
             return frameStatus;
         }
@@ -173,10 +177,14 @@ namespace TwoWireTools
                     }
                     break;
                 case ParseState.Crc:
+                    for (int i = numberOfPreambles; i < frameSize; i++)
+                    {
+                        crc ^= frame[i];
+                    }
                     frame[frameSize] = (byte)data;
                     frameSize++;
 
-                    frameStatus = FrameStatus.OK;
+                    frameStatus = (crc == data) ? FrameStatus.OK : FrameStatus.CrcError;
                     break;
                 default:
                     frameStatus = FrameStatus.Error;
