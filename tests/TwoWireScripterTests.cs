@@ -159,6 +159,19 @@ namespace TwoWireTools.Tests
             result = run("-s", untagged);
             Assert.Equal(1, result.exitCode);
             Assert.Contains("Tag for optional code is missing", result.output);
+
+            // a TwoWireScripter.config without PathLog cannot be initialised: no script runs and the run fails
+            string config = Path.Combine(bin, "TwoWireScripter.config");
+            string kept = File.ReadAllText(config);
+            File.WriteAllLines(config, kept.Split('\n').Where(l => !l.Contains("PathLog")));
+            try
+            {
+                Assert.Equal(1, run("-s", script("noConfig", "return Gdc != null;")).exitCode);
+            }
+            finally
+            {
+                File.WriteAllText(config, kept);
+            }
         }
 
         [Fact]

@@ -264,6 +264,10 @@ namespace TwoWireTools
                         }
                     }
                 }
+                else
+                {
+                    return (1);
+                }
             }
             catch (Exception e)
             {
