@@ -114,6 +114,12 @@ namespace TwoWireTools.Tests
                 Assert.Equal(new ushort[] { 0, 1, 2, 3, 4, 5, 6 }, (await LoggerLayer.tGetLogHistoryEntries()).Select(e => e.tEventNumber));
                 Assert.Equal(new[] { "Sensor broken" }, (await LoggerLayer.abGetActiveLogEvents()).Select(e => e.Label));
                 Assert.True(await LoggerLayer.boResetLogHistory());
+
+                // after a vInit whose DM model is invalid the answer is dropped: the request ends with a timeout
+                Assert.Throws<Exception>(() => TwoWirePlugin.vInit(Catalogues.Zip("DataCatalogueBad.xlsx", "LoggerCatalogue.xlsx", "HmiMenustructure.xlsx")));
+                Task<AcyclicResponse> lost = GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 192);
+                Assert.Same(lost, await Task.WhenAny(lost, Task.Delay(15000)));
+                Assert.StartsWith("Timeout (5000 ms)", (await Assert.ThrowsAsync<Exception>(() => lost)).Message);
             }
             finally
             {

@@ -60,8 +60,12 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
                     return tAcyclicResponseBuffer.First();
                 default:
@@ -86,8 +90,12 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
                     return tAcyclicResponseBuffer;
                 default:
@@ -115,8 +123,12 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
                     return tAcyclicResponseBuffer;
                 default:
@@ -133,8 +145,12 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
                     return tAcyclicResponseBuffer;
                 default:
