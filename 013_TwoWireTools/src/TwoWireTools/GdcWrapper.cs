@@ -26,7 +26,7 @@ namespace TwoWireTools {
                     switch (tGdcTelegram.type) {
                         case GdcTelegramType.TELEGRAM_BROADCAST:
                         case GdcTelegramType.TELEGRAM_ACYCLIC_REQUEST:
-                            tMonitoredTelegrams.Add(tGdcTelegram);
+                            lock (tMonitoredTelegrams) { tMonitoredTelegrams.Add(tGdcTelegram); }
                             break;
                         default:
                             break;
@@ -38,7 +38,7 @@ namespace TwoWireTools {
         }
 
         public static async Task<AcyclicResponse> boGdcRequest(AcyclicRequestType tAcyclicRequestType, Int32 objectNo, Int32 subNo, Int32 controlByte, byte[] atByte = null) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[1];
             atAcyclicRequest[0].type = tAcyclicRequestType;
@@ -67,14 +67,14 @@ namespace TwoWireTools {
                             throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
                         }
                     }
-                    return tAcyclicResponseBuffer.First();
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.First(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcReadRequest(List<JALDETO.Metamodel.Parameter.Parameter> parameters) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[parameters.Count];
             for (int index = 0; index < parameters.Count; index++) {
@@ -97,14 +97,14 @@ namespace TwoWireTools {
                             throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
                         }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcWriteRequest(List<DmParameterExport> tDmParametersExport) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[tDmParametersExport.Count];
             for (int index = 0; index < tDmParametersExport.Count; index++) {
@@ -130,14 +130,14 @@ namespace TwoWireTools {
                             throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
                         }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcReadRequest(AcyclicRequest[] atAcyclicRequest) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
@@ -152,7 +152,7 @@ namespace TwoWireTools {
                             throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
                         }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
@@ -167,7 +167,7 @@ namespace TwoWireTools {
                     } else {
                         LogHelper.log.Error("GDC response object " + tAcyclicResponse.objectNo + "." + tAcyclicResponse.subNo + ", CTRL: 0x" + tAcyclicResponse.controlByte.ToString("X1"));
                     }
-                    tAcyclicResponseBuffer.Add(tAcyclicResponse);
+                    lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Add(tAcyclicResponse); }
                 }
             } catch (ErrorException e) {
                 LogHelper.log.Error(e.Message, e);
@@ -176,7 +176,7 @@ namespace TwoWireTools {
 
         public static void vStartMonitoring() {
             boIsMonitoring = true;
-            tMonitoredTelegrams.Clear();
+            lock (tMonitoredTelegrams) { tMonitoredTelegrams.Clear(); }
         }
 
         public static void vStopMonitoring() {
@@ -184,7 +184,7 @@ namespace TwoWireTools {
         }
 
         public static List<GdcTelegram> tGetMonitoredTelegrams() {
-            return tMonitoredTelegrams.ToList();
+            lock (tMonitoredTelegrams) { return tMonitoredTelegrams.ToList(); }
         }
     }
 }
