@@ -172,7 +172,7 @@ namespace TwoWireTools
                 tOpenFileDialog.Filter = "DB file|*.db|ZIP file|*.zip"; // Filter files by extension
                 tOpenFileDialog.Title = "Please choose a device database";
 
-                tOpenFileDialog.InitialDirectory = Path.Combine(Directory.GetCurrentDirectory(), tConfig["PathDatabase"]);
+                tOpenFileDialog.InitialDirectory = Path.GetDirectoryName(Path.Combine(Directory.GetCurrentDirectory(), tConfig["PathDatabase"]));
 
                 bool? boResult = tOpenFileDialog.ShowDialog();
 
@@ -421,9 +421,12 @@ namespace TwoWireTools
                                             //DM error returned
                                             case (int)TwoWirePlugin.GdcStandardControlByte.ERROR_NOT_SUPPORTED:
                                                 {
-                                                    byte u8DmResult = tGdcTelegram.rawData[tGdcTelegram.dataOffset + 2];
+                                                    if (tGdcTelegram.dataCount > 2)
+                                                    {
+                                                        byte u8DmResult = tGdcTelegram.rawData[tGdcTelegram.dataOffset + 2];
 
-                                                    returnString += ", DM: " + ((DmLayer.DmResults)u8DmResult).ToString();
+                                                        returnString += ", DM: " + ((DmLayer.DmResults)u8DmResult).ToString();
+                                                    }
 
                                                     i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.FAILURE;
                                                 }
@@ -592,6 +595,11 @@ namespace TwoWireTools
                 else
                 {
                     s += fieldInfo.GetValue(tStruct).ToString();
+
+                    if (--i32RemainingElementsToBePrinted > 0)
+                    {
+                        s += IsToolTip() ? Environment.NewLine : ", ";
+                    }
                 }
             }
 
