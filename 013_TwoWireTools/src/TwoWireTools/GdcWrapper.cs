@@ -26,7 +26,7 @@ namespace TwoWireTools {
                     switch (tGdcTelegram.type) {
                         case GdcTelegramType.TELEGRAM_BROADCAST:
                         case GdcTelegramType.TELEGRAM_ACYCLIC_REQUEST:
-                            tMonitoredTelegrams.Add(tGdcTelegram);
+                            lock (tMonitoredTelegrams) { tMonitoredTelegrams.Add(tGdcTelegram); }
                             break;
                         default:
                             break;
@@ -38,7 +38,7 @@ namespace TwoWireTools {
         }
 
         public static async Task<AcyclicResponse> boGdcRequest(AcyclicRequestType tAcyclicRequestType, Int32 objectNo, Int32 subNo, Int32 controlByte, byte[] atByte = null) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[1];
             atAcyclicRequest[0].type = tAcyclicRequestType;
@@ -60,17 +60,21 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
-                    return tAcyclicResponseBuffer.First();
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.First(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcReadRequest(List<JALDETO.Metamodel.Parameter.Parameter> parameters) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[parameters.Count];
             for (int index = 0; index < parameters.Count; index++) {
@@ -86,17 +90,21 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcWriteRequest(List<DmParameterExport> tDmParametersExport) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             AcyclicRequest[] atAcyclicRequest = new AcyclicRequest[tDmParametersExport.Count];
             for (int index = 0; index < tDmParametersExport.Count; index++) {
@@ -115,17 +123,21 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
         }
 
         public static async Task<List<AcyclicResponse>> boGdcReadRequest(AcyclicRequest[] atAcyclicRequest) {
-            tAcyclicResponseBuffer.Clear();
+            lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Clear(); }
 
             GdcEventCode tGdcEventCode = (GdcEventCode)i32RequestSequenceNet(atAcyclicRequest.Length, atAcyclicRequest);
             switch (tGdcEventCode) {
@@ -133,10 +145,14 @@ namespace TwoWireTools {
                     foreach (AcyclicRequest tAcyclicRequest in atAcyclicRequest) {
                         LogHelper.log.Debug("GDC request object " + tAcyclicRequest.objectNo + "." + tAcyclicRequest.subNo + ", CTRL: 0x" + tAcyclicRequest.controlByte.ToString("X1"));
                     }
+                    Int32 i32WaitCounter = 0;
                     while (tAcyclicResponseBuffer.Count != atAcyclicRequest.Length) {
                         await Task.Delay(100);
+                        if (++i32WaitCounter >= 50 * atAcyclicRequest.Length) {
+                            throw new Exception("Timeout (" + (i32WaitCounter * 100) + " ms) on GDC request");
+                        }
                     }
-                    return tAcyclicResponseBuffer;
+                    lock (tAcyclicResponseBuffer) { return tAcyclicResponseBuffer.ToList(); }
                 default:
                     throw new Exception(("GDC request failed: " + tGdcEventCode));
             }
@@ -151,7 +167,7 @@ namespace TwoWireTools {
                     } else {
                         LogHelper.log.Error("GDC response object " + tAcyclicResponse.objectNo + "." + tAcyclicResponse.subNo + ", CTRL: 0x" + tAcyclicResponse.controlByte.ToString("X1"));
                     }
-                    tAcyclicResponseBuffer.Add(tAcyclicResponse);
+                    lock (tAcyclicResponseBuffer) { tAcyclicResponseBuffer.Add(tAcyclicResponse); }
                 }
             } catch (ErrorException e) {
                 LogHelper.log.Error(e.Message, e);
@@ -160,7 +176,7 @@ namespace TwoWireTools {
 
         public static void vStartMonitoring() {
             boIsMonitoring = true;
-            tMonitoredTelegrams.Clear();
+            lock (tMonitoredTelegrams) { tMonitoredTelegrams.Clear(); }
         }
 
         public static void vStopMonitoring() {
@@ -168,7 +184,7 @@ namespace TwoWireTools {
         }
 
         public static List<GdcTelegram> tGetMonitoredTelegrams() {
-            return tMonitoredTelegrams.ToList();
+            lock (tMonitoredTelegrams) { return tMonitoredTelegrams.ToList(); }
         }
     }
 }
