@@ -84,7 +84,7 @@ namespace TwoWireTools
             if (protoFilePaths.Count != 1)
                 throw new Exception("Failed to export device variable meta model");
 
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             using (var fileStream = File.Create(protoFilePaths[0]))
             {

@@ -21,7 +21,7 @@ namespace TwoWireTools
             {
                 LogHelper.log.Info ("Initializing TwoWireDefaultValueParser");
                 IExcelDataReader tExcelReader = null;
-                String sExtension = Path.GetExtension(sFilePath);
+                String sExtension = Path.GetExtension(sFilePath).ToLowerInvariant();
 
                 if (sExtension == ".xls")
                 {

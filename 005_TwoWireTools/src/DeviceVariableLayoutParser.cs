@@ -38,7 +38,7 @@ namespace TwoWireTools
                 LogHelper.log.Info("Initializing TwoWireDeviceVariableLayoutParser");
 
                 IExcelDataReader tExcelReader = null;
-                string sDevRegExt = Path.GetExtension(sFilePath);
+                string sDevRegExt = Path.GetExtension(sFilePath).ToLowerInvariant();
 
                 if (sDevRegExt == ".xls")
                 {

@@ -140,7 +140,7 @@ namespace TwoWireTools
                 LogHelper.log.Info("Initializing TwoWireDataCatalogueParser");
 
                 IExcelDataReader tExcelReader = null;
-                string sExtension = Path.GetExtension(sFilePath);
+                string sExtension = Path.GetExtension(sFilePath).ToLowerInvariant();
 
                 if (sExtension == ".xls")
                 {

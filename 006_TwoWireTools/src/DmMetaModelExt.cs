@@ -730,7 +730,7 @@ namespace TwoWireTools
 
             // Only the directory of the first path is created; the other three paths must point to
             // existing directories.
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             // File.Create overwrites an existing file. Each stream is disposed before the next
             // section is written.

@@ -109,7 +109,7 @@ namespace TwoWireTools
         {
             if (protoFilePaths.Count != 1) throw new Exception("Failed to export remote function meta model");
 
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             using (var file = File.Create(protoFilePaths[0])) { this.FunctionMetaModel.WriteTo(file); }
             using (StreamWriter jsonWrite = new StreamWriter(Path.Combine(Path.GetDirectoryName(protoFilePaths[0]), Path.GetFileNameWithoutExtension(protoFilePaths[0]) + ".json"))) { jsonWrite.WriteLine(JsonFormatter.ToDiagnosticString(this.FunctionMetaModel)); }

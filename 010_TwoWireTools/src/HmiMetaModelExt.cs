@@ -154,7 +154,7 @@ using System.IO;
                 throw new Exception("Failed to export HMI meta model");
             }
 
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
             using (FileStream output = File.Create(protoFilePaths[0]))
             {
                 TranslationMetaModel.WriteTo(output);

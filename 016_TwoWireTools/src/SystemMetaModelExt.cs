@@ -91,7 +91,7 @@ namespace TwoWireTools
             if (protoFilePaths.Count != 1)
                 throw new Exception("Failed to export system meta model");
 
-            Directory.CreateDirectory(Path.GetDirectoryName(protoFilePaths[0]));
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             //export system meta_model
             using (var tFrom1 = File.Create(protoFilePaths[0]))
