@@ -12,7 +12,7 @@ namespace TwoWireTools
             DeviceVariable deviceVariable = new DeviceVariable
             {
             };
-            Dictionary<string, string> d = new Dictionary<string, string>
+            Dictionary<string, string> typeDefinitions = new Dictionary<string, string>
             {
                 { "DdmFloatTs", "DdmDvFloatTs_t" },
                 { "DdmFloat", "DdmDvFloat_t" },
@@ -40,18 +40,18 @@ namespace TwoWireTools
                     deviceVariable.SymbolValue = -1;
                 }
                 deviceVariable.Label = parsedDeviceVariable["sName"];
-                if (UInt16.TryParse(parsedDeviceVariable["sCyclicAddress"], out UInt16 result))
+                if (UInt16.TryParse(parsedDeviceVariable["sCyclicAddress"], out UInt16 cyclicAddress))
                 {
-                    deviceVariable.CyclicAddress = result;
+                    deviceVariable.CyclicAddress = cyclicAddress;
                 }
-                if (UInt16.TryParse(parsedDeviceVariable["sAcyclicAddress"], out UInt16 result2))
+                if (UInt16.TryParse(parsedDeviceVariable["sAcyclicAddress"], out UInt16 acyclicAddress))
                 {
-                    deviceVariable.AcyclicAddress = result2;
+                    deviceVariable.AcyclicAddress = acyclicAddress;
                 }
                 deviceVariable.ProducerNode = parsedDeviceVariable["sProducerNode"];
                 deviceVariable.ProducerComponent = parsedDeviceVariable["sProducerComponent"];
                 deviceVariable.TypeEnum = parsedDeviceVariable["sType"];
-                deviceVariable.TypeDefinition = d[deviceVariable.TypeEnum];
+                deviceVariable.TypeDefinition = typeDefinitions[deviceVariable.TypeEnum];
                 deviceVariable.IsSafe = parsedDeviceVariable["sSafetyRelated"].Equals("Yes");
                 deviceVariable.IsBusMapped = parsedDeviceVariable["sBusMapped"].Equals("Yes");
                 deviceVariable.SendGap = uint.Parse(parsedDeviceVariable["sSendGap"]);
