@@ -75,11 +75,11 @@ namespace TwoWireTools
 
                                 if (parameter.DataType != JALDETO.Metamodel.Enum.DataType.DmElemTypeStruct)//They have no DefaultValue
                                 {
-                                    DmParameterExport parameterEx = ParameterExt.GetExport(dmMetaModel, parameter);
+                                    DmParameterExport parameterExport = ParameterExt.GetExport(dmMetaModel, parameter);
                                     DefaultValue defaultValueSub = new DefaultValue();
-                                    parameterEx.sActualValue = dmMetaModel.ConvertDefaultValueFromRaw2Export(parameter, entry[dvFieldName]);
-                                    defaultValueSub.Id = parameterEx.u32ParamId;
-                                    defaultValueSub.ActualValue = parameterEx.sActualValue;
+                                    parameterExport.sActualValue = dmMetaModel.ConvertDefaultValueFromRaw2Export(parameter, entry[dvFieldName]);
+                                    defaultValueSub.Id = parameterExport.u32ParamId;
+                                    defaultValueSub.ActualValue = parameterExport.sActualValue;
 
                                     defaultValueSubsById.Add(defaultValueSub.Id, defaultValueSub);
                                 }
@@ -100,11 +100,11 @@ namespace TwoWireTools
                                     {
                                         if (parameterBlock.Type == JALDETO.Metamodel.Enum.BlockType.Gpd)
                                         {
-                                            DmParameterExport parameterEx = ParameterExt.GetExport(dmMetaModel, parameter);
+                                            DmParameterExport parameterExport = ParameterExt.GetExport(dmMetaModel, parameter);
                                             DefaultValue defaultValueSub = new DefaultValue();
-                                            parameterEx.sActualValue = dmMetaModel.ConvertDefaultValueFromRaw2Export(parameter, parameter.DefaultValueRaw);
-                                            defaultValueSub.Id = parameterEx.u32ParamId;
-                                            defaultValueSub.ActualValue = parameterEx.sActualValue;
+                                            parameterExport.sActualValue = dmMetaModel.ConvertDefaultValueFromRaw2Export(parameter, parameter.DefaultValueRaw);
+                                            defaultValueSub.Id = parameterExport.u32ParamId;
+                                            defaultValueSub.ActualValue = parameterExport.sActualValue;
                                             defaultValues.DefaultValues_.Add(defaultValueSub);
                                         }
                                     }
