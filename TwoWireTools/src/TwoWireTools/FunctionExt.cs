@@ -46,7 +46,7 @@ namespace TwoWireTools
 
                 // Check if gdc number is a number
                 if (UInt16.TryParse(parsedFunction["sGdcObjectNumber"], out result))
-                    remoteFunction.GdcObjectNumber = (uint)result;
+                    remoteFunction.GdcObjectNumber = result;
                 else
                     throw new DebugException("Function " + remoteFunction.Label + " has no GDC object number");
 
@@ -58,7 +58,7 @@ namespace TwoWireTools
 
                 // Check if gdc sub-number is a number
                 if (UInt16.TryParse(parsedFunction["sGdcObjectSubNumber"], out result))
-                    remoteFunction.GdcObjectSubNumber = (uint)result;
+                    remoteFunction.GdcObjectSubNumber = result;
                 else
                     remoteFunction.GdcObjectSubNumber = 0;
 
