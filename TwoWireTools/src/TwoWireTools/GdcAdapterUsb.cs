@@ -28,14 +28,14 @@ namespace TwoWireTools
         CallbackAcyclic callbackAcyclic;
         CallbackMonitor callbackMonitor;
 
-        bool writeMonitedTelegramsToConsole = false;
+        bool writeMonitoredTelegramsToConsole = false;
 
         public GdcAdapterUsb()
         {            
             callbackGdcEvent = new CallbackGdcEvent(myCallbackGdcEvent);
             callbackSoftwareDownloadStatus = new CallbackSoftwareDownloadStatus(myCallbackSoftwareDownloadStatus);
             callbackAcyclic = new CallbackAcyclic(myCallbackAcyclic);
-            callbackMonitor = new CallbackMonitor(myCallbackSoftwareDownloadStatus);            
+            callbackMonitor = new CallbackMonitor(myCallbackMonitor);            
         }
 
         public override void SetThreadIndex(int i32GdcThreadIndex)
@@ -148,7 +148,7 @@ namespace TwoWireTools
 
         public override bool StartMonitoring(bool boWriteToConsole, bool boWriteToGtsFile)
         {
-            writeMonitedTelegramsToConsole = boWriteToConsole;
+            writeMonitoredTelegramsToConsole = boWriteToConsole;
             GdcEventCode result = NativeMethods.BGDC_StartMonitoring(gdcIndex, ref ptrGtsFileName, boWriteToGtsFile, callbackMonitor, IntPtr.Zero);
             if (result != GdcEventCode.GDC_OK)
             {
@@ -376,7 +376,7 @@ namespace TwoWireTools
             }
         }
 
-        void myCallbackSoftwareDownloadStatus(IntPtr pt2Object, int index, int telegramArraySize, GdcTelegram[] telegramArray)
+        void myCallbackMonitor(IntPtr pt2Object, int index, int telegramArraySize, GdcTelegram[] telegramArray)
         {
             if (telegramArray != null)
             {
@@ -387,7 +387,7 @@ namespace TwoWireTools
                         (gdcTelegram.type == GdcTelegramType.ACYCLIC_RESPONSE_BULK))
                     {
                         this.monitoredTelegrams.Add(gdcTelegram);
-                        if (this.writeMonitedTelegramsToConsole == true)
+                        if (this.writeMonitoredTelegramsToConsole == true)
                         {
                             LogHelper.log.Debug("GdcMonitor: " + gdcTelegram.type + " " + gdcTelegram.objectNo + "." + gdcTelegram.subNo);
                         }                        
