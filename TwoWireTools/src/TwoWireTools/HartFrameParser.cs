@@ -108,7 +108,7 @@ namespace TwoWireTools
                             frame[frameSize] = 0xFF;
                             frameSize++;
                         }
-                        frame[frameSize] = (byte)data;
+                        frame[frameSize] = data;
                         frameSize++;
                         if ((data & 0b10000000) > 0)
                         {
@@ -121,13 +121,13 @@ namespace TwoWireTools
                     }
                     break;
                 case ParseState.Short_Address:
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     parseState = ParseState.Command;
                     commandPos = frameSize;
                     break;
                 case ParseState.Long_Address:
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     longAddressCounter++;
                     if (longAddressCounter == 5)
@@ -137,20 +137,20 @@ namespace TwoWireTools
                     }
                     break;
                 case ParseState.Command:
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     parseState = ParseState.Length;
                     break;
                 case ParseState.Length:
                     dataLength = data;
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     parseState = ParseState.Status;
                     statusPos = frameSize;
                     break;
                 case ParseState.Status:
                     dataLength--;
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     statusByteCounter++;
                     if (statusByteCounter == 2)
@@ -169,7 +169,7 @@ namespace TwoWireTools
                 case ParseState.CustomData:
                     dataLength--;
                     dataByteCounter++;
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
                     if (dataLength <= 0)
                     {
@@ -181,7 +181,7 @@ namespace TwoWireTools
                     {
                         crc ^= frame[i];
                     }
-                    frame[frameSize] = (byte)data;
+                    frame[frameSize] = data;
                     frameSize++;
 
                     frameStatus = (crc == data) ? FrameStatus.OK : FrameStatus.CrcError;
