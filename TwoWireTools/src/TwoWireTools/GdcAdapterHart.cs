@@ -76,7 +76,7 @@ namespace TwoWireTools
             }
 
             // Send tunnel settings command
-            hartFrameBuffer = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0x82, 0x45, 0xba, 0x00, 0x00, 0x00, 0x8b, 0x02, /*Head BT*/ 0x46, 0x01, 0xbb };
+            hartFrameBuffer = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0x82, 0x45, 0xba, 0x00, 0x00, 0x00, cmdWriteTunnelSettings, 0x02, /*Head BT*/ 0x46, 0x01, 0xbb };
 
             Buffer.BlockCopy(hartLongAddress, 0, hartFrameBuffer, 6, hartLongAddress.Length);
             hartFrameBuffer[hartFrameBuffer.Length - 1] = calcChecksum(hartFrameBuffer.Take(hartFrameBuffer.Length - 1).Skip(5).ToArray());
