@@ -184,7 +184,7 @@ namespace TwoWireTools
             if (atByte != null)
             {
                 acyclicRequest.dataCount = atByte.Length;
-                acyclicRequest.data = new byte[128];
+                acyclicRequest.data = new byte[(int)Limits.MAX_SIZE_OF_ACYCLIC_DATA];
                 for (int i = 0; i < atByte.Length; i++)
                 {
                     acyclicRequest.data[i] = atByte[i];
@@ -221,8 +221,8 @@ namespace TwoWireTools
         public override void RequestCustom(byte[] data)
         {
             CustomAcyclicTelegram customAcyclicTelegram = new CustomAcyclicTelegram();
-            customAcyclicTelegram.dataCount = 136;
-            customAcyclicTelegram.data = new byte[136];
+            customAcyclicTelegram.dataCount = (int)Limits.MAX_SIZE_OF_GDC_TELEGRAM;
+            customAcyclicTelegram.data = new byte[(int)Limits.MAX_SIZE_OF_GDC_TELEGRAM];
 
             for (int i = 0; i < data.Length; i++)
             {

@@ -40,7 +40,7 @@ namespace TwoWireTools
         public string broadcastText;
 
         // telegram data
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 136, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Limits.MAX_SIZE_OF_GDC_TELEGRAM, ArraySubType = UnmanagedType.U1)]
         public byte[] rawData;
         public float floatValue;
 

@@ -24,11 +24,11 @@ namespace TwoWireTools
         public Int32 gdcEventCode;
         public GdcEventType gdcEventType;
 
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 13)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)GdcEventProperties.TIMESTAMP_STRING_SIZE)]
         public string timestamp;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 50)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)GdcEventProperties.SENDER_STRING_SIZE)]
         public string sender;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)GdcEventProperties.DESCRIPTION_STRING_SIZE)]
         public string message;
     }
 
@@ -44,7 +44,7 @@ namespace TwoWireTools
         public Int32 controlByte;
         public Int32 delay;
         public Int32 dataCount;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 128)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Limits.MAX_SIZE_OF_ACYCLIC_DATA)]
         public byte[] data;
     };
 
@@ -57,7 +57,7 @@ namespace TwoWireTools
         public Int32 controlByte;
         public Int32 dataCount;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 128)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Limits.MAX_SIZE_OF_ACYCLIC_DATA)]
         public byte[] data;
     };
 
@@ -66,7 +66,7 @@ namespace TwoWireTools
     {
         public Int32 dataCount;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 136)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Limits.MAX_SIZE_OF_GDC_TELEGRAM)]
         public byte[] data;
     };
 
@@ -77,7 +77,7 @@ namespace TwoWireTools
         public Int32 mode;
         public Int32 dataCount;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 60)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Limits.MAX_SIZE_OF_CYCLIC_TELEGRAM)]
         public byte[] data;
     };
 
