@@ -28,14 +28,14 @@ namespace TwoWireTools
         CallbackAcyclic callbackAcyclic;
         CallbackMonitor callbackMonitor;
 
-        bool writeMonitedTelegramsToConsole = false;
+        bool writeMonitoredTelegramsToConsole = false;
 
         public GdcAdapterUsb()
         {            
             callbackGdcEvent = new CallbackGdcEvent(myCallbackGdcEvent);
             callbackSoftwareDownloadStatus = new CallbackSoftwareDownloadStatus(myCallbackSoftwareDownloadStatus);
             callbackAcyclic = new CallbackAcyclic(myCallbackAcyclic);
-            callbackMonitor = new CallbackMonitor(myCallbackSoftwareDownloadStatus);            
+            callbackMonitor = new CallbackMonitor(myCallbackMonitor);            
         }
 
         public override void SetThreadIndex(int i32GdcThreadIndex)
@@ -148,7 +148,7 @@ namespace TwoWireTools
 
         public override bool StartMonitoring(bool boWriteToConsole, bool boWriteToGtsFile)
         {
-            writeMonitedTelegramsToConsole = boWriteToConsole;
+            writeMonitoredTelegramsToConsole = boWriteToConsole;
             GdcEventCode result = NativeMethods.BGDC_StartMonitoring(gdcIndex, ref ptrGtsFileName, boWriteToGtsFile, callbackMonitor, IntPtr.Zero);
             if (result != GdcEventCode.GDC_OK)
             {
@@ -184,7 +184,7 @@ namespace TwoWireTools
             if (atByte != null)
             {
                 acyclicRequest.dataCount = atByte.Length;
-                acyclicRequest.data = new byte[128];
+                acyclicRequest.data = new byte[(int)Limits.MAX_SIZE_OF_ACYCLIC_DATA];
                 for (int i = 0; i < atByte.Length; i++)
                 {
                     acyclicRequest.data[i] = atByte[i];
@@ -221,8 +221,8 @@ namespace TwoWireTools
         public override void RequestCustom(byte[] data)
         {
             CustomAcyclicTelegram customAcyclicTelegram = new CustomAcyclicTelegram();
-            customAcyclicTelegram.dataCount = 136;
-            customAcyclicTelegram.data = new byte[136];
+            customAcyclicTelegram.dataCount = (int)Limits.MAX_SIZE_OF_GDC_TELEGRAM;
+            customAcyclicTelegram.data = new byte[(int)Limits.MAX_SIZE_OF_GDC_TELEGRAM];
 
             for (int i = 0; i < data.Length; i++)
             {
@@ -376,7 +376,7 @@ namespace TwoWireTools
             }
         }
 
-        void myCallbackSoftwareDownloadStatus(IntPtr pt2Object, int index, int telegramArraySize, GdcTelegram[] telegramArray)
+        void myCallbackMonitor(IntPtr pt2Object, int index, int telegramArraySize, GdcTelegram[] telegramArray)
         {
             if (telegramArray != null)
             {
@@ -387,7 +387,7 @@ namespace TwoWireTools
                         (gdcTelegram.type == GdcTelegramType.ACYCLIC_RESPONSE_BULK))
                     {
                         this.monitoredTelegrams.Add(gdcTelegram);
-                        if (this.writeMonitedTelegramsToConsole == true)
+                        if (this.writeMonitoredTelegramsToConsole == true)
                         {
                             LogHelper.log.Debug("GdcMonitor: " + gdcTelegram.type + " " + gdcTelegram.objectNo + "." + gdcTelegram.subNo);
                         }                        
