@@ -190,7 +190,7 @@ namespace TwoWireTools
             translationDictionary = new Dictionary<string, Dictionary<string, HmiTranslation>>();
             var dtTranslations = HmiMenustructure.Tables["Translations"].Copy();
             Dictionary<string, int> TranslationsMapping = new Dictionary<string, int>();
-            var supportedLaguages = new HashSet<string>();
+            var supportedLanguages = new HashSet<string>();
             var tRows = dtTranslations.Rows;
             var tRowItems = tRows[3].ItemArray;
             var len = tRowItems.Count();
@@ -205,7 +205,7 @@ namespace TwoWireTools
             {
                 if (item.Key.Contains("LANGUAGE_"))
                 {
-                    supportedLaguages.Add(item.Key.Trim());
+                    supportedLanguages.Add(item.Key.Trim());
                 }
             }
             tRows.RemoveAt(0);
@@ -224,7 +224,7 @@ namespace TwoWireTools
                     }
                 }
                 var languageDictionary = new Dictionary<string, HmiTranslation>();
-                foreach (var language in supportedLaguages)
+                foreach (var language in supportedLanguages)
                 {
                     var translation = new HmiTranslation();
                     translation.shortText = tRow[TranslationsMapping[language]].ToString().Trim();
@@ -255,8 +255,8 @@ namespace TwoWireTools
             translationDictionaryById = new Dictionary<uint, Dictionary<string, HmiTranslation>>();
             var dtTranslations = HmiMenustructure.Tables["Translations"].Copy();
             Dictionary<string, int> TranslationsMapping = new Dictionary<string, int>();
-            var supportedLaguages = new HashSet<string>();
-            uint wellKnowParameterId = 0;
+            var supportedLanguages = new HashSet<string>();
+            uint wellKnownParameterId = 0;
             var tRows = dtTranslations.Rows;
             var tRowItems = tRows[3].ItemArray;
             var len = tRowItems.Count();
@@ -271,7 +271,7 @@ namespace TwoWireTools
             {
                 if (item.Key.Contains("LANGUAGE_"))
                 {
-                    supportedLaguages.Add(item.Key.Trim());
+                    supportedLanguages.Add(item.Key.Trim());
                 }
             }
             tRows.RemoveAt(0);
@@ -290,7 +290,7 @@ namespace TwoWireTools
                     }
                 }
                 var languageDictionary = new Dictionary<string, HmiTranslation>();
-                foreach (var language in supportedLaguages)
+                foreach (var language in supportedLanguages)
                 {
                     var translation = new HmiTranslation();
                     translation.shortText = tRow[TranslationsMapping[language]].ToString().Trim();
@@ -299,8 +299,8 @@ namespace TwoWireTools
                 }
 
                 // Create the id -> translation map direct from parser
-                translationDictionaryById.Add(wellKnowParameterId, languageDictionary);
-                wellKnowParameterId ++;
+                translationDictionaryById.Add(wellKnownParameterId, languageDictionary);
+                wellKnownParameterId ++;
             }
         }
     }
