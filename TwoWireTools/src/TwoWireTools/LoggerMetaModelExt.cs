@@ -451,7 +451,7 @@ namespace TwoWireTools
         public uint svnRevision { get; private set; }
         public string fileName { get; private set; }
         
-        public LoggerMetaModelExt(MemoryStreamStruct stream) : this( ((System.Collections.IEnumerable) stream.memoryStreams).Cast<Stream>().ToList(), stream.isProtoFile, stream.fileNames, 0) {}
+        public LoggerMetaModelExt(MemoryStreamStruct stream) : this( stream.memoryStreams.Cast<Stream>().ToList(), stream.isProtoFile, stream.fileNames, 0) {}
         
         public LoggerMetaModelExt(List<Stream> streams, bool isProtoFile, List<string> filePaths, uint svnRevision)
         {
