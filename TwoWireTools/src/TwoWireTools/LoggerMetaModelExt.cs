@@ -88,7 +88,7 @@ namespace TwoWireTools
 
        
 
-        public enum tTelegramDiscriminitor : byte
+        public enum tTelegramDiscriminator : byte
         {
             ER = 0,
             OTC = 1,
