@@ -59,8 +59,8 @@ namespace JALDETO.Metamodel.DeviceVariable {
       isBusMapped_ = other.isBusMapped_;
       cyclicAddress_ = other.cyclicAddress_;
       acyclicAddress_ = other.acyclicAddress_;
-      sendGapTime_ = other.sendGapTime_;
-      producerNodeName_ = other.producerNodeName_;
+      sendGap_ = other.sendGap_;
+      producerNode_ = other.producerNode_;
       producerComponent_ = other.producerComponent_;
       typeEnum_ = other.typeEnum_;
       typeDefinition_ = other.typeDefinition_;
@@ -160,15 +160,14 @@ namespace JALDETO.Metamodel.DeviceVariable {
 
     public const int SendGapFieldNumber = 8;
     /// <summary>
-    /// Backs SendGap; the field and the property differ in name but are the same value, field
-    /// number 8.
+    /// Backs SendGap, field number 8.
     /// </summary>
-    private uint sendGapTime_;
+    private uint sendGap_;
     [global::System.Diagnostics.DebuggerNonUserCode]
     public uint SendGap {
-      get { return sendGapTime_; }
+      get { return sendGap_; }
       set {
-        sendGapTime_ = value;
+        sendGap_ = value;
       }
     }
 
@@ -176,12 +175,12 @@ namespace JALDETO.Metamodel.DeviceVariable {
     /// <summary>
     /// Backs ProducerNode, field number 9.
     /// </summary>
-    private string producerNodeName_ = "";
+    private string producerNode_ = "";
     [global::System.Diagnostics.DebuggerNonUserCode]
     public string ProducerNode {
-      get { return producerNodeName_; }
+      get { return producerNode_; }
       set {
-        producerNodeName_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+        producerNode_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
