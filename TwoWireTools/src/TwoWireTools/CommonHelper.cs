@@ -38,8 +38,8 @@ namespace TwoWireTools
         /// <returns></returns>
         public static System.Version GetVersionWithMaxReferenceRevision(Assembly tAssembly)
         {
-            AssemblyName[] tRefernces = tAssembly.GetReferencedAssemblies();
-            int revision = Math.Max(tRefernces.Where(x => x.Name.StartsWith("TwoWire")).Max(x => x.Version.Revision),tAssembly.GetName().Version.Revision);
+            AssemblyName[] tReferences = tAssembly.GetReferencedAssemblies();
+            int revision = Math.Max(tReferences.Where(x => x.Name.StartsWith("TwoWire")).Max(x => x.Version.Revision),tAssembly.GetName().Version.Revision);
             return new Version(tAssembly.GetName().Version.Major, tAssembly.GetName().Version.Minor, tAssembly.GetName().Version.Build, revision);
         }
 
@@ -67,10 +67,10 @@ namespace TwoWireTools
         public static byte[] StructToByteArray<T>(T tStruct)
         {
             byte[] structDataArray = new byte[Marshal.SizeOf(tStruct.GetType())];
-            IntPtr GCHandle = Marshal.AllocHGlobal(structDataArray.Length);
-            Marshal.StructureToPtr(tStruct, GCHandle, false);
-            Marshal.Copy(GCHandle, structDataArray, 0, structDataArray.Length);
-            Marshal.FreeHGlobal(GCHandle);
+            IntPtr structPtr = Marshal.AllocHGlobal(structDataArray.Length);
+            Marshal.StructureToPtr(tStruct, structPtr, false);
+            Marshal.Copy(structPtr, structDataArray, 0, structDataArray.Length);
+            Marshal.FreeHGlobal(structPtr);
 
             return structDataArray;
         }

@@ -60,10 +60,10 @@ namespace TwoWireTools
                 File.WriteAllText(configFileName, fileData);
             }
 
-            ExeConfigurationFileMap Configuration = new ExeConfigurationFileMap { ExeConfigFilename = configFileName };
+            ExeConfigurationFileMap configFileMap = new ExeConfigurationFileMap { ExeConfigFilename = configFileName };
 
             Configuration config =
-                ConfigurationManager.OpenMappedExeConfiguration(Configuration, ConfigurationUserLevel.None);
+                ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);
 
 
             if (!config.HasFile)
