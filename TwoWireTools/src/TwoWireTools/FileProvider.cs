@@ -174,8 +174,7 @@ namespace TwoWireTools
 
         if (isFile_)
         {
-          String fileName2 = Path.GetFileName(pathFile_);
-          String filePath = pathFile_.Replace("/" + fileName2, "");
+          String folderPath = pathFile_.Replace("/" + fileName, "");
 
           if (Directory.Exists(pathProviderTemp_))
           {
@@ -186,7 +185,7 @@ namespace TwoWireTools
           {
             LogHelper.log.Info("Checking out " + fileName + ":");
             Directory.CreateDirectory(pathProviderTemp_);
-            cmd = "checkout \"" + filePath + "\" \"" + pathProviderTemp_ + "\"";
+            cmd = "checkout \"" + folderPath + "\" \"" + pathProviderTemp_ + "\"";
           }
         }
         else
