@@ -47,7 +47,7 @@ namespace TwoWireTools
         {
             string sOutput = string.Empty;
             sOutput += tAssembly.GetName().Name + " " + GetVersionWithMaxReferenceRevision(tAssembly) + Environment.NewLine;
-            sOutput += "© " + DateTime.Now.Year + " JALDETO Innovation GmbH (contact@vendor.example)" + Environment.NewLine + Environment.NewLine; ;
+            sOutput += "© " + DateTime.Now.Year + " JALDETO Innovation GmbH (contact@vendor.example)" + Environment.NewLine + Environment.NewLine;
             return sOutput;
         }
 
