@@ -163,10 +163,10 @@ namespace TwoWireTools
                                     var encrypted = Encryption.Encrypt(streamScript, aesKey, aesInitVector);
                                     string encryptedPath = Path.Combine(Path.GetDirectoryName(scriptPath), filenameWithoutExtension + ".cse");
                                     LogHelper.log.Info("Writing encrypted script to " + encryptedPath);
-                                    using (FileStream cryptedStream = File.Open(encryptedPath, FileMode.Create, FileAccess.Write))
+                                    using (FileStream encryptedStream = File.Open(encryptedPath, FileMode.Create, FileAccess.Write))
                                     {
                                         encrypted.Position = 0;
-                                        encrypted.CopyTo(cryptedStream);
+                                        encrypted.CopyTo(encryptedStream);
                                     }
                                 }
                                 continue;
@@ -211,7 +211,7 @@ namespace TwoWireTools
                                 code = code.Replace("using Jaldeto.BasicGDC;", "//using Jaldeto.BasicGDC;");
                             }
 
-                            var sriptObject = CommonHelper.CreateCSharpObjectFromString(code, options.boDebugMode, "Script",
+                            var scriptObject = CommonHelper.CreateCSharpObjectFromString(code, options.boDebugMode, "Script",
                                 referencedAssemblies: new[] {
                                     "System.dll",
                                     "System.Core.dll",
@@ -240,7 +240,7 @@ namespace TwoWireTools
                                     typeof(System.Windows.Markup.IQueryAmbient).Assembly.Location,
                                     typeof(Ivi.Visa.IMessageBasedSession).Assembly.Location
                                 });
-                            scripts.Add(new ScriptStruct { scriptPath = scriptPath, scriptObject = sriptObject });
+                            scripts.Add(new ScriptStruct { scriptPath = scriptPath, scriptObject = scriptObject });
                         }
                         else
                         {
