@@ -62,8 +62,7 @@ namespace TwoWireTools
             options = new Options();
             if (Parser.Default.ParseArguments(args, options))
             {
-                var result = startScript(true,true,true, new CancellationTokenSource());
-                return(result.Result);
+                return(startScript(true,true,true, new CancellationTokenSource()).Result);
             }
             return(1);
         }
@@ -88,8 +87,7 @@ namespace TwoWireTools
             options = new Options();
             if (Parser.Default.ParseArguments(args, options))
             {
-                var result = startScript(true,true,true, new CancellationTokenSource());
-                return(result.Result);
+                return(startScript(true,true,true, new CancellationTokenSource()).Result);
             }
             return(1);
         }
@@ -132,8 +130,7 @@ namespace TwoWireTools
                     }
 
                     //parse variables
-                    string declaration = string.Empty;
-                    declaration = @"GdcAdapter Gdc = TwoWireTools.Gdc.Instance;";
+                    string declaration = @"GdcAdapter Gdc = TwoWireTools.Gdc.Instance;";
                     if (options.saVariables != null)
                     {
                         foreach (string strDeclaration in options.saVariables)
