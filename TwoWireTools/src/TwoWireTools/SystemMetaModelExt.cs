@@ -44,9 +44,9 @@ namespace TwoWireTools
 
                     InitSystemNodes(tDataCatalogueParser);
 
-                    foreach (SystemNode t in SystemMetaModel.SystemNodes.Values)
+                    foreach (SystemNode tSystemNode in SystemMetaModel.SystemNodes.Values)
                     {
-                        if (t.IsSafe)
+                        if (tSystemNode.IsSafe)
                         {
                             SystemMetaModel.IsSafe = true;
                             break;
@@ -94,9 +94,9 @@ namespace TwoWireTools
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(protoFilePaths[0])));
 
             //export system meta_model
-            using (var tFrom1 = File.Create(protoFilePaths[0]))
+            using (var tFileStream = File.Create(protoFilePaths[0]))
             {
-                SystemMetaModel.WriteTo(tFrom1);
+                SystemMetaModel.WriteTo(tFileStream);
             }
 
 
@@ -125,15 +125,15 @@ namespace TwoWireTools
 
         public MemoryStreamStruct GetProtoStreams(List<string> protoFilePaths)
         {
-            MemoryStreamStruct tMemStream = new MemoryStreamStruct();
+            MemoryStreamStruct tMemoryStreamStruct = new MemoryStreamStruct();
 
             MemoryStream tMemoryStream = new MemoryStream();
             SystemMetaModel.WriteTo(tMemoryStream);
-            tMemStream.memoryStreams.Add(tMemoryStream);
-            tMemStream.fileNames.Add(protoFilePaths[0]);
+            tMemoryStreamStruct.memoryStreams.Add(tMemoryStream);
+            tMemoryStreamStruct.fileNames.Add(protoFilePaths[0]);
 
 
-            return tMemStream;
+            return tMemoryStreamStruct;
 
         }
     }
