@@ -865,7 +865,7 @@ namespace TwoWireTools
         /// </summary>
         public string GetActualValue(DmParameterExport dmParameterExport)
         {
-            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)dmParameterExport.u16GdcObject]];
+            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[dmParameterExport.u16GdcObject]];
             return GetActualValue(tParameter, dmParameterExport.bRawValue, null);
         }
 
@@ -875,7 +875,7 @@ namespace TwoWireTools
         /// </summary>
         public string GetActualValue(DmParameterExport dmParameterExport, Google.Protobuf.Collections.MapField<uint, Translation> translatedEnumsById)
         {
-            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)dmParameterExport.u16GdcObject]];
+            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[dmParameterExport.u16GdcObject]];
             return GetActualValue(tParameter, dmParameterExport.bRawValue, translatedEnumsById);
         }
 
@@ -909,7 +909,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeU8:
                     if (value.Length == 1)
                     {
-                        tActualValue += ((byte)value[0]).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += value[0].ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -919,7 +919,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeS16:
                     if (value.Length == 2)
                     {
-                        tActualValue += ((short)BitConverter.ToInt16(value, 0)).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += BitConverter.ToInt16(value, 0).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -929,7 +929,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeU16:
                     if (value.Length == 2)
                     {
-                        tActualValue += ((ushort)BitConverter.ToUInt16(value, 0)).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += BitConverter.ToUInt16(value, 0).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -939,7 +939,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeS32:
                     if (value.Length == 4)
                     {
-                        tActualValue += ((int)BitConverter.ToInt32(value, 0)).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += BitConverter.ToInt32(value, 0).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -961,7 +961,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeF32:
                     if (value.Length == 4)
                     {
-                        tActualValue += ((float)BitConverter.ToSingle(value, 0)).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += BitConverter.ToSingle(value, 0).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -971,7 +971,7 @@ namespace TwoWireTools
                 case JALDETO.Metamodel.Enum.DataType.DmElemTypeF64:
                     if (value.Length == 8)
                     {
-                        tActualValue += ((double)BitConverter.ToDouble(value, 0)).ToString(CultureInfo.InvariantCulture);
+                        tActualValue += BitConverter.ToDouble(value, 0).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1144,13 +1144,13 @@ namespace TwoWireTools
         /// </summary>
         public byte[] GetRawValue(DmParameterExport dmParameterExport)
         {
-            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)dmParameterExport.u16GdcObject]];
+            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[dmParameterExport.u16GdcObject]];
             return GetRawValue(tParameter, dmParameterExport.sActualValue, null);
         }
 
         public byte[] GetRawValue(DmParameterExport dmParameterExport, Google.Protobuf.Collections.MapField<uint, Translation> translatedEnumsByIdRev)
         {
-            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)dmParameterExport.u16GdcObject]];
+            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[dmParameterExport.u16GdcObject]];
             return GetRawValue(tParameter, dmParameterExport.sActualValue, translatedEnumsByIdRev);
         }
 
@@ -1160,7 +1160,7 @@ namespace TwoWireTools
         /// </summary>
         public byte[] GetRawValue(DmParameterExport dmParameterExport, string value, Google.Protobuf.Collections.MapField<uint, Translation> translatedEnumsByIdRev)
         {
-            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)dmParameterExport.u16GdcObject]];
+            Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[dmParameterExport.u16GdcObject]];
             return GetRawValue(tParameter, value, translatedEnumsByIdRev);
         }
 
@@ -1522,13 +1522,13 @@ namespace TwoWireTools
             {
                 // Checking the key first keeps the lookups below from throwing for an unknown GDC
                 // object number.
-                if (!ParameterMetaModel.MappingGdcToId.ContainsKey((uint)tDmParameterExport.u16GdcObject))
+                if (!ParameterMetaModel.MappingGdcToId.ContainsKey(tDmParameterExport.u16GdcObject))
                 {
                     LogHelper.log.Warn(tDmParameterExport.sBlockType + tDmParameterExport.sBlockName + "." + tDmParameterExport.sParamName + ": GDC object number " + tDmParameterExport.u16GdcObject + " is invalid");
                     return false;
                 }
 
-                Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[(uint)ParameterMetaModel.MappingGdcToId[(uint)tDmParameterExport.u16GdcObject]];
+                Parameter.Parameter tParameter = ParameterMetaModel.ParametersById[ParameterMetaModel.MappingGdcToId[tDmParameterExport.u16GdcObject]];
                 Block tBlockDetails = ComponentMetaModel.BlocksById[tParameter.BlockId];
                 Component tComponentDetails = ComponentMetaModel.ComponentById[tBlockDetails.ComponentId];
 

@@ -157,7 +157,7 @@ namespace TwoWireTools
                         byte unitClass = Convert.ToByte(sUnitClass);
                         byte unitCode = Convert.ToByte(sUnitCode);
 
-                        int value = (((int)unitCode) << 8) | unitClass;
+                        int value = (unitCode << 8) | unitClass;
                         metaEnum.NamesByValue.Add(value, sSymbol);
                         metaEnum.ValuesByName.Add(sSymbol, value);
                     }
