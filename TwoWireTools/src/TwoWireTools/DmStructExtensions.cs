@@ -14,18 +14,14 @@ namespace TwoWireTools
 
     public static void InitStructStringDelegate(this Struct struct_, object structObject)
     {
-      StructStringDelegate StructToStringMethod = (StructStringDelegate)Delegate.CreateDelegate(
+      structStringDelegates[struct_] = (StructStringDelegate)Delegate.CreateDelegate(
           typeof(StructStringDelegate), structObject, structObject.GetType().GetMethod("tGetStruct", new[] { typeof(Byte[]) }));
-
-      structStringDelegates[struct_] = StructToStringMethod;
     }
 
     public static void InitStructSizeDelegate(this Struct struct_, object structObject)
     {
-      StructSizeDelegate StructSizeMethod = (StructSizeDelegate)Delegate.CreateDelegate(
+      structSizeDelegates[struct_] = (StructSizeDelegate)Delegate.CreateDelegate(
           typeof(StructSizeDelegate), structObject, structObject.GetType().GetMethod("i32GetSize", new Type[] { }));
-
-      structSizeDelegates[struct_] = StructSizeMethod;
     }
 
     public static bool StructStringExists(this Struct struct_)

@@ -42,8 +42,7 @@ namespace TwoWireTools
                     parameter.DataType == DataType.DmElemTypeEnum16 ||
                     parameter.DataType == DataType.DmElemTypeEnum32)
                 {
-                    CheckType checkType = parameter.CheckType;
-                    if (checkType == CheckType.DmChkTypeMinmax)
+                    if (parameter.CheckType == CheckType.DmChkTypeMinmax)
                         LogHelper.log.Warn(GetParameterDebugLabel(dmMetaModel, parameter, false) + ", " + parameter.CheckType + ": This check type is not supported for enums");
                 }
 
