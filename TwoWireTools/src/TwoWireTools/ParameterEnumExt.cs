@@ -165,12 +165,12 @@ namespace TwoWireTools
             // Validate string (permitted chars only)
             Regex rgxCompleteRange = new Regex(@"([a-zA-Z0-9_\s]+){([a-zA-Z0-9_\s,]+)}");
             Regex rgxCompleteRangeNoRestriction = new Regex(@"(^[a-zA-Z0-9_]+$)");
-            Match ranngeMatch = rgxCompleteRange.Match(range);
+            Match rangeMatch = rgxCompleteRange.Match(range);
             Match rangeMatchNoRestriction = rgxCompleteRangeNoRestriction.Match(range);
 
-            if (ranngeMatch.Success)
+            if (rangeMatch.Success)
             {
-                string enumType = ranngeMatch.Groups[1].Value.Trim();
+                string enumType = rangeMatch.Groups[1].Value.Trim();
                 if (!enums.ContainsKey(enumType))
                 {
                     throw new Exception(GetParameterDebugLabel(dmMetaModel, parameter, false) + ", " + enumType + ": Enum is not defined");
@@ -206,12 +206,12 @@ namespace TwoWireTools
 
             Regex rgxCompleteRange = new Regex(@"([a-zA-Z0-9_\s]+){([a-zA-Z0-9_\s,]+)}");
             Regex rgxCompleteRangeNoRestriction = new Regex(@"(^[a-zA-Z0-9_]+$)");
-            Match ranngeMatch = rgxCompleteRange.Match(range);
+            Match rangeMatch = rgxCompleteRange.Match(range);
             Match rangeMatchNoRestriction = rgxCompleteRangeNoRestriction.Match(range);
 
-            if (ranngeMatch.Success)
+            if (rangeMatch.Success)
             {
-                string[] enumEntriesTemp = ranngeMatch.Groups[2].Value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] enumEntriesTemp = rangeMatch.Groups[2].Value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (string enumEntryTemp in enumEntriesTemp)
                 {

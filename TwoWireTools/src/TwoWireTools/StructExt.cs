@@ -25,7 +25,7 @@ namespace TwoWireTools
       {
         Struct s = new Struct();
 
-        Regex rxLable = new Regex(@"^[a-zA-Z0-9_]*$");
+        Regex rxLabel = new Regex(@"^[a-zA-Z0-9_]*$");
         Regex rxVariable = new Regex(@"^[a-zA-Z0-9_\[\]]*$");
         Regex rxHeader = new Regex(@"^dm_dev_([a-zA-Z0-9_]*)Cfg.h$");
         Regex rxLine = new Regex(@"\r\n?|\n");
@@ -68,7 +68,7 @@ namespace TwoWireTools
               {
                 string type = srDeclarationElementAttributes[0].Trim();
 
-                if (!rxLable.IsMatch(type))
+                if (!rxLabel.IsMatch(type))
                 {
                   throw new Exception(s.Label + ": Variable type contains special chars");
                 }
