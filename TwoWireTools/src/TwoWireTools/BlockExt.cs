@@ -26,14 +26,14 @@ namespace TwoWireTools
                 Block block = new Block();
 
                 // Validate string (permitted chars only)
-                Regex rgxMcuLabel = new Regex(@"^[a-zA-Z0-9_]+$");
+                Regex rgxBlockLabel = new Regex(@"^[a-zA-Z0-9_]+$");
 
                 // Check and assign block name
                 if (string.IsNullOrEmpty(parsedBlock["sName"]))
                 {
                     throw new DebugException("Block label is missing");
                 }
-                else if (!rgxMcuLabel.IsMatch(parsedBlock["sName"]))
+                else if (!rgxBlockLabel.IsMatch(parsedBlock["sName"]))
                 {
                     throw new ErrorException("Block label " + parsedBlock["sName"] + " contains non-permitted characters");
                 }
@@ -112,21 +112,21 @@ namespace TwoWireTools
             // Validate string (permitted chars only)
             Regex rgxMcuLabel = new Regex(@"^[a-zA-Z0-9_]+$");
 
-            HashSet<string> accesses = new HashSet<string>();
+            HashSet<string> mcuLabels = new HashSet<string>();
             string[] mcus = sMcuSet.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (String mcu in mcus)
             {
                 if (rgxMcuLabel.IsMatch(mcu.Trim()))
                 {
-                    accesses.Add(mcu.Trim());
+                    mcuLabels.Add(mcu.Trim());
                 }
                 else
                 {
                     throw new ErrorException("MCU label is missing or contains non-permitted characters");
                 }
             }
-            return accesses;
+            return mcuLabels;
         }
     }
 }

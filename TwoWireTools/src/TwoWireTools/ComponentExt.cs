@@ -22,14 +22,14 @@ namespace TwoWireTools
                 Component component = new Component();
 
                 // Validate string (permitted chars only)
-                Regex rgxMcuLabel = new Regex(@"^[a-zA-Z0-9_]+$");
+                Regex rgxBlockLabel = new Regex(@"^[a-zA-Z0-9_]+$");
 
                 // Check and assign block name
                 if (string.IsNullOrEmpty(parsedBlock["sName"]))
                 {
                     throw new DebugException("Block label is missing");
                 }
-                else if (!rgxMcuLabel.IsMatch(parsedBlock["sName"]))
+                else if (!rgxBlockLabel.IsMatch(parsedBlock["sName"]))
                 {
                     throw new ErrorException("Block label " + parsedBlock["sName"] + " contains non-permitted characters");
                 }

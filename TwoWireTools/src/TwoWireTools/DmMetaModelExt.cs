@@ -150,9 +150,9 @@ namespace TwoWireTools
                     ImportMetaModel(streams);
                     // Runs InitStructObject on every imported struct before the model is marked
                     // valid; the catalogue branch below has no such step.
-                    foreach (var bkStruct in ParameterMetaModel.Structs.Values)
+                    foreach (var tStruct in ParameterMetaModel.Structs.Values)
                     {
-                        StructExt.InitStructObject(bkStruct);
+                        StructExt.InitStructObject(tStruct);
                     }
                     IsValid = true;
                 }

@@ -145,14 +145,14 @@ namespace TwoWireTools
         public static string GetParameterDebugLabel(DmMetaModelExt dmMetaModel, JALDETO.Metamodel.Parameter.Parameter parameter, bool isSilParameter = false)
         {
             var block = dmMetaModel.ComponentMetaModel.BlocksById[parameter.BlockId];
-            var ct = dmMetaModel.ComponentMetaModel.ComponentById[block.ComponentId];
+            var component = dmMetaModel.ComponentMetaModel.ComponentById[block.ComponentId];
             if (isSilParameter)
             {
-                return "SIL, " + parameter.Id + ", " + block.Type + ct.LabelShort + "." + parameter.LabelSourceFull;
+                return "SIL, " + parameter.Id + ", " + block.Type + component.LabelShort + "." + parameter.LabelSourceFull;
             }
             else
             {
-                return "Non-SIL, " + parameter.Id + ", " + block.Type + ct.LabelShort + "." + parameter.LabelSourceFull;
+                return "Non-SIL, " + parameter.Id + ", " + block.Type + component.LabelShort + "." + parameter.LabelSourceFull;
             }
         }
 
@@ -162,11 +162,11 @@ namespace TwoWireTools
 
             // Resolve block and component info
             var block = dmMetaModel.ComponentMetaModel.BlocksById[parameter.BlockId];
-            var ct = dmMetaModel.ComponentMetaModel.ComponentById[block.ComponentId];
+            var component = dmMetaModel.ComponentMetaModel.ComponentById[block.ComponentId];
 
             export.u32ParamId = parameter.Id;
             export.sParamName = parameter.LabelSourceFull;
-            export.sBlockName = ct.LabelShort;
+            export.sBlockName = component.LabelShort;
             export.sBlockType = block.Type.ToString();
             export.u16GdcObject = (UInt16) parameter.GdcObjectNumber.FirstOrDefault();
             export.sParamType = ParameterExt.GetParameterInfo(parameter).cSharpType;

@@ -26,10 +26,10 @@ namespace TwoWireTools
         // guard against Gpd unit references or wrong parsing
         if (!(dParsedUnit["sOffset"].Contains("DmGpdUi")) && !string.IsNullOrEmpty(dParsedUnit["sOffset"]))
         {
-          Double i;
-          if (Double.TryParse(dParsedUnit["sOffset"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out i))
+          Double dOffset;
+          if (Double.TryParse(dParsedUnit["sOffset"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dOffset))
           {
-            unit.Offset = i;
+            unit.Offset = dOffset;
           }
           else
           {
@@ -40,10 +40,10 @@ namespace TwoWireTools
         // guard against Gpd unit references or wrong parsing
         if (!(dParsedUnit["sFactor"].Contains("DmGpdUi")) && !String.IsNullOrEmpty(dParsedUnit["sFactor"]))
         {
-          Double i;
-          if (Double.TryParse(dParsedUnit["sFactor"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out i))
+          Double dFactor;
+          if (Double.TryParse(dParsedUnit["sFactor"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dFactor))
           {
-            unit.Factor = i;
+            unit.Factor = dFactor;
           }
           else
           {
