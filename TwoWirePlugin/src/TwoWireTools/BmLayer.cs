@@ -115,22 +115,22 @@ namespace TwoWireTools {
                     case BmEventId.BM_EVENT_ID_MSG_M2C_SYNC_REQ:
                         sRet += CommonHelper.ByteArrayToStruct<BmEventM2cSyncMsg>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(BmEventM2cSyncMsg))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(BmEventM2cSyncMsg))).ToArray()
                             ).ToString();
                         break;
                     case BmEventId.BM_EVENT_ID_MSG_C2M_SYNC_REPLY:
                         sRet += CommonHelper.ByteArrayToStruct<BmEventC2mSyncMsg>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(BmEventC2mSyncMsg))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(BmEventC2mSyncMsg))).ToArray()
                             ).ToString();
                         break;
                     case BmEventId.BM_EVENT_ID_MSG_M2C_START_OP:
                         sRet += CommonHelper.ByteArrayToStruct<BmEventM2cOpStateMsg>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(BmEventM2cOpStateMsg))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(BmEventM2cOpStateMsg))).ToArray()
                             ).ToString();
                         break;
                     default:

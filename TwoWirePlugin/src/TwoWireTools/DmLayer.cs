@@ -83,8 +83,8 @@ namespace TwoWireTools {
                         DmpTelegram_DataPushStruct tDmpTelegram_DataPush =
                             CommonHelper.ByteArrayToStruct<DmpTelegram_DataPushStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_DataPushStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_DataPushStruct))).ToArray()
                             );
                         tDmpTelegram_DataPush.u16PayloadLen = ReverseBytes(tDmpTelegram_DataPush.u16PayloadLen);
                         sRet += tDmpTelegram_DataPush.ToString();
@@ -92,22 +92,22 @@ namespace TwoWireTools {
                     case DmProtoTelegram.DmpTelegram_DataPushAck:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_DataPushAckStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_DataPushAckStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_DataPushAckStruct))).ToArray()
                             ).ToString();
                         break;
                     case DmProtoTelegram.DmpTelegram_SyncTrigger:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_SyncTriggerStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerStruct))).ToArray()
                             ).ToString();
                         break;
                     case DmProtoTelegram.DmpTelegram_SyncTriggerAck:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_SyncTriggerAckStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerAckStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerAckStruct))).ToArray()
                             ).ToString();
                         break;
                     default:

@@ -7,12 +7,12 @@ namespace TwoWireTools {
         public static string sAnalyse(GdcTelegram tGdcTelegram, byte bOwnOffset, ref int i32ColorEnum) {
             FragHeader tFragHeader = CommonHelper.ByteArrayToStruct<FragHeader>(
                 tGdcTelegram.rawData
-                    .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                    .Take((int)Marshal.SizeOf(typeof(FragHeader))).ToArray()
+                    .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                    .Take(Marshal.SizeOf(typeof(FragHeader))).ToArray()
                 );
 
             string sRet;
-            sRet = "(" + (FragLayer.NodeAddress)tFragHeader.tSourceNode + " -> " + (FragLayer.NodeAddress)(byte)tGdcTelegram.subNo + ") ";
+            sRet = "(" + tFragHeader.tSourceNode + " -> " + (FragLayer.NodeAddress)(byte)tGdcTelegram.subNo + ") ";
             if (TwoWirePlugin.IsToolTip())
                 sRet += Environment.NewLine;
 

@@ -264,7 +264,7 @@ namespace TwoWireTools
 
                             string returnString = string.Empty;
 
-                            JALDETO.Metamodel.Parameter.Parameter p = (JALDETO.Metamodel.Parameter.Parameter)DmLayer.dmMetaModel.ParameterMetaModel.ParametersById[DmLayer.dmMetaModel.ParameterMetaModel.MappingGdcToId[((UInt32)tGdcTelegram.objectNo)]];
+                            JALDETO.Metamodel.Parameter.Parameter p = DmLayer.dmMetaModel.ParameterMetaModel.ParametersById[DmLayer.dmMetaModel.ParameterMetaModel.MappingGdcToId[((UInt32)tGdcTelegram.objectNo)]];
                             
                             Block b = DmLayer.dmMetaModel.ComponentMetaModel.BlocksById[p.BlockId];
 
@@ -438,7 +438,7 @@ namespace TwoWireTools
                                                     //read return
                                                     if (tGdcTelegram.dataCount > 2 && tGdcTelegram.rawData[tGdcTelegram.dataOffset + 2] != 0)
                                                     {
-                                                        JALDETO.Metamodel.Parameter.Parameter p = (JALDETO.Metamodel.Parameter.Parameter)DmLayer.dmMetaModel.ParameterMetaModel.ParametersById[DmLayer.dmMetaModel.ParameterMetaModel.MappingGdcToId[((UInt32)tGdcTelegram.objectNo)]];
+                                                        JALDETO.Metamodel.Parameter.Parameter p = DmLayer.dmMetaModel.ParameterMetaModel.ParametersById[DmLayer.dmMetaModel.ParameterMetaModel.MappingGdcToId[((UInt32)tGdcTelegram.objectNo)]];
 
                                                         Block b = DmLayer.dmMetaModel.ComponentMetaModel.BlocksById[p.BlockId];
 
