@@ -167,7 +167,7 @@ namespace TwoWireTools {
         public static async Task<Boolean> tWriteDmParameters(List<DmParameterExport> tDmParametersExport) {
 
             List<AcyclicResponse> listAcyclicResponses = await GdcWrapper.boGdcWriteRequest(tDmParametersExport);
-            return listAcyclicResponses.Where(x => x.controlByte != 0x41).Count() == 0;
+            return listAcyclicResponses.Where(x => x.controlByte != (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE).Count() == 0;
         }
 
         public static async Task<bool> boOpenEditSession() {
@@ -178,7 +178,7 @@ namespace TwoWireTools {
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
                 null
             );
-            if (editModusOpenResponse.controlByte == 0x41)
+            if (editModusOpenResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -192,7 +192,7 @@ namespace TwoWireTools {
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
                 null
             );
-            if (editModusCloseResponse.controlByte == 0x41)
+            if (editModusCloseResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -208,7 +208,7 @@ namespace TwoWireTools {
                 null
             );
 
-            if (zapResponse.controlByte == 0x41)
+            if (zapResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -224,7 +224,7 @@ namespace TwoWireTools {
                 null
             );
 
-            if (zapResponse.controlByte == 0x41)
+            if (zapResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;

@@ -162,7 +162,7 @@ namespace TwoWireTools {
             try {
                 if (DmLayer.dmMetaModel.IsValid) {
                     AcyclicResponse tAcyclicResponse = (AcyclicResponse)Marshal.PtrToStructure(ptAcyclicResponse, typeof(AcyclicResponse));
-                    if (tAcyclicResponse.controlByte == 65) {
+                    if (tAcyclicResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE) {
                         LogHelper.log.Debug("GDC response object " + tAcyclicResponse.objectNo + "." + tAcyclicResponse.subNo + ", CTRL: 0x" + tAcyclicResponse.controlByte.ToString("X1"));
                     } else {
                         LogHelper.log.Error("GDC response object " + tAcyclicResponse.objectNo + "." + tAcyclicResponse.subNo + ", CTRL: 0x" + tAcyclicResponse.controlByte.ToString("X1"));

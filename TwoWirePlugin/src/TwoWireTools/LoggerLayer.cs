@@ -209,7 +209,7 @@ namespace TwoWireTools {
         public static async Task<bool> boResetLogHistory() {
             LogHelper.log.Info("Resetting log history");
             AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4492, 0, 193);
-            if (tAcyclicResponse.controlByte == 65)
+            if (tAcyclicResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
