@@ -71,32 +71,32 @@ namespace TwoWireTools {
                         case "F_Electronics":
                         case "F_Configuration":
                         case "F_Process":
-                            i32ColorEnum = 3;
+                            i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.FAILURE;
                             break;
                         case "C_Sensor":
                         case "C_Electronics":
                         case "C_Configuration":
                         case "C_Process":
-                            i32ColorEnum = 2;
+                            i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.CHECK_FUNCTION;
                             break;
                         case "S_Sensor":
                         case "S_Electronics":
                         case "S_Configuration":
                         case "S_Process":
-                            i32ColorEnum = 1;
+                            i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.OUT_OF_SPEC;
                             break;
                         case "M_Sensor":
                         case "M_Electronics":
                         case "M_Configuration":
                         case "M_Process":
-                            i32ColorEnum = 0;
+                            i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.MAINTENANCE_REQUIRED;
                             break;
                         default:
                             break;
                     }
                 } else {
                     sPlus += tLogEvent.ToString() + " (Log event is unknown)";
-                    i32ColorEnum = 3;
+                    i32ColorEnum = (int)TwoWirePlugin.GdcColorEnum.FAILURE;
                 }
             } else if (tObjHeader.u16ObjectIdDest == 4491) {
                 if ((tGdcTelegram.dataCount - bOwnOffset - 2) % Marshal.SizeOf(typeof(LogHistoryEntry)) == 0) {
