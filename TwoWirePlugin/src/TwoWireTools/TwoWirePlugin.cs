@@ -131,10 +131,10 @@ namespace TwoWireTools
 
                         case "eventEnvBitset":
                             {
-                                byte su8EnvBitset = (byte)tObject;
+                                byte u8EnvBitset = (byte)tObject;
 
-                                CondTypes condition = (CondTypes)((su8EnvBitset >> 0) & 0x03);
-                                LoggerDef.LogSMState stateMachine = (LoggerDef.LogSMState)((su8EnvBitset >> 2) & 0x03);
+                                CondTypes condition = (CondTypes)((u8EnvBitset >> 0) & 0x03);
+                                LoggerDef.LogSMState stateMachine = (LoggerDef.LogSMState)((u8EnvBitset >> 2) & 0x03);
                                 
                                 return "(" + condition.ToString() + " | " + stateMachine.ToString() + ")";
                             }
@@ -565,7 +565,7 @@ namespace TwoWireTools
         {
             string s = string.Empty;
 
-            string newLine = "    ";
+            string sIndent = "    ";
             System.Reflection.FieldInfo[] a_FieldInfo = tStruct.GetType().GetFields();
             int i32RemainingElementsToBePrinted = a_FieldInfo.Length;
 
@@ -575,7 +575,7 @@ namespace TwoWireTools
                 {
                     if (IsToolTip())
                     {              
-                        s += newLine + fieldInfo.Name + ": " + fieldInfo.GetValue(tStruct).ToString(fieldInfo.Name);
+                        s += sIndent + fieldInfo.Name + ": " + fieldInfo.GetValue(tStruct).ToString(fieldInfo.Name);
 
                         if (--i32RemainingElementsToBePrinted > 0)
                         {
