@@ -174,8 +174,7 @@ namespace TwoWireTools {
         public static async Task<UInt16> u16GetLogHistoryCount() {
             AcyclicResponse tAcyclicResponse = await GdcWrapper.boGdcRequest(AcyclicRequestType.STANDARD_REQUEST, 4493, 0, 192);
             if (tAcyclicResponse.dataCount == 2) {
-                UInt16 u16HistoryCount = BitConverter.ToUInt16(tAcyclicResponse.data, 0);
-                return u16HistoryCount;
+                return BitConverter.ToUInt16(tAcyclicResponse.data, 0);
             } else {
                 return 0;
             }
