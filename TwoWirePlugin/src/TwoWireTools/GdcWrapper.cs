@@ -48,7 +48,7 @@ namespace TwoWireTools {
 
             if (atByte != null) {
                 atAcyclicRequest[0].dataCount = atByte.Length;
-                atAcyclicRequest[0].data = new byte[128];
+                atAcyclicRequest[0].data = new byte[(int)Limits.MAX_SIZE_OF_ACYCLIC_DATA];
                 for (int index = 0; index < atByte.Length; index++) {
                     atAcyclicRequest[0].data[index] = atByte[index];
                 }
@@ -111,7 +111,7 @@ namespace TwoWireTools {
                 atAcyclicRequest[index].type = AcyclicRequestType.STANDARD_REQUEST;
                 atAcyclicRequest[index].objectNo = tDmParametersExport[index].u16GdcObject;
                 atAcyclicRequest[index].subNo = 0;
-                atAcyclicRequest[index].data = new byte[128];
+                atAcyclicRequest[index].data = new byte[(int)Limits.MAX_SIZE_OF_ACYCLIC_DATA];
                 Array.Copy(tDmParametersExport[index].bRawValue, atAcyclicRequest[index].data, tDmParametersExport[index].bRawValue.Length);
                 atAcyclicRequest[index].dataCount = tDmParametersExport[index].bRawValue.Length;
                 atAcyclicRequest[index].controlByte = 193;
