@@ -83,8 +83,8 @@ namespace TwoWireTools {
                         DmpTelegram_DataPushStruct tDmpTelegram_DataPush =
                             CommonHelper.ByteArrayToStruct<DmpTelegram_DataPushStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_DataPushStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_DataPushStruct))).ToArray()
                             );
                         tDmpTelegram_DataPush.u16PayloadLen = ReverseBytes(tDmpTelegram_DataPush.u16PayloadLen);
                         sRet += tDmpTelegram_DataPush.ToString();
@@ -92,22 +92,22 @@ namespace TwoWireTools {
                     case DmProtoTelegram.DmpTelegram_DataPushAck:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_DataPushAckStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_DataPushAckStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_DataPushAckStruct))).ToArray()
                             ).ToString();
                         break;
                     case DmProtoTelegram.DmpTelegram_SyncTrigger:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_SyncTriggerStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerStruct))).ToArray()
                             ).ToString();
                         break;
                     case DmProtoTelegram.DmpTelegram_SyncTriggerAck:
                         sRet += CommonHelper.ByteArrayToStruct<DmpTelegram_SyncTriggerAckStruct>(
                             tGdcTelegram.rawData
-                                .Skip((int)(tGdcTelegram.dataOffset + bOwnOffset))
-                                .Take((int)Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerAckStruct))).ToArray()
+                                .Skip(tGdcTelegram.dataOffset + bOwnOffset)
+                                .Take(Marshal.SizeOf(typeof(DmpTelegram_SyncTriggerAckStruct))).ToArray()
                             ).ToString();
                         break;
                     default:
@@ -167,7 +167,7 @@ namespace TwoWireTools {
         public static async Task<Boolean> tWriteDmParameters(List<DmParameterExport> tDmParametersExport) {
 
             List<AcyclicResponse> listAcyclicResponses = await GdcWrapper.boGdcWriteRequest(tDmParametersExport);
-            return listAcyclicResponses.Where(x => x.controlByte != 0x41).Count() == 0;
+            return listAcyclicResponses.Where(x => x.controlByte != (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE).Count() == 0;
         }
 
         public static async Task<bool> boOpenEditSession() {
@@ -178,7 +178,7 @@ namespace TwoWireTools {
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
                 null
             );
-            if (editModusOpenResponse.controlByte == 0x41)
+            if (editModusOpenResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -192,7 +192,7 @@ namespace TwoWireTools {
                 193, // DEV_TYPE_MAIN_COMPUTER (Parameter Sets and Structures of the Signal Processor PCB)
                 null
             );
-            if (editModusCloseResponse.controlByte == 0x41)
+            if (editModusCloseResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -208,7 +208,7 @@ namespace TwoWireTools {
                 null
             );
 
-            if (zapResponse.controlByte == 0x41)
+            if (zapResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
@@ -224,7 +224,7 @@ namespace TwoWireTools {
                 null
             );
 
-            if (zapResponse.controlByte == 0x41)
+            if (zapResponse.controlByte == (int)TwoWirePlugin.GdcStandardControlByte.FINAL_DONE)
                 return true;
             else
                 return false;
